@@ -1,0 +1,8 @@
+namespace FMod
+{
+	using UnityEngine;
+
+	public class SaveScreenshotToPC : MonoBehaviour
+	{
+	}
+}

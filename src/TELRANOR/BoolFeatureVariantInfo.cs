@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+	[System.Serializable]
+	public class BoolFeatureVariantInfo : FeatureVariantInfo
+	{
+		[Header("BoolFeatureVariantInfo")]
+		public bool value;
+	}
+}

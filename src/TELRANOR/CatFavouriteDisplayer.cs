@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+    public class CatFavouriteDisplayer : CatComponentDisplayer
+    {
+        [SerializeField]
+        GameObject isOnObject;
+        [SerializeField]
+        GameObject isOffObject;
+
+
+        public override void SetData(CatData catData)
+        {
+            if (currentCatData != null) {
+                currentCatData.OnDataChanged -= CurrentCatData_OnDataChanged;
+            }
+
+            currentCatData = catData;
+            SetState();
+
+            currentCatData.OnDataChanged += CurrentCatData_OnDataChanged;
+        }
+
+        CatData currentCatData;
+
+        void CurrentCatData_OnDataChanged()
+        {
+            SetState();
+        }
+
+        void SetState()
+        {
+            isOnObject.gameObject.SetActive(currentCatData.IsFavourited);
+            isOffObject.gameObject.SetActive(!currentCatData.IsFavourited);
+        }
+    }
+}

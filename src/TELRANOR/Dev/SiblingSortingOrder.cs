@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace TELRANOR.Dev
+{
+    [RequireComponent(typeof(Renderer))]
+    public class SiblingSortingOrder : MonoBehaviour
+    {
+
+    }
+}

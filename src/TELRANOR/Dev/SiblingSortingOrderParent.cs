@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace TELRANOR.Dev
+{
+    [ExecuteInEditMode]
+    public class SiblingSortingOrderParent : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+	public abstract class FirstLaunchInstaller : MonoBehaviour
+	{
+		public abstract void Install();
+	}
+}

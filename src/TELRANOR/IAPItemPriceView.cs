@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+    public class IAPItemPriceView : MonoBehaviour
+    {
+        [SerializeField] private IAPItems.Item item = IAPItems.Item.RemoveAds;
+        [SerializeField] private FormatedText  formatedText;
+
+
+        public void Awake()
+        {
+            SetView();
+            FMod.Purchaser.Instance.OnInitializedEvents += Instance_OnInitializedEvents;
+        }
+
+        private void Instance_OnInitializedEvents()
+        {
+            SetView();
+        }
+
+        private void SetView()
+        {
+            formatedText.SetText(string.Empty);
+        }
+    }
+}

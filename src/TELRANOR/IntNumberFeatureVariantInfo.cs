@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+	[System.Serializable]
+	public class IntNumberFeatureVariantInfo : FeatureVariantInfo
+	{
+		[Header("IntNumberFeatureVariantInfo")]
+		public int value;
+	}
+}

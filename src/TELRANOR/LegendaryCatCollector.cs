@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace TELRANOR
+{
+    [Obsolete]
+    public class LegendaryCatCollector : MonoBehaviour
+    {
+        
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TELRANOR
+{
+    public class ManagedUpdater : MonoBehaviour
+    {
+        private List<IManagedUpdate> managedUpdateObjects = new List<IManagedUpdate>();
+
+        public void Add(IManagedUpdate managedUpdateObject)
+        {
+            managedUpdateObjects.Add(managedUpdateObject);
+        }
+
+        public bool Remove(IManagedUpdate managedUpdateObject)
+        {
+            var removalStatus = managedUpdateObjects.Remove(managedUpdateObject);
+            return removalStatus;
+        }
+
+        private void Update()
+        {
+            foreach (IManagedUpdate managedUpdateObject in managedUpdateObjects)
+            {
+                managedUpdateObject.ManagedUpdate();
+            }
+        }
+
+        private void FixedUpdate()
+        {
+            foreach (IManagedUpdate managedUpdateObject in managedUpdateObjects)
+            {
+                managedUpdateObject.ManagedFixUpdate();
+            }
+        }
+
+        private void LateUpdate()
+        {
+            foreach (IManagedUpdate managedUpdateObject in managedUpdateObjects)
+            {
+                managedUpdateObject.ManagedLateUpdate();
+            }
+        }
+    }
+}

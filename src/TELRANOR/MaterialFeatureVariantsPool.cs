@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+    [CreateAssetMenu(fileName = "Material", menuName = "TELRANOR/Feature Variants Pool/Material")]
+    public class MaterialFeatureVariantsPool : FeatureVariantsPool<MaterialFeatureVariantInfo>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+	[CreateAssetMenu(menuName = "TELRANOR/Dev/PlayerSimulator", fileName = "PlayerSimulator")]
+	public class PlayerSimulator : ScriptableObject
+	{
+	}
+}

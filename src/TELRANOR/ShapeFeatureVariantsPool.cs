@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+    [CreateAssetMenu(fileName = "Shape", menuName = "TELRANOR/Feature Variants Pool/Shape")]
+    public class ShapeFeatureVariantsPool : FeatureVariantsPool<ShapeFeatureVariantInfo>
+    {
+    }
+}

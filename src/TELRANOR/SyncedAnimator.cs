@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TELRANOR
+{
+    public class SyncedAnimator : MonoBehaviour
+    {
+        [SerializeField] private Animator animator;
+    }
+}

@@ -1,0 +1,9 @@
+namespace TELRANOR.Test
+{
+	using UnityEngine;
+	using UnityEngine.UI;
+
+	public class LegendaryCatEditor : MonoBehaviour
+	{
+	}
+}
