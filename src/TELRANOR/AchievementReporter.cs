@@ -3,9 +3,7 @@
  */
 namespace TELRANOR {
     using FMod;
-    using Mirifen;
     using UnityEngine.SocialPlatforms;
-    using Valleto;
     using UnityEngine;
     using UnityEngine.Profiling;
     using UnityEngine.SceneManagement;

@@ -6,7 +6,6 @@ namespace TELRANOR {
     using UnityEngine;
     using UnityEngine.UI;
     using FMod;
-    using Mirifen;
     using System.Collections.Generic;
     using System;
 

@@ -1,4 +1,4 @@
-using FH.Core.Architecture.WritableData;
+using FENRADEX.Core.Architecture.WritableData;
 using UnityEngine;
 
 namespace TELRANOR

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Events;
-using NaughtyAttributes;
 
 namespace TELRANOR
 {

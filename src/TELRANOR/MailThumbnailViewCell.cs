@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
-using NaughtyAttributes;
 using UnityEngine.UI;
 
 namespace TELRANOR

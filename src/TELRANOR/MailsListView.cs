@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
-using NaughtyAttributes;
 using UnityEngine;
 
 namespace TELRANOR

@@ -1,5 +1,4 @@
-using FH.Core.Architecture.WritableData;
-using NaughtyAttributes;
+using FENRADEX.Core.Architecture.WritableData;
 using System;
 using UnityEngine;
 

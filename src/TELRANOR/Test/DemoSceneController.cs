@@ -1,6 +1,6 @@
 namespace TELRANOR.Test
 {
-	using FH.Core.Architecture.WritableData;
+	using FENRADEX.Core.Architecture.WritableData;
 	using UnityEngine;
 	using UnityEngine.SceneManagement;
 

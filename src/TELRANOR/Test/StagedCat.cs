@@ -1,5 +1,3 @@
-using FH.Core.Architecture;
-using FH.Core.UI;
 using FMod;
 using System.Collections.Generic;
 using UnityEngine;
