@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace FENRADEX.Core
+{
+    public abstract class PositionProvider : MonoBehaviour
+    {
+        public abstract Vector3 Position { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace FMod
+{
+	public class AdmobInterstitialController : MonoBehaviour
+	{
+		public static bool EnableAds = true;
+	}
+}
