@@ -36,7 +36,14 @@ namespace UnityEngine.Events
                 {
                     if (x.Name != call.method) continue;
                     int n = x.GetParameters().Length;
-                    if (n == 1 && (call.argument != null || args.Length == 1)) { m = x; callArgs = new[] { call.argument ?? args[0] }; break; }
+                    if (n == 1 && (call.argument != null || args.Length == 1))
+                    {
+                        var p = x.GetParameters()[0].ParameterType;
+                        var arg = call.argument ?? args[0];
+                        m = x;
+                        callArgs = new[] { arg is IConvertible && !p.IsInstanceOfType(arg) && (p.IsPrimitive || p == typeof(string)) ? Convert.ChangeType(arg, p) : arg };
+                        break;
+                    }
                     if (n == 0 && call.argument == null) { m = x; callArgs = new object[0]; }
                 }
                 if (m == null) { Debug.LogError($"Persistent call {call.target.GetType().Name}.{call.method} not found"); continue; }

@@ -8,12 +8,14 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color disabledColor { get; set; }
-        public float colorMultiplier { get; set; }
-        public float fadeDuration { get; set; }
+        [SerializeField] Color m_NormalColor, m_HighlightedColor, m_PressedColor, m_DisabledColor;
+        [SerializeField] float m_ColorMultiplier, m_FadeDuration;
+        public Color normalColor { get => m_NormalColor; set => m_NormalColor = value; }
+        public Color highlightedColor { get => m_HighlightedColor; set => m_HighlightedColor = value; }
+        public Color pressedColor { get => m_PressedColor; set => m_PressedColor = value; }
+        public Color disabledColor { get => m_DisabledColor; set => m_DisabledColor = value; }
+        public float colorMultiplier { get => m_ColorMultiplier; set => m_ColorMultiplier = value; }
+        public float fadeDuration { get => m_FadeDuration; set => m_FadeDuration = value; }
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
