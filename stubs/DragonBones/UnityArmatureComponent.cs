@@ -9,8 +9,8 @@ namespace DragonBones
 
     public class UnityArmatureComponent : MonoBehaviour
     {
-        [NonSerialized] Animation _animation;
-        [NonSerialized] Armature _armature;
+        Animation _animation;
+        Armature _armature;
         readonly Dictionary<string, ListenerDelegate<EventObject>> listeners = new Dictionary<string, ListenerDelegate<EventObject>>();
 
         public Animation animation => _animation ??= new Animation(Dispatch);

@@ -1,4 +1,5 @@
-// Stand-in for EnhancedScroller v2 (EnhancedUI): one cell per data index made from the delegate's prefabs, no virtualisation.
+// Stand-in for EnhancedScroller v2 (EnhancedUI): one cell per data index made from the delegate's prefabs, no virtualisation;
+// the scroll position is the ScrollRect's normalized position over the cells' total size.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,9 +20,11 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScroller : MonoBehaviour
     {
         public enum TweenType { immediate }
+        public enum ScrollDirectionEnum { Vertical, Horizontal }
 
-        public float snapWatchOffset;
-        public float snapCellCenterOffset;
+        public ScrollDirectionEnum scrollDirection;
+        public float snapWatchOffset = 0.5f;
+        public float snapCellCenterOffset = 0.5f;
         public bool snapUseCellSpacing;
         public TweenType snapTweenType;
         public float snapTweenTime;
@@ -29,8 +32,9 @@ namespace EnhancedUI.EnhancedScroller
 
         IEnhancedScrollerDelegate _delegate;
         bool reloadPending;
-        int snappedIndex;
         readonly List<EnhancedScrollerCellView> cells = new List<EnhancedScrollerCellView>();
+        readonly List<float> sizes = new List<float>();
+        float totalSize;
 
         /// <summary>Setting it reloads the cells on the next update.</summary>
         public IEnhancedScrollerDelegate Delegate
@@ -41,7 +45,30 @@ namespace EnhancedUI.EnhancedScroller
 
         public ScrollRect ScrollRect => GetComponent<ScrollRect>();
 
-        Transform Container => ScrollRect != null && ScrollRect.content != null ? ScrollRect.content : transform;
+        bool Horizontal => scrollDirection == ScrollDirectionEnum.Horizontal;
+
+        float ViewSize
+        {
+            get
+            {
+                var rect = (ScrollRect.viewport != null ? ScrollRect.viewport : (RectTransform)transform).rect;
+                return Horizontal ? rect.width : rect.height;
+            }
+        }
+
+        float Hidden => Math.Max(0, totalSize - ViewSize);
+
+        /// <summary>Distance scrolled from the first cell.</summary>
+        float ScrollPosition
+        {
+            get { return Hidden * (Horizontal ? ScrollRect.horizontalNormalizedPosition : 1 - ScrollRect.verticalNormalizedPosition); }
+            set
+            {
+                float f = Hidden > 0 ? Mathf.Clamp01(value / Hidden) : 0;
+                if (Horizontal) ScrollRect.horizontalNormalizedPosition = f;
+                else ScrollRect.verticalNormalizedPosition = 1 - f;
+            }
+        }
 
         void Update()
         {
@@ -58,22 +85,32 @@ namespace EnhancedUI.EnhancedScroller
                 Destroy(old.gameObject);
             }
             cells.Clear();
-            if (_delegate == null) return;
-            int count = _delegate.GetNumberOfCells(this);
-            for (int i = 0; i < count; i++)
+            sizes.Clear();
+            totalSize = 0;
+            if (_delegate != null)
             {
-                var cell = _delegate.GetCellView(this, i, i);
-                cell.dataIndex = cell.cellIndex = i;
-                cell.gameObject.name += i; // cells carry their index: "CatsRow3"
-                cells.Add(cell);
+                int count = _delegate.GetNumberOfCells(this);
+                for (int i = 0; i < count; i++)
+                {
+                    sizes.Add(_delegate.GetCellViewSize(this, i));
+                    totalSize += sizes[i];
+                    var cell = _delegate.GetCellView(this, i, i);
+                    cell.dataIndex = cell.cellIndex = i;
+                    cell.gameObject.name += i; // cells carry their index: "CatsRow3"
+                    cells.Add(cell);
+                }
             }
-            snappedIndex = Math.Min(snappedIndex, Math.Max(count - 1, 0));
+            ScrollRect.horizontal = Horizontal;
+            ScrollRect.vertical = !Horizontal;
+            if (ScrollRect.content != null)
+                ScrollRect.content.SetSizeWithCurrentAnchors(Horizontal ? RectTransform.Axis.Horizontal : RectTransform.Axis.Vertical, totalSize);
+            ScrollPosition = scrollPositionFactor * Hidden;
         }
 
         /// <summary>Makes an active copy of the prefab under the scroller's content.</summary>
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
         {
-            var cell = Instantiate(cellPrefab, Container);
+            var cell = Instantiate(cellPrefab, ScrollRect.content != null ? ScrollRect.content : transform);
             cell.gameObject.name = cellPrefab.gameObject.name;
             cell.gameObject.SetActive(true);
             return cell;
@@ -90,18 +127,28 @@ namespace EnhancedUI.EnhancedScroller
             RefreshActiveCellViews();
         }
 
+        /// <summary>Scrolls so that the point cellOffset (0..1) of the cell lies at scrollerOffset (0..1) of the view.</summary>
         public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0, float cellOffset = 0, bool useSpacing = true,
             TweenType tweenType = TweenType.immediate, float tweenTime = 0, Action jumpComplete = null)
         {
-            snappedIndex = dataIndex;
+            if (dataIndex >= 0 && dataIndex < sizes.Count)
+            {
+                float start = 0;
+                for (int i = 0; i < dataIndex; i++) start += sizes[i];
+                ScrollPosition = start + cellOffset * sizes[dataIndex] - scrollerOffset * ViewSize;
+            }
             jumpComplete?.Invoke();
         }
 
-        /// <summary>Snaps to the cell last jumped to and reports it.</summary>
+        /// <summary>Snaps to the cell under the watch point (snapWatchOffset of the view) and reports it.</summary>
         public void Snap()
         {
-            var cell = cells.Find(c => c != null && c.dataIndex == snappedIndex);
-            scrollerSnapped?.Invoke(this, snappedIndex, snappedIndex, cell);
+            if (sizes.Count == 0) return;
+            float watch = ScrollPosition + snapWatchOffset * ViewSize, start = 0;
+            int index = 0;
+            while (index < sizes.Count - 1 && start + sizes[index] <= watch) start += sizes[index++];
+            JumpToDataIndex(index, snapWatchOffset, snapCellCenterOffset);
+            scrollerSnapped?.Invoke(this, index, index, cells[index]);
         }
     }
 }
