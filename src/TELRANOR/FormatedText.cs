@@ -40,7 +40,7 @@ namespace TELRANOR
         /// <summary>
         /// When refresImmediately is false, the new colour shows only on the next SetText call.
         /// </summary>
-        public void SetKeyContentColor(Color color, bool refresImmediately)
+        public void SetKeyContentColor(Color color, bool refresImmediately = false)
         {
             this.keyColor = color;
             if (refresImmediately)

@@ -39,7 +39,7 @@ namespace TELRANOR
         protected override void OnReleaseValue(Sprite value)
         {
             base.OnReleaseValue(value);
-            Destroy(value);
+            Sprite.Destroy(value);
         }
 
         static Sprite ForceLoadNewSpriteFromFile(string fileName)

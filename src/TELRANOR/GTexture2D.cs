@@ -34,7 +34,7 @@ namespace TELRANOR
         protected override void OnReleaseValue(Texture2D value)
         {
             base.OnReleaseValue(value);
-            Destroy(value);
+            Texture2D.Destroy(value);
         }
 
         public static implicit operator Texture2D(GTexture2D gTexture2D)
