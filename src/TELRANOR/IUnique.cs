@@ -1,0 +1,7 @@
+namespace TELRANOR
+{
+    public interface IUnique<T>
+    {
+        T Id { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TELRANOR
+{
+    public interface IWeighted
+    {
+        float Weight { get; }
+    }
+}
