@@ -1,0 +1,9 @@
+namespace TELRANOR
+{
+    public enum GObjectStoreType
+    {
+        None,
+        UnityResource,
+        FileName
+    }
+}

@@ -1,0 +1,9 @@
+namespace TELRANOR
+{
+    public interface IManagedUpdate
+    {
+        void ManagedUpdate();
+        void ManagedFixUpdate();
+        void ManagedLateUpdate();
+    }
+}

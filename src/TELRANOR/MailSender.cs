@@ -1,0 +1,9 @@
+namespace TELRANOR
+{
+    public enum MailSender
+    {
+        CatLady,
+        CatLadyAssistant,
+        FactGuy
+    }
+}

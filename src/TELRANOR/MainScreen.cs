@@ -1,0 +1,12 @@
+namespace TELRANOR
+{
+    public enum MainScreen
+    {
+        Collect,
+        Inventory,
+        Store,
+        Mail,
+        Achievements,
+        Setting
+    }
+}

@@ -1,0 +1,9 @@
+namespace TELRANOR
+{
+    public enum QuestCriteriaType
+    {
+        Increment,
+        Milestone,
+        MilestonePrecise
+    }
+}

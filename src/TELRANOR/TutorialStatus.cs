@@ -1,0 +1,10 @@
+namespace TELRANOR
+{
+    public enum TutorialStatus
+    {
+        NotStarted,
+        Started,
+        Completed,
+        Aborted
+    }
+}
