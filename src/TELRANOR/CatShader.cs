@@ -3,8 +3,8 @@ using UnityEngine;
 namespace TELRANOR
 {
     /// <summary>
-    /// The shader the cat materials are made from, and the two materials all cats share, made on
-    /// first use.
+    /// The shader the cat materials are made from and the two materials all cats share, loaded
+    /// from Resources on first use.
     /// </summary>
     public static class CatShader
     {
@@ -18,7 +18,7 @@ namespace TELRANOR
             {
                 if (shader == null)
                 {
-                    shader = UnityEngine.Shader.Find("TELRANOR/Cat");
+                    shader = Resources.Load<Shader>("CatShader");
                 }
                 return shader;
             }
@@ -30,7 +30,7 @@ namespace TELRANOR
             {
                 if (transparentMaterial == null)
                 {
-                    transparentMaterial = new Material(UnityEngine.Shader.Find("TELRANOR/CatTransparent"));
+                    transparentMaterial = Resources.Load<Material>("CatTransparentMaterial");
                 }
                 return transparentMaterial;
             }
@@ -42,7 +42,7 @@ namespace TELRANOR
             {
                 if (simpleColorMaterial == null)
                 {
-                    simpleColorMaterial = new Material(UnityEngine.Shader.Find("TELRANOR/CatSimpleColor"));
+                    simpleColorMaterial = Resources.Load<Material>("CatSimpleColorMaterial");
                 }
                 return simpleColorMaterial;
             }
