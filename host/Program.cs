@@ -1,0 +1,134 @@
+// The start: plays the engine player's part. Registers the scenes, loads Loading (or Demo with --demo), runs frames
+// until the loading scene is gone, then reads typed commands from standard input, one frame after each.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Host.Scenes;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        const float Dt = 1 / 30f;
+
+        public static int Main(string[] args)
+        {
+            StandIn.RegisterScene("Loading", LoadingScene.Build);
+            StandIn.RegisterScene("Main", MainScene.Build);
+            StandIn.RegisterScene("Demo", DemoScene.Build);
+            bool demo = args.Contains("--demo");
+            StandIn.LoadScene(demo ? "Demo" : "Loading");
+            StandIn.Frame(Dt);
+            for (int i = 0; !demo && !LoadingScene.Unloaded && i < 60 * 30; i++) StandIn.Frame(Dt);
+            string line;
+            while ((line = Console.In.ReadLine()) != null && Run(line.Trim())) StandIn.Frame(Dt);
+            StandIn.Focus(false);
+            StandIn.Quit();
+            return 0;
+        }
+
+        /// <summary>Runs one typed command; false for quit.</summary>
+        static bool Run(string line)
+        {
+            var w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) return true;
+            var arg = w.Length > 2 ? w[2] : "";
+            try
+            {
+                switch (w[0])
+                {
+                    case "quit": return false;
+                    case "screen": Screen(); break;
+                    case "wait": for (int n = (int)Math.Round(Number(w[1]) / Dt); n > 0; n--) StandIn.Frame(Dt); break;
+                    case "click": Click(Find(w[1])); break;
+                    case "type":
+                        foreach (var f in Find(w[1]).GetComponents<InputField>()) { f.text = arg; f.onEndEdit.Invoke(arg); }
+                        break;
+                    case "slide": foreach (var s in Find(w[1]).GetComponents<Slider>()) s.value = Number(arg); break;
+                    case "swipe": Swipe(Find(w[1]), Number(arg)); break;
+                    default: Console.WriteLine("unknown command: " + w[0]); break;
+                }
+            }
+            catch (KeyNotFoundException e) { Console.WriteLine(e.Message); }
+            catch (IndexOutOfRangeException) { Console.WriteLine("missing argument: " + line); }
+            catch (Exception e) { Debug.LogException(e); }
+            return true;
+        }
+
+        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        static PointerEventData Pointer() => new PointerEventData(null);
+
+        static void Click(GameObject go)
+        {
+            var e = Pointer();
+            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
+            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
+            foreach (var c in go.GetComponents<Component>())
+                if (c is Button b) { if (b.interactable) b.onClick.Invoke(); }
+                else if (c is Toggle t) { if (t.interactable) t.isOn = !t.isOn; }
+                else if (c is IPointerClickHandler h) h.OnPointerClick(e);
+        }
+
+        static void Swipe(GameObject go, float dx)
+        {
+            var e = Pointer();
+            e.pressPosition = e.position = Vector2.zero;
+            foreach (var h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(e);
+            e.delta = new Vector2(dx, 0);
+            e.position = e.delta;
+            foreach (var h in go.GetComponents<IDragHandler>()) h.OnDrag(e);
+            foreach (var h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(e);
+        }
+
+        /// <summary>Every live object with its path from its root, in tree order.</summary>
+        static IEnumerable<(GameObject Go, string Path)> All()
+        {
+            var stack = new Stack<(Transform, string)>(StandIn.Roots().Reverse().Select(r => (r.transform, r.name)));
+            while (stack.Count > 0)
+            {
+                var (t, path) = stack.Pop();
+                yield return (t.gameObject, path);
+                for (int i = t.childCount - 1; i >= 0; i--) stack.Push((t.GetChild(i), path + "/" + t.GetChild(i).name));
+            }
+        }
+
+        /// <summary>The first active object named NAME or whose path ends with NAME (Row/Name).</summary>
+        static GameObject Find(string name) =>
+            All().FirstOrDefault(o => o.Go.activeInHierarchy && (o.Path == name || o.Path.EndsWith("/" + name))).Go
+            ?? throw new KeyNotFoundException("no active object " + name);
+
+        static readonly Regex Tags = new Regex("</?(color|b|i|size|material)(=[^>]*)?>");
+
+        /// <summary>One line per active object that shows something: its path, then what it shows.</summary>
+        static void Screen()
+        {
+            foreach (var (go, path) in All().Where(o => o.Go.activeInHierarchy))
+            {
+                var shown = new List<string>();
+                foreach (var c in go.GetComponents<Component>())
+                {
+                    if (c is Behaviour b && !b.enabled) continue;
+                    switch (c)
+                    {
+                        case Text t: shown.Add(Tags.Replace(t.text ?? "", "")); break;
+                        case TMP_Text t: shown.Add(Tags.Replace(t.text ?? "", "")); break;
+                        case Toggle t: shown.Add(t.isOn ? "[on]" : "[off]"); break;
+                        case InputField f: shown.Add("[input: " + f.text + "]"); break;
+                        case Slider s: shown.Add("[slider: " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + "]"); break;
+                        case Image i when i.sprite != null: shown.Add("[image: " + i.sprite.name + "]"); break;
+                        case RawImage i when i.texture != null: shown.Add("[image: " + i.texture.name + "]"); break;
+                    }
+                }
+                if (shown.Count > 0) Console.WriteLine(path + ": " + string.Join(" ", shown).Replace("\n", " / "));
+            }
+            Console.WriteLine("--");
+        }
+    }
+}
