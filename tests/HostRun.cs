@@ -1,0 +1,54 @@
+// Runs the host as a child process, as a player does: its own save folder, typed commands in, output back.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+namespace Tests
+{
+    public record HostResult(int Code, string Out, string Err)
+    {
+        /// <summary>What the last `screen` shows on the object whose path ends with name (null if not shown).</summary>
+        public string Shown(string name)
+        {
+            var screens = Out.Split("--\n", StringSplitOptions.RemoveEmptyEntries);
+            var line = screens.LastOrDefault()?.Split('\n').FirstOrDefault(l => l.Split(": ")[0] is var p && (p == name || p.EndsWith("/" + name)));
+            return line?.Substring(line.IndexOf(": ") + 2);
+        }
+    }
+
+    public static class HostRun
+    {
+        public static readonly string Repo = Up(AppContext.BaseDirectory);
+
+        static string Up(string dir) => Directory.Exists(Path.Combine(dir, "Assets")) && Directory.Exists(Path.Combine(dir, "host"))
+            ? dir : Up(Path.GetDirectoryName(dir.TrimEnd('/')));
+
+        public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
+
+        public static HostResult Run(string save, params string[] commands)
+        {
+            var start = new ProcessStartInfo("dotnet", "Host.dll")
+            {
+                WorkingDirectory = AppContext.BaseDirectory,
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            };
+            start.Environment["GAME_DATA_DIR"] = save;
+            start.Environment["GAME_ASSETS_DIR"] = Path.Combine(Repo, "Assets");
+            start.Environment.Remove("GAME_WEB_BASE");
+            using var p = Process.Start(start);
+            var output = p.StandardOutput.ReadToEndAsync();
+            var errors = p.StandardError.ReadToEndAsync();
+            foreach (var c in commands) p.StandardInput.WriteLine(c);
+            p.StandardInput.Close();
+            if (!p.WaitForExit(120_000)) { p.Kill(true); throw new TimeoutException(errors.Result); }
+            return new HostResult(p.ExitCode, output.Result.Replace("\r", ""), errors.Result);
+        }
+
+        /// <summary>The file of the save folder that holds an asset's data, by the key its asset gives (Assets/Settings/NAME.json).</summary>
+        public static string SavedPath(string save, string asset) => Path.Combine(save, (string)Newtonsoft.Json.Linq.JObject.Parse(
+            File.ReadAllText(Path.Combine(Repo, "Assets", "Settings", asset + ".json")))["key"] + ".json");
+
+        public static string Saved(string save, string asset) => File.ReadAllText(SavedPath(save, asset));
+    }
+}

@@ -1,0 +1,72 @@
+// Jobs 1-3: start, save and resume, version.
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        static JObject Asset(string name) => JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", name + ".json")));
+
+        static readonly double StartCoins = (double)Asset("PlayerData")["defaultData"]["coins"];
+        static readonly double CollectCost = (double)Asset("GameSettingCommon")["collectCost"];
+
+        static double Coins(HostResult r) => double.Parse(Regex.Replace(r.Shown("Coins") ?? "", @"[^\d.]", ""));
+
+        static HostResult Run(string save, params string[] commands)
+        {
+            var r = HostRun.Run(save, commands);
+            Assert.True(r.Code == 0, r.Err);
+            return r;
+        }
+
+        [Fact]
+        public void StartShowsCoinsAndCollectAndDeliversTheWelcomeMail()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, "screen", "quit");
+            Assert.Equal("Collect", r.Shown("CollectButton"));
+            Assert.Equal(StartCoins, Coins(r));
+            Assert.Contains("CatLady_Welcome", HostRun.Saved(save, "PlayerData"));
+        }
+
+        [Fact]
+        public void QuitSavesAndTheNextStartResumesWithoutFirstLaunch()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, "click CollectButton", "screen", "quit");
+            Assert.Equal(StartCoins - CollectCost, Coins(first));
+            Assert.Contains(Directory.GetFiles(save), f => File.ReadAllText(f).Contains("MusicVolume"));
+            var low = HostRun.Saved(save, "LowPlayerData");
+            var player = JObject.Parse(HostRun.Saved(save, "PlayerData"));
+            ((JArray)player["mails"]).Clear();
+            File.WriteAllText(HostRun.SavedPath(save, "PlayerData"), player.ToString());
+
+            var second = Run(save, "screen", "quit");
+            Assert.Equal(Coins(first), Coins(second));
+            Assert.Equal(JObject.Parse(low)["installTime"], JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["installTime"]);
+            Assert.DoesNotContain("CatLady_Welcome", HostRun.Saved(save, "PlayerData"));
+        }
+
+        [Fact]
+        public void VersionIsStoredAndABetaToReleaseChangeRaisesNewVersionAndWipesTheData()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, "click CollectButton", "screen", "quit");
+            Assert.StartsWith("rl-1-1-2 - ", first.Shown("VersionInfo"));
+            Assert.Null(first.Shown("NewVersion"));
+            var second = Run(save, "screen", "quit");
+            Assert.Null(second.Shown("NewVersion"));
+            Assert.Equal(StartCoins - CollectCost, Coins(second));
+
+            var prefs = Directory.GetFiles(save).Single(f => File.ReadAllText(f).Contains("rl-1-1-2"));
+            File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("rl-1-1-2", "beta-1-1-1"));
+            var third = Run(save, "screen", "quit");
+            Assert.Equal("New version", third.Shown("NewVersion"));
+            Assert.Equal(StartCoins, Coins(third));
+        }
+    }
+}
