@@ -23,14 +23,12 @@ namespace Host
             return go;
         }
 
-        /// <summary>Adds a component as the editor does (required components first, then its Reset runs), with the serialized fields the
+        /// <summary>Adds a component as the editor does (its Reset runs), with the serialized fields the
         /// engine's deserialiser never leaves null (strings, lists, arrays, serializable classes) filled.</summary>
         public static T Add<T>(this GameObject go) where T : Component
         {
             var c = go.GetComponent<T>();
             if (c != null) return c;
-            foreach (var r in typeof(T).GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var f in r.GetType().GetFields()) if (f.GetValue(r) is Type t) AddTo(go, t);
             c = go.AddComponent<T>();
             if (typeof(T).Assembly == typeof(Object).Assembly) return c;
             Fill(c, 0);

@@ -70,10 +70,7 @@ namespace Host
             var e = Pointer();
             foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
             foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
-            foreach (var c in go.GetComponents<Component>())
-                if (c is Button b) { if (b.interactable) b.onClick.Invoke(); }
-                else if (c is Toggle t) { if (t.interactable) t.isOn = !t.isOn; }
-                else if (c is IPointerClickHandler h) h.OnPointerClick(e);
+            foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
         }
 
         static void Swipe(GameObject go, float dx)
