@@ -92,6 +92,10 @@ namespace Host
 
         public static T Asset<T>(string path) where T : ScriptableObject => StandIn.LoadAsset<T>(path);
 
+        /// <summary>A text asset: Assets/PATH.txt.</summary>
+        public static TextAsset TextFile(string path) =>
+            new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(StandIn.AssetsPath, path + ".txt"))) { name = System.IO.Path.GetFileName(path) };
+
         /// <summary>An inspector-wired call: the event in the owner's field calls target.method (with a fixed argument).</summary>
         public static T On<T>(this T owner, string eventField, Object target, string method, object argument = null) where T : Component
         {

@@ -34,8 +34,7 @@ namespace Host.Scenes
             foreach (var f in new[] { "managedUpdater", "mainButtonsActivationDelegator", "realNotificationsManager", "achievementsManager",
                 "collector", "catNameGenerator", "genesDataManager", "playerInfo", "dynamicTextProcessor", "luckyFactor", "scriptedLuck", "coroutineHelper" })
                 entry.Child(f);
-            entry.catNameGenerator.Set("firstNameAsset", Resources.Load<TextAsset>("CatNames/FirstNames"))
-                .Set("lastNameAsset", Resources.Load<TextAsset>("CatNames/LastNames"));
+            entry.catNameGenerator.Set("firstNameAsset", TextFile("Names/FirstNames")).Set("lastNameAsset", TextFile("Names/LastNames"));
             Go("SaveController", entry.transform).Add<SaveController>();
 
             var music = Go("LifeTimeMusic");
