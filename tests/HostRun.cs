@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace Tests
 {
@@ -19,10 +20,10 @@ namespace Tests
 
     public static class HostRun
     {
-        public static readonly string Repo = Up(AppContext.BaseDirectory);
+        /// <summary>The repository this file was built from.</summary>
+        public static readonly string Repo = Path.GetDirectoryName(Path.GetDirectoryName(Here()));
 
-        static string Up(string dir) => Directory.Exists(Path.Combine(dir, "Assets")) && Directory.Exists(Path.Combine(dir, "host"))
-            ? dir : Up(Path.GetDirectoryName(dir.TrimEnd('/')));
+        static string Here([CallerFilePath] string path = "") => path;
 
         public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
 
