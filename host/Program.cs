@@ -33,35 +33,40 @@ namespace Host
             return 0;
         }
 
+        /// <summary>A mistyped command: reported, not fatal.</summary>
+        sealed class Mistyped : Exception { public Mistyped(string message) : base(message) { } }
+
         /// <summary>Runs one typed command; false for quit.</summary>
         static bool Run(string line)
         {
             var w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0) return true;
-            var arg = w.Length > 2 ? w[2] : "";
+            string At(int i) => i < w.Length ? w[i] : throw new Mistyped("missing argument: " + line);
             try
             {
-                switch (w[0])
+                switch (w.Length > 0 ? w[0] : "")
                 {
+                    case "": break;
                     case "quit": return false;
                     case "screen": Screen(); break;
-                    case "wait": for (int n = (int)Math.Round(Number(w[1]) / Dt); n > 0; n--) StandIn.Frame(Dt); break;
-                    case "click": Click(Find(w[1])); break;
+                    case "wait": for (int n = (int)Math.Round(Number(At(1)) / Dt); n > 0; n--) StandIn.Frame(Dt); break;
+                    case "click": Click(Find(At(1))); break;
                     case "type":
-                        foreach (var f in Find(w[1]).GetComponents<InputField>()) { f.text = arg; f.onEndEdit.Invoke(arg); }
+                        var field = Find(At(1)).GetComponent<InputField>() ?? throw new Mistyped(w[1] + " is no input field");
+                        field.text = w.Length > 2 ? w[2] : "";
+                        field.onEndEdit.Invoke(field.text);
                         break;
-                    case "slide": foreach (var s in Find(w[1]).GetComponents<Slider>()) s.value = Number(arg); break;
-                    case "swipe": Swipe(Find(w[1]), Number(arg)); break;
-                    default: Console.WriteLine("unknown command: " + w[0]); break;
+                    case "slide": (Find(At(1)).GetComponent<Slider>() ?? throw new Mistyped(w[1] + " is no slider")).value = Number(At(2)); break;
+                    case "swipe": Swipe(Find(At(1)), Number(At(2))); break;
+                    default: throw new Mistyped("unknown command: " + w[0]);
                 }
             }
-            catch (KeyNotFoundException e) { Console.WriteLine(e.Message); }
-            catch (IndexOutOfRangeException) { Console.WriteLine("missing argument: " + line); }
+            catch (Mistyped e) { Console.WriteLine(e.Message); }
             catch (Exception e) { Debug.LogException(e); }
             return true;
         }
 
-        static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+        static float Number(string s) =>
+            float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : throw new Mistyped("not a number: " + s);
 
         static PointerEventData Pointer() => new PointerEventData(null);
 
@@ -99,7 +104,7 @@ namespace Host
         /// <summary>The first active object named NAME or whose path ends with NAME (Row/Name).</summary>
         static GameObject Find(string name) =>
             All().FirstOrDefault(o => o.Go.activeInHierarchy && (o.Path == name || o.Path.EndsWith("/" + name))).Go
-            ?? throw new KeyNotFoundException("no active object " + name);
+            ?? throw new Mistyped("no active object " + name);
 
         static readonly Regex Tags = new Regex("</?(color|b|i|size|material)(=[^>]*)?>");
 

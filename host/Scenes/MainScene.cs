@@ -66,7 +66,7 @@ namespace Host.Scenes
         /// <summary>A picture maker's camera, outline systems, outline displayer and objects hidden while outlining.</summary>
         static CameraToFile Pictures(Component owner, params string[] outlines)
         {
-            foreach (var o in outlines) owner.Child(o);
+            foreach (var o in outlines) owner.Child<OutlineSystem>(o).Set("outlineTexture", Texture(o + "Texture", 256));
             owner.Child("outlineDisplayer");
             owner.Child("outlineIgnoredObjects");
             var go = Go("CameraToFile", owner.transform);
