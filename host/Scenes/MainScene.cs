@@ -59,8 +59,8 @@ namespace Host.Scenes
             sharer.Child("catDisplayer");
 
             canvas = Go("Canvas").transform;
-            entry.Child("mainScreensSwitcher", canvas).Add<AudioSource>();
-            entry.mainScreensSwitcher.Set("audioSource", entry.mainScreensSwitcher.GetComponent<AudioSource>());
+            var switcher = entry.Child<MainScreensSwitcher>("mainScreensSwitcher", canvas);
+            switcher.Set("audioSource", switcher.Add<AudioSource>());
         }
 
         /// <summary>A picture maker's camera, outline systems, outline displayer and objects hidden while outlining.</summary>
