@@ -20,6 +20,7 @@ namespace UnityEngine
         public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             format = textureFormat;
@@ -100,6 +101,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; internal set; }
         internal Sprite(Texture2D texture) { this.texture = texture; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite(texture) { name = texture.name };
     }
 
     public class AudioClip : Object { }
