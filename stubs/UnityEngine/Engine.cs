@@ -309,6 +309,7 @@ namespace UnityEngine
         internal static void Destroy(Object obj, bool immediate)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
+            if (obj.assetPath != null) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
             if (immediate) DestroyNow(obj);
             else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
