@@ -72,6 +72,10 @@ namespace UnityEngine
                 p.Readable = p.Writable = true;
                 return p;
             }
+            // A [Serializable] class is written by its fields even when it can be enumerated (the engine's rule).
+            protected override JsonContract CreateContract(Type t) =>
+                t.IsClass && !t.IsArray && t.Namespace?.StartsWith("System") != true && t.IsDefined(typeof(SerializableAttribute), false)
+                    ? CreateObjectContract(t) : base.CreateContract(t);
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var c = base.CreateObjectContract(objectType);
