@@ -16,9 +16,25 @@ namespace Host.Scenes
             Entry();
             Coins();
             Collect();
+            InventoryScreens();
+            RewardPanels();
+            MailScreens();
+            AchievementScreens();
+            TutorialOverlay();
+            StoreScreen();
+            SettingScreens();
             Popups();
             Startup();
         }
+
+        // Each screen is built in its own file (host/Scenes/Main.<Screen>.cs).
+        static partial void InventoryScreens();
+        static partial void RewardPanels();
+        static partial void MailScreens();
+        static partial void AchievementScreens();
+        static partial void TutorialOverlay();
+        static partial void StoreScreen();
+        static partial void SettingScreens();
 
         /// <summary>GameEntry first, so its Awake runs before the others'.</summary>
         static void Entry()
