@@ -21,7 +21,7 @@ namespace TELRANOR
 
         private void SetView()
         {
-            formatedText.SetText(string.Empty);
+            formatedText.SetText(FMod.Purchaser.Instance.GetProductDisplayPrice(IAPItems.GetItemId(item)));
         }
     }
 }
