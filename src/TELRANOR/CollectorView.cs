@@ -76,6 +76,8 @@ namespace TELRANOR
         [Space]
         [SerializeField]
         private UnityEvent onSetIntialView = new UnityEvent();
+        [SerializeField]
+        private UnityEvent onCollected = new UnityEvent();
 
         public void Awake()
         {
@@ -179,6 +181,7 @@ namespace TELRANOR
 
             isCollecting = false;
             GameEntry.Instance.achievementsManager.UpdateValue(QuestCriteria.CollectResultsCount, collector.LastCollectResultsCount);
+            onCollected.Invoke();
         }
 
         public void CollectAndShow()
