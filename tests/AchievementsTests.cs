@@ -1,0 +1,144 @@
+// Jobs 26-28: achievements, the platform's sign-in and screens, Facebook; then the rules they rest on.
+using System;
+using System.IO;
+using System.Linq;
+using FMod;
+using Host;
+using Newtonsoft.Json.Linq;
+using TELRANOR;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+namespace Tests
+{
+    public class AchievementsTests
+    {
+        static AchievementsTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", Path.Combine(HostRun.Repo, "Assets"));
+        }
+
+        static HostResult Run(string save, params string[] commands)
+        {
+            var r = HostRun.Run(save, commands);
+            Assert.True(r.Code == 0, r.Err);
+            return r;
+        }
+
+        /// <summary>Whether list cell i shows its unlocked or its locked mark.</summary>
+        static string Cell(HostResult r, int i) =>
+            r.Shown($"AchievementView{i}/UnlockedObject/UnlockedImage") != null ? "unlocked" : r.Shown($"AchievementView{i}/LockedObject/LockedImage") != null ? "locked" : null;
+
+        static double Saved(string save, string id) =>
+            (double)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["achievementWrappers"].Single(w => (string)w["id"] == id)["currentPercentCompleted"];
+
+        [Fact]
+        public void PlayMovesAchievementsAndACompletedOneIsUnlockedReportedAndKept()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, "click CollectButton", "wait 6", "click AchievementsButton", "screen", "quit");
+            Assert.Equal(("WELCOME", "unlocked", "COLLECTOR", "locked"), (first.Shown("AchievementView1/TextName"), Cell(first, 1), first.Shown("AchievementView2/TextName"), Cell(first, 2)));
+            Assert.Contains("ach_welcome 100", first.Out);
+            Assert.Contains("ach_collect_10 10", first.Out);
+            Assert.Equal(10, Saved(save, "ach_collect_10"));
+
+            var second = Run(save, "screen", "quit");
+            Assert.Equal(("unlocked", "locked"), (Cell(second, 1), Cell(second, 2)));
+            Assert.Equal(10, Saved(save, "ach_collect_10"));
+        }
+
+        [Fact]
+        public void SignedInAtStartTheButtonsOpenThePlatformsAchievementsAndLeaderboards()
+        {
+            var r = Run(HostRun.NewSave(), "click AchievementsButton", "click LeaderboardButton", "quit");
+            Assert.Contains("Achievements UI: ach_welcome 100", r.Out);
+            Assert.Contains("Leaderboard UI:", r.Out);
+            Assert.Contains("Analytics: event ShowLeaderboardUI", r.Err);
+        }
+
+        [Fact]
+        public void FacebookInitialisesAndAnInviteReportsItsResult()
+        {
+            var r = Run(HostRun.NewSave(), "click InviteButton", "screen", "quit");
+            Assert.Contains("Facebook inited", r.Err);
+            Assert.Contains("Facebook invite \"Invite friends\"", r.Out);
+            Assert.Equal("0 invitations sent!", r.Shown("InviteResult"));
+        }
+
+        static IAchievement Online(string id)
+        {
+            IAchievement[] all = null;
+            Social.LoadAchievements(a => all = a);
+            return all.SingleOrDefault(a => a.id == id);
+        }
+
+        [Fact]
+        public void ProgressFollowsTheCriteriaTypeAndThreeStepsOfAThirdComplete()
+        {
+            Social.localUser.Authenticate(null);
+            AchievementWrapper Wrapper(QuestCriteriaType type, params double[] values)
+            {
+                var w = new AchievementWrapper(new QuestDefinition { idAndroid = "rule_" + type, criteriaType = type, targetValue = 3 });
+                foreach (var v in values) w.UpdateValue(v);
+                return w;
+            }
+            var count = Wrapper(QuestCriteriaType.Increment, 1, 1);
+            Assert.Equal(66.67, count.CurrentPercentCompleted, 2);
+            Assert.Equal(66.67, Wrapper(QuestCriteriaType.Milestone, 2, 1).CurrentPercentCompleted, 2);
+            Assert.Equal(66.67, Wrapper(QuestCriteriaType.MilestonePrecise, 4, 5).CurrentPercentCompleted, 2);
+            bool completed = false;
+            count.OnCompleted += () => completed = true;
+            count.UpdateValue(1);
+            Assert.True(count.Completed && completed);
+            Assert.Equal(100, Online("rule_Increment").percentCompleted);
+        }
+
+        [Fact]
+        public void AfterSignInTheProgressLoadedFromThePlatformIsApplied()
+        {
+            Social.ReportProgress("ach_keep_25", 100, null);
+            Social.ReportProgress("ach_collect_10", 50, null);
+            var game = new GameObject("GameEntry");
+            game.SetActive(false);
+            var entry = game.AddComponent<GameEntry>();
+            entry.lowPlayerDataObject = StandIn.LoadAsset<LowPlayerDataObject>("Settings/LowPlayerData");
+            entry.lowPlayerDataObject.Editor_CopyDefaultDataToCurrentData();
+            entry.questDefinitionsSetting = StandIn.LoadAsset<QuestDefinitionsSetting>("Settings/QuestDefinitionsSetting");
+            var manager = entry.achievementsManager = Build.Go("AchievementsManager", game.transform).Add<AchievementsManager>();
+            game.SetActive(true);
+            double Percent(string id) => entry.lowPlayerDataObject.Data.achievementWrappers.Single(w => w.Id == id).CurrentPercentCompleted;
+            Assert.Equal((0d, 0d), (Percent("ach_keep_25"), Percent("ach_collect_10")));
+
+            for (int i = 0; i < 45; i++) StandIn.Frame(1 / 30f);
+            Assert.Equal((100d, 50d), (Percent("ach_keep_25"), Percent("ach_collect_10")));
+            manager.UpdateValue(QuestCriteria.KeepCat, 1);
+            manager.UpdateValue(QuestCriteria.CollectCat, 1);
+            Assert.Equal((100d, 100d, 60d), (Percent("ach_keep_25"), Percent("ach_keep_1"), Percent("ach_collect_10")));
+        }
+
+        [Fact]
+        public void FacebookReadsItsCacheLogsInOnDemandAndPostsScoresOnlyWithPublishPermission()
+        {
+            PlayerPrefs.SetString("FacebookServicePlayerName", "Cached Cat");
+            var service = new GameObject("FacebookService").Add<FacebookService>();
+            Assert.Equal(("Cached Cat", false), (service.PlayerName, service.IsLoggedIn));
+            bool done = false;
+            service.DoActionAfterLogin(() => done = true);
+            Assert.True(done && service.IsLoggedIn);
+            Assert.NotEqual("Cached Cat", service.PlayerName);
+            Assert.Equal((service.PlayerName, service.PlayerId), (PlayerPrefs.GetString("FacebookServicePlayerName"), PlayerPrefs.GetString("FacebookServicePlayerId")));
+            Assert.Contains(service.PlayerId + "/picture", PlayerPrefs.GetString("FacebookServicePlayerAvatarUrl"));
+
+            int reported = 0;
+            FacebookLeaderboardScoreReporter.ReportHighScore(5, () => reported++);
+            Assert.False(service.HasPublishPermission);
+            service.Set("publishPermissions", new System.Collections.Generic.List<string> { "publish_actions" }).LogInWithPublishPermissions(() => done = false);
+            Assert.False(done);
+            Assert.True(service.HasPublishPermission);
+            FacebookLeaderboardScoreReporter.ReportHighScore(7, () => reported++);
+            Assert.Equal(2, reported);
+        }
+    }
+}
