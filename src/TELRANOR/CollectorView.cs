@@ -267,6 +267,7 @@ namespace TELRANOR
         private IEnumerator CollectCoroutine()
         {
             isCollecting = true;
+            isCollectedAndShowed = false;
 
             SetCollectingView();
 
