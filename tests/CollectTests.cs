@@ -1,0 +1,131 @@
+// Jobs 4-8: collect, keep, sell, luck and legendary cats, auto collect.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class CollectTests
+    {
+        const string Box = "CollectResultBox/CatDisplayer/";
+        static readonly string[] Collect = { "click CollectButton", "wait 4", "screen" };
+        static JObject Asset(string name) => JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", name + ".json")));
+        static readonly JObject Setting = Asset("GameSettingCommon");
+        static readonly double Cost = (double)Setting["collectCost"], StartCoins = (double)Asset("PlayerData")["defaultData"]["coins"];
+
+        static double Number(string shown) => double.Parse(Regex.Replace(shown ?? "", @"[^\d.]", ""));
+
+        static HostResult Run(string save, params string[] commands)
+        {
+            var r = HostRun.Run(save, commands.Append("quit").ToArray());
+            Assert.True(r.Code == 0, r.Err);
+            return r;
+        }
+
+        /// <summary>A save folder after a first start, with its saved data changed by edit.</summary>
+        static string Save(string asset, Action<JObject> edit)
+        {
+            var save = HostRun.NewSave();
+            Run(save);
+            var data = JObject.Parse(HostRun.Saved(save, asset));
+            edit(data);
+            File.WriteAllText(HostRun.SavedPath(save, asset), data.ToString());
+            return save;
+        }
+
+        static JObject Saved(string save, string asset) => JObject.Parse(HostRun.Saved(save, asset));
+
+        /// <summary>What each `screen`, in order, shows on the object whose path ends with name.</summary>
+        static string[] Shown(HostResult r, string name) =>
+            r.Out.Split('\n').Where(l => l.Split(": ")[0].EndsWith("/" + name)).Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
+
+        [Fact]
+        public void CollectShowsANewCatEachTimeAndSpendsTheCollectCost()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, Collect);
+            Assert.Equal(StartCoins - Cost, Number(first.Shown("Coins")));
+            Assert.NotEmpty(first.Shown(Box + "Name"));
+            Assert.Matches("Common|Uncommon|Rare", first.Shown(Box + "Rarity/RarityNameText"));
+            Assert.True(Number(first.Shown("CollectResultBox/Cost")) > 0);
+
+            var second = Run(save, Collect.Concat(new[] { "click SellButton" }).Concat(Collect).ToArray());
+            Assert.NotNull(second.Shown(Box + "Name"));
+            Assert.Null(second.Shown("CollectButton"));
+        }
+
+        [Fact]
+        public void KeepAddsTheCatWithItsGeneAndImages()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, Collect.Concat(new[] { "click KeepButton", "screen" }).ToArray());
+            var cat = Assert.Single(Saved(save, "PlayerData")["catsData"]);
+            Assert.Equal(Shown(r, Box + "Name").Single(), (string)cat["name"]);
+            foreach (var file in new[] { "CatGene_{0}.json", "Cat_{0}_0.png", "Cat_{0}_1.png" })
+                Assert.True(File.Exists(Path.Combine(save, string.Format(file, cat["id"]))), file);
+            Assert.Equal(1, (int)Saved(save, "LowPlayerData")["keepsCount"]);
+            Assert.Equal("Collect", r.Shown("CollectButton"));
+        }
+
+        [Fact]
+        public void SellAddsTheCatsCost()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, Collect.Concat(new[] { "click SellButton", "screen" }).ToArray());
+            Assert.Equal(StartCoins - Cost + Number(Shown(r, "CollectResultBox/Cost").Single()), Number(r.Shown("Coins")));
+            Assert.Empty(Saved(save, "PlayerData")["catsData"]);
+            Assert.Equal(1, (int)Saved(save, "LowPlayerData")["sellsCount"]);
+        }
+
+        [Fact]
+        public void ScriptedLuckGivesItsRarityAndALegendaryCatIsRecordedOnce()
+        {
+            // The scene's luck event makes the second collect rare; four legendary draws out of three legendary cats repeat one.
+            var save = Save("LowPlayerData", d => d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
+                .Select(n => new JObject { ["catRarityMin"] = "F", ["catRarityMax"] = "F", ["collectsCount"] = n })));
+            var rarities = Shown(Run(save, Enumerable.Repeat(Collect.Append("click KeepButton"), 6).SelectMany(c => c).ToArray()), Box + "Rarity/RarityNameText");
+            Assert.Equal(6, rarities.Length);
+            Assert.Equal("Rare", rarities[1]);
+            Assert.All(rarities.Skip(2), r => Assert.Equal("Legendary", r));
+
+            var found = Saved(save, "LowPlayerData")["legendaryUniqueCatIds"].Select(t => (string)t).ToList();
+            var kept = Saved(save, "PlayerData")["catsData"].Where(c => (int)c["rarity"] == 5).Select(c => (string)c["legendaryUniqueId"]).ToList();
+            Assert.Equal(4, kept.Count);
+            Assert.Equal(kept.Distinct().OrderBy(x => x), found.OrderBy(x => x));
+        }
+
+        [Fact]
+        public void WithTooFewCoinsCollectShowsTheLackCoinsPopupAndSpendsNothing()
+        {
+            var save = Save("PlayerData", d => d["coins"] = Cost + 5);
+            var r = Run(save, "click CollectButton", "click CollectButton", "wait 4", "click KeepButton", "click CollectButton", "screen");
+            Assert.Equal(5, Number(r.Shown("Coins")));
+            Assert.Equal(Cost - 5, Number(r.Shown("LackCoinsPopup/FormatedText")));
+            Assert.Null(r.Shown("CollectingBox"));
+            Assert.Equal(1, (int)Saved(save, "LowPlayerData")["collectsCount"]);
+        }
+
+        [Fact]
+        public void AutoCollectKeepsCatsAtTheMinimumRaritySellsTheRestAndStopsWhenCoinsRunOut()
+        {
+            var save = Save("PlayerData", d => d["coins"] = 1030);
+            var r = Run(save, "click UnlockButton", "click AutoCollectSettingButton", "click NextRarityButton", "screen",
+                "click CloseButton", "click PlayButton", "wait 90", "screen");
+            Assert.Equal("Uncommon", Shown(r, "MinimumRarity/RarityNameText").Single());
+            Assert.Equal("Auto", r.Shown("PlayButton"));
+            Assert.NotNull(r.Shown("LackCoinsPopup/FormatedText"));
+            Assert.True(Number(r.Shown("Coins")) < (double)Setting["autoCollectCost"]);
+
+            var low = Saved(save, "LowPlayerData");
+            var counts = low["raritiesCount"].Select(t => (int)t).ToArray();
+            Assert.True((bool)low["autoCollectUnlocked"]);
+            Assert.Equal(counts[0], (int)low["sellsCount"]);
+            Assert.Equal(counts.Skip(1).Sum(), (int)low["keepsCount"]);
+            Assert.True((int)low["keepsCount"] >= 1);
+            Assert.All(Saved(save, "PlayerData")["catsData"], c => Assert.True((int)c["rarity"] >= 1));
+        }
+    }
+}
