@@ -1,4 +1,4 @@
-// The Loading scene: VersionManager (kept across scenes), BetaDetector, the loading screen with its progress bar and version label.
+// The Loading scene: FacebookInit (flushes the analytics held until Facebook is ready), VersionManager (kept across scenes), BetaDetector, the loading screen with its progress bar and version label.
 using TELRANOR;
 using UnityEngine;
 using static Host.Build;
@@ -14,6 +14,7 @@ namespace Host.Scenes
 
         public static void Build()
         {
+            Go("FacebookInit").Add<FMod.FacebookInit>();
             var version = Go("VersionManager").Add<VersionManager>();
             version.On("onNewVersion", Label("NewVersion", version.transform, "New version", false).gameObject, "SetActive", true);
 
