@@ -27,7 +27,10 @@ namespace Tests
 
         public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
 
-        public static HostResult Run(string save, params string[] commands)
+        public static HostResult Run(string save, params string[] commands) => Run(save, null, commands);
+
+        /// <summary>The same, with web requests sent to webBase (GAME_WEB_BASE) when it is given.</summary>
+        public static HostResult Run(string save, string webBase, string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", "Host.dll")
             {
@@ -36,7 +39,7 @@ namespace Tests
             };
             start.Environment["GAME_DATA_DIR"] = save;
             start.Environment["GAME_ASSETS_DIR"] = Path.Combine(Repo, "Assets");
-            start.Environment.Remove("GAME_WEB_BASE");
+            if (webBase == null) start.Environment.Remove("GAME_WEB_BASE"); else start.Environment["GAME_WEB_BASE"] = webBase;
             using var p = Process.Start(start);
             var output = p.StandardOutput.ReadToEndAsync();
             var errors = p.StandardError.ReadToEndAsync();
