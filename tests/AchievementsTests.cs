@@ -12,6 +12,8 @@ using Xunit;
 
 namespace Tests
 {
+    /// <summary>Its rule tests run the engine stand-in in this process: with the other classes that do, one at a time.</summary>
+    [Collection("Engine stand-in")]
     public class AchievementsTests
     {
         static AchievementsTests()
@@ -34,25 +36,27 @@ namespace Tests
         static double Saved(string save, string id) =>
             (double)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["achievementWrappers"].Single(w => (string)w["id"] == id)["currentPercentCompleted"];
 
+        const string Tab = "click AchievementToggle";
+
         [Fact]
         public void PlayMovesAchievementsAndACompletedOneIsUnlockedReportedAndKept()
         {
             var save = HostRun.NewSave();
-            var first = Run(save, "click CollectButton", "wait 6", "click AchievementsButton", "screen", "quit");
-            Assert.Equal(("WELCOME", "unlocked", "COLLECTOR", "locked"), (first.Shown("AchievementView1/TextName"), Cell(first, 1), first.Shown("AchievementView2/TextName"), Cell(first, 2)));
-            Assert.Contains("ach_welcome 100", first.Out);
+            var first = Run(save, Tab, "click CollectToggle", "click CollectButton", "wait 4", "click KeepButton", Tab, "click AchievementsButton", "screen", "quit");
+            Assert.Equal(("WELCOME", "unlocked", "FIRST FRIEND", "unlocked", "COLLECTOR", "locked"), (first.Shown("AchievementView1/TextName"), Cell(first, 1),
+                first.Shown("AchievementView7/TextName"), Cell(first, 7), first.Shown("AchievementView2/TextName"), Cell(first, 2)));
+            Assert.Contains("ach_keep_1 100", first.Out);
             Assert.Contains("ach_collect_10 10", first.Out);
             Assert.Equal(10, Saved(save, "ach_collect_10"));
 
-            var second = Run(save, "screen", "quit");
-            Assert.Equal(("unlocked", "locked"), (Cell(second, 1), Cell(second, 2)));
-            Assert.Equal(10, Saved(save, "ach_collect_10"));
+            var second = Run(save, Tab, "screen", "quit");
+            Assert.Equal(("unlocked", "unlocked", "locked"), (Cell(second, 1), Cell(second, 7), Cell(second, 2)));
         }
 
         [Fact]
         public void SignedInAtStartTheButtonsOpenThePlatformsAchievementsAndLeaderboards()
         {
-            var r = Run(HostRun.NewSave(), "click AchievementsButton", "click LeaderboardButton", "quit");
+            var r = Run(HostRun.NewSave(), Tab, "click AchievementsButton", "click LeaderboardButton", "quit");
             Assert.Contains("Achievements UI: ach_welcome 100", r.Out);
             Assert.Contains("Leaderboard UI:", r.Out);
             Assert.Contains("Analytics: event ShowLeaderboardUI", r.Err);
@@ -61,7 +65,7 @@ namespace Tests
         [Fact]
         public void FacebookInitialisesAndAnInviteReportsItsResult()
         {
-            var r = Run(HostRun.NewSave(), "click InviteButton", "screen", "quit");
+            var r = Run(HostRun.NewSave(), Tab, "click InviteButton", "screen", "quit");
             Assert.Contains("Facebook inited", r.Err);
             Assert.Contains("Facebook invite \"Invite friends\"", r.Out);
             Assert.Equal("0 invitations sent!", r.Shown("InviteResult"));

@@ -20,7 +20,7 @@ namespace Host.Scenes
                 .Set("readPermissions", new System.Collections.Generic.List<string> { "public_profile" })
                 .Set("publishPermissions", new System.Collections.Generic.List<string> { "publish_actions" });
 
-            var screen = Go("AchievementsScreen", canvas).transform;
+            var screen = Go("AchievementScreen", canvas).transform;
             var list = Go("AchievementsList", screen);
             list.Add<RectTransform>();
             list.Add<ScrollRect>().content = Go("Content", list.transform).Add<RectTransform>();
