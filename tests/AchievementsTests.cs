@@ -1,5 +1,6 @@
 // Jobs 26-28: achievements, the platform's sign-in and screens, Facebook; then the rules they rest on.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FMod;
@@ -138,7 +139,7 @@ namespace Tests
             int reported = 0;
             FacebookLeaderboardScoreReporter.ReportHighScore(5, () => reported++);
             Assert.False(service.HasPublishPermission);
-            service.Set("publishPermissions", new System.Collections.Generic.List<string> { "publish_actions" }).LogInWithPublishPermissions(() => done = false);
+            service.Set("publishPermissions", new List<string> { "publish_actions" }).LogInWithPublishPermissions(() => done = false);
             Assert.False(done);
             Assert.True(service.HasPublishPermission);
             FacebookLeaderboardScoreReporter.ReportHighScore(7, () => reported++);

@@ -1,5 +1,6 @@
 // The achievements screen (AchievementViewsManager over an EnhancedScroller, AchievementView cells), the platform sign-in and
 // its screens (achievements, leaderboard, scores), and Facebook (init, session, avatar, invite).
+using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
 using FMod;
 using TELRANOR;
@@ -17,8 +18,8 @@ namespace Host.Scenes
             Go("SocialScore").Add<SocialScore>().Set("mostRecentLeaderboardId", (MString)"lb_most_recent").Set("bestScoreLeaderboardId", (MString)"lb_best");
             Go("FacebookInit").Add<FacebookInit>();
             Go("FacebookService").Add<FacebookService>()
-                .Set("readPermissions", new System.Collections.Generic.List<string> { "public_profile" })
-                .Set("publishPermissions", new System.Collections.Generic.List<string> { "publish_actions" });
+                .Set("readPermissions", new List<string> { "public_profile" })
+                .Set("publishPermissions", new List<string> { "publish_actions" });
 
             var screen = Go("AchievementScreen", canvas).transform;
             var list = Go("AchievementsList", screen);
