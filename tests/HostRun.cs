@@ -27,10 +27,13 @@ namespace Tests
 
         public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
 
-        public static HostResult Run(string save, params string[] commands) => RunProgram("Host.dll", save, commands);
+        public static HostResult Run(string save, params string[] commands) => Run(save, null, commands);
+
+        /// <summary>The same, with web requests sent to webBase (GAME_WEB_BASE) when it is given.</summary>
+        public static HostResult Run(string save, string webBase, string[] commands) => RunProgram("Host.dll", save, webBase, commands);
 
         /// <summary>Runs a program of the test output folder: Host.dll, or Tests.dll (the host with the store paid).</summary>
-        public static HostResult RunProgram(string program, string save, params string[] commands)
+        public static HostResult RunProgram(string program, string save, string webBase, string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", program)
             {
@@ -39,7 +42,7 @@ namespace Tests
             };
             start.Environment["GAME_DATA_DIR"] = save;
             start.Environment["GAME_ASSETS_DIR"] = Path.Combine(Repo, "Assets");
-            start.Environment.Remove("GAME_WEB_BASE");
+            if (webBase == null) start.Environment.Remove("GAME_WEB_BASE"); else start.Environment["GAME_WEB_BASE"] = webBase;
             using var p = Process.Start(start);
             var output = p.StandardOutput.ReadToEndAsync();
             var errors = p.StandardError.ReadToEndAsync();

@@ -270,6 +270,7 @@ namespace TELRANOR
         private IEnumerator CollectCoroutine()
         {
             isCollecting = true;
+            isCollectedAndShowed = false;
 
             SetCollectingView();
 
