@@ -42,7 +42,7 @@ namespace Host.Scenes
             var restore = Button("RestoreButton", store, "Restore purchases");
             restore.OnClick(restore.Add<IAPInitiation>(), "RestoreIAP");
 
-            Go("PurchaseResultHandler", store).Add<PurchaseResultHandler>()
+            Go("PurchaseResultHandler").Add<PurchaseResultHandler>()
                 .Set("removedAdsDialogInfo", Dialog("Ads removed", "Thank you! No more ads."))
                 .Set("addedCatBitsDialogInfo", Dialog("Coins added", "{0} added to your coins."))
                 .Set("luckyItemDialogInfo", Dialog("Lucky item", "A {0} cat is on its way in your next collects."));
