@@ -121,7 +121,7 @@ namespace TELRANOR
             {
                 if (y.rarity == CatRarity.F)
                 {
-                    return (int)(y.createdTime - x.createdTime);
+                    return y.createdTime.CompareTo(x.createdTime);
                 }
 
                 return -1;
