@@ -1,0 +1,158 @@
+// Jobs 9-15: the inventory — list, sort, single view, rename, favourite, sell from the single view, cat pictures.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using TELRANOR;
+using Xunit;
+
+namespace Tests
+{
+    public class InventoryTests
+    {
+        const string Thumb = "CatsRow1/CatThumbnailView", Single = "CatSingleView/CatDisplayer/";
+
+        static readonly JObject Setting = JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "GameSettingCommon.json")));
+
+        /// <summary>Collects and keeps cats as a player does.</summary>
+        static IEnumerable<string> Keep(int cats) =>
+            Enumerable.Range(0, cats).SelectMany(_ => new[] { "click CollectButton", "wait 4", "click KeepButton", "wait 1" });
+
+        static HostResult Run(string save, IEnumerable<string> commands, params string[] more)
+        {
+            var r = HostRun.Run(save, commands.Concat(more).Append("screen").Append("quit").ToArray());
+            Assert.True(r.Code == 0 && !r.Err.Contains("Exception"), r.Err);
+            return r;
+        }
+
+        static JArray Cats(string save) => (JArray)JObject.Parse(HostRun.Saved(save, "PlayerData"))["catsData"];
+
+        static string RarityName(JToken cat) => (string)Setting["rarityName" + "ABCDEF"[(int)cat["rarity"]]];
+
+        static double Coins(HostResult r) => double.Parse(Regex.Replace(r.Shown("Coins"), @"[^\d.]", ""));
+
+        static string[] Ids(HostResult r, int count) => Enumerable.Range(0, count).Select(i => r.Shown(Thumb + i + "/CatDisplayer/Id")).ToArray();
+
+        [Fact]
+        public void ListShowsEveryKeptCatAndTheCountOrTheEmptyView()
+        {
+            var save = HostRun.NewSave();
+            var empty = Run(save, new string[0]);
+            Assert.Equal("No cats yet", empty.Shown("EmptyView"));
+            Assert.Equal("0", empty.Shown("CatsCount"));
+
+            var r = Run(save, Keep(3));
+            Assert.Equal("3", r.Shown("CatsCount"));
+            Assert.Null(r.Shown("EmptyView"));
+            var cats = Cats(save);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal((string)cats[i]["name"], r.Shown(Thumb + i + "/CatDisplayer/Name"));
+                Assert.Equal(RarityName(cats[i]), r.Shown(Thumb + i + "/CatDisplayer/Rarity"));
+                Assert.Equal($"#{(int)cats[i]["id"]:0000}", r.Shown(Thumb + i + "/CatDisplayer/Id"));
+            }
+        }
+
+        [Fact]
+        public void SortOrderToggleReversesTheListAndItsLabelAndIsKept()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, Keep(3));
+            Assert.Equal(new[] { "#0002", "#0001", "#0000" }, Ids(first, 3));
+            Assert.Equal("Newest first", first.Shown("SortOrder"));
+
+            var toggled = Run(save, new[] { "click CatSortOrderToggle" });
+            Assert.Equal(new[] { "#0000", "#0001", "#0002" }, Ids(toggled, 3));
+            Assert.Equal("Oldest first", toggled.Shown("SortOrder"));
+            Assert.Equal("^", toggled.Shown("CatSortOrderToggle/InverseSortObject"));
+
+            var again = Run(save, new string[0]);
+            Assert.Equal(Ids(toggled, 3), Ids(again, 3));
+            Assert.Equal("Oldest first", again.Shown("SortOrder"));
+        }
+
+        [Fact]
+        public void SingleViewSwipesToTheNextCatAndShowsItsMoreInfo()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, Keep(3), "click " + Thumb + "0", "swipe CatSingleViewSwiper -600", "click MoreInfoButton", "click CatSoundPlayer");
+            var cat = Cats(save)[1];
+            Assert.Equal("#0001", r.Shown(Single + "Id"));
+            Assert.Equal("ID #0001", r.Shown("IdText"));
+            Assert.Equal(string.Format("Born {0:G}", new DateTime((long)cat["createdTime"])), r.Shown("TimeOfBirthText"));
+            Assert.Equal("Rarity " + RarityName(cat), r.Shown("RarityText"));
+            Assert.Equal("Score " + cat["rarityScore"], r.Shown("RarityScoreText"));
+        }
+
+        [Fact]
+        public void RenamedCatIsShownEverywhereAfterARestartAndAnEmptyNameBringsItBack()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, Keep(1), "click " + Thumb + "0", "type CatNameInputField Tom");
+            Assert.Equal("Tom", r.Shown(Thumb + "0/CatDisplayer/Name"));
+
+            var again = Run(save, new[] { "click " + Thumb + "0", "type CatNameInputField" });
+            Assert.Equal("[input: Tom]", again.Shown(Single + "CatNameInputField"));
+            Assert.Equal("Tom", again.Shown(Thumb + "0/CatDisplayer/Name"));
+            Assert.Equal("Tom", (string)Cats(save)[0]["name"]);
+        }
+
+        [Fact]
+        public void FavouriteIsKeptAndRefusesTheSaleUntilItIsTakenOff()
+        {
+            var save = HostRun.NewSave();
+            var r = Run(save, Keep(1), "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton");
+            Assert.Equal((string)Setting["cannotSelFavoritedCatDialogInfo"]["content"], r.Shown("ModalDialogue/Content"));
+            Assert.Equal("Favourite", r.Shown(Thumb + "0/CatDisplayer/Favourite/IsOnObject"));
+            Assert.Equal("1", r.Shown("CatsCount"));
+            Assert.True((bool)Cats(save)[0]["isFavourited"]);
+
+            var cost = (double)Cats(save)[0]["cost"];
+            var off = Run(save, new[] { "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton" });
+            Assert.Equal("0", off.Shown("CatsCount"));
+            Assert.Equal(Coins(r) + cost, Coins(off));
+        }
+
+        [Fact]
+        public void SellingFromTheSingleViewPaysTheCostDeletesItsFilesAndShowsTheNextCat()
+        {
+            var save = HostRun.NewSave();
+            var kept = Run(save, Keep(2));
+            var cost = (double)Cats(save)[0]["cost"];
+
+            var r = Run(save, new[] { "click " + Thumb + "0", "click CatSingleView/SellButton" });
+            Assert.Equal(Coins(kept) + cost, Coins(r));
+            Assert.Equal("1", r.Shown("CatsCount"));
+            Assert.Equal("#0000", r.Shown(Single + "Id"));
+            Assert.Empty(Directory.GetFiles(save, "Cat_1_*").Concat(Directory.GetFiles(save, "CatGene_1.*")));
+        }
+
+        [Fact]
+        public void KeptCatsPicturesAreSavedLoadedBackAndSharedAsACard()
+        {
+            var save = HostRun.NewSave();
+            Run(save, Keep(1));
+            var png = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' };
+            foreach (var file in new[] { "Cat_0_0.png", "Cat_0_1.png" })
+                Assert.Equal(png, File.ReadAllBytes(Path.Combine(save, file)).Take(4));
+
+            var r = Run(save, new[] { "click " + Thumb + "0", "click ShareButton", "wait 3" });
+            Assert.StartsWith("[image:", r.Shown(Thumb + "0/CatDisplayer/Image"));
+            var card = Path.Combine(save, "CatumLab.png");
+            Assert.Contains($"Share {card} #CatumLab", r.Out);
+            Assert.Equal(png, File.ReadAllBytes(card).Take(4));
+        }
+
+        [Fact]
+        public void LegendaryCatsMadeMinutesApartSortNewestFirst()
+        {
+            var older = new CatData { rarity = CatRarity.F, createdTime = DateTime.Now.Ticks - TimeSpan.FromMinutes(5).Ticks };
+            var newer = new CatData { rarity = CatRarity.F, createdTime = DateTime.Now.Ticks };
+            var cats = new List<CatData> { older, newer };
+            cats.Sort(new CatListSorting.CatComparer(CatListSorting.SortMode.Rarity, 1));
+            Assert.Same(newer, cats[0]);
+        }
+    }
+}
