@@ -1,4 +1,5 @@
 // The coins and rewards panels: daily reward, free coins, rewarded videos, Facebook visit, hidden coins, coins change effect, statistics.
+using System.Collections.Generic;
 using FMod;
 using TELRANOR;
 using UnityEngine;
@@ -38,12 +39,12 @@ namespace Host.Scenes
 
             // A rewarded ad through the FMod parts: the button follows the ad's readiness, a finished ad adds coins.
             var ad = Button("RewardedAdButton", panel, "Video for 30");
-            var ads = ad.Add<UnityRewardedAdsButton>().On("setAvailableState", ad, "set_interactable", true).On("setUnavailableState", ad, "set_interactable", false);
+            ad.Add<UnityRewardedAdsButton>().On("setAvailableState", ad, "set_interactable", true).On("setUnavailableState", ad, "set_interactable", false);
             var launcher = ad.Add<UnityRewardedAdsLauncher>();
             ad.OnClick(launcher, "TryShowAds");
             var completed = new UnityEvent();
             completed.AddPersistentListener(ad.Add<CoinsAdder>(), "Add", 30);
-            ((System.Collections.Generic.List<UnityEvent>)launcher.Get("onCompleted").Get("events")).Add(completed);
+            ((List<UnityEvent>)launcher.Get("onCompleted").Get("events")).Add(completed);
 
             var fb = Go("VisitFb", panel).Add<VisitFbForCoinsController>();
             view = fb.Child("viewObject", null, false).transform;
@@ -64,10 +65,9 @@ namespace Host.Scenes
                 "timeSpentText:Play time: {0}", "maxCCC:Most cats at once: {0}" })
                 Format(stats, f.Split(':')[0], null, f.Substring(f.IndexOf(':') + 1));
             var rarities = Go("RaritiesCount", stats.transform).transform;
-            var names = entry.gameSettingCommon;
             for (var r = CatRarity.A; r <= CatRarity.F; r++)
-                ((System.Collections.Generic.List<FormatedText>)stats.Get("raritiesCount")).Add(Label(((int)r).ToString(), rarities, "").Formated(names.GetRarityName(r) + ": {0}"));
-            Button("CloseButton", stats.transform, "Close").OnClick(stats.gameObject, "SetActive", false);
+                ((List<FormatedText>)stats.Get("raritiesCount")).Add(Label(((int)r).ToString(), rarities, "").Formated(entry.gameSettingCommon.GetRarityName(r) + ": {0}"));
+            Button("CloseStatisticsButton", stats.transform, "Close").OnClick(stats.gameObject, "SetActive", false);
             Button("StatisticsButton", panel, "Statistics").OnClick(stats.gameObject, "SetActive", true);
         }
 

@@ -1,0 +1,128 @@
+// Jobs 16-22: daily reward, free coins, rewarded videos, Facebook visit, hidden coins, coins display, statistics.
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests
+{
+    public class RewardsTests
+    {
+        static readonly JObject Setting = JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "GameSettingCommon.json")));
+
+        static readonly double StartCoins = (double)JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "PlayerData.json")))["defaultData"]["coins"];
+
+        static double Number(string shown) => double.Parse(Regex.Match(shown ?? "", @"[\d,]+(?!.*\d)").Value.Replace(",", ""));
+
+        static double Coins(HostResult r) => Number(r.Shown("Coins"));
+
+        /// <summary>The output up to the n-th screen, so that Shown reads that screen.</summary>
+        static HostResult Upto(HostResult r, int n) => r with { Out = string.Join("--\n", r.Out.Split("--\n")[..n]) + "--\n" };
+
+        static HostResult Run(string save, params string[] commands)
+        {
+            var r = HostRun.Run(save, commands);
+            Assert.True(r.Code == 0, r.Err);
+            return r;
+        }
+
+        /// <summary>A save whose player has no coins left (a first run, then the saved coins spent).</summary>
+        static string Broke(string save = null)
+        {
+            save ??= HostRun.NewSave();
+            if (!File.Exists(HostRun.SavedPath(save, "PlayerData"))) Run(save, "quit");
+            Edit(save, "PlayerData", d => d["coins"] = 0);
+            return save;
+        }
+
+        static void Edit(string save, string asset, Action<JObject> change)
+        {
+            var d = JObject.Parse(HostRun.Saved(save, asset));
+            change(d);
+            File.WriteAllText(HostRun.SavedPath(save, asset), d.ToString());
+        }
+
+        /// <summary>A reward drawn from base * [1, lucky factor).</summary>
+        static void InRange(double value, double baseValue, string factor) =>
+            Assert.InRange(value, Math.Floor(baseValue), baseValue * (double)Setting[factor]);
+
+        [Fact]
+        public void DailyRewardPaysOnceADayAndTheNextDayTheNextOfTheList()
+        {
+            var save = Broke();
+            var first = Run(save, "screen", "click DailyClaimButton", "screen", "quit");
+            Assert.Matches(@"^Daily reward \([12]/2\)", Upto(first, 1).Shown("RewardPromptText"));
+            InRange(Coins(first), (int)Setting["dailyRewards"][0] / 2.0, "dailyRewardLuckyFactor");
+            Assert.Null(first.Shown("RewardPromptText"));
+
+            Assert.Null(Run(Broke(save), "screen", "quit").Shown("RewardPromptText"));
+
+            Edit(save, "LowPlayerData", d => d["lastTimeClaimDailyReward"] = (long)d["lastTimeClaimDailyReward"] - TimeSpan.TicksPerDay);
+            var nextDay = Run(Broke(save), "screen", "click DailyClaimButton", "quit");
+            InRange(Number(nextDay.Shown("RewardPromptText")), (int)Setting["dailyRewards"][1] / 2.0, "dailyRewardLuckyFactor");
+            Assert.Equal(1, (int)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["lastDailyRewardIndex"]);
+        }
+
+        [Fact]
+        public void FreeCoinsPayThenCountDownUntilTheWaitIsOver()
+        {
+            var save = Broke();
+            var first = Run(save, "screen", "click ClaimButton", "screen", "quit");
+            InRange(Coins(first), (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
+            Assert.Equal(Number(Upto(first, 1).Shown("InfoText")), Coins(first));
+
+            var waiting = Run(Broke(save), "click ClaimButton", "screen", "quit");
+            Assert.Matches(@"Free coins 1:59:\d\d$", waiting.Shown("InfoText"));
+            Assert.Equal(0, Coins(waiting));
+
+            Edit(save, "LowPlayerData", d => d["lastTimeClaimFreeCoins"] = (long)d["lastTimeClaimFreeCoins"] - (int)Setting["freeCoinsWaitTime"] * TimeSpan.TicksPerSecond);
+            var later = Run(save, "click ClaimButton", "screen", "quit");
+            InRange(Coins(later), (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
+        }
+
+        [Fact]
+        public void FinishedVideosPayUpToTheCountCapThenCountDown()
+        {
+            var r = Run(HostRun.NewSave(), "screen", "click WatchButton", "wait 0.5", "click WatchButton", "wait 0.5", "screen",
+                "click WatchButton", "wait 0.5", "click RewardedAdButton", "wait 0.5", "screen", "quit");
+            var reward = Number(Upto(r, 1).Shown("StatusText"));
+            Assert.Equal(2, (int)Setting["videoRewardCountCap"]);
+            Assert.Equal(StartCoins + 2 * reward, Coins(Upto(r, 2)));
+            Assert.Matches(@"^Next video in 01:\d\d$", r.Shown("StatusText"));
+            Assert.Equal(StartCoins + 2 * reward + 30, Coins(r));
+        }
+    
+        [Fact]
+        public void FacebookVisitPaysOnceAlsoAfterARestart()
+        {
+            var save = HostRun.NewSave();
+            var first = Run(save, "screen", "click VisitButton", "click VisitButton", "screen", "quit");
+            InRange(Coins(first) - StartCoins, (int)Setting["visitingFbRewardValue"], "visitingFbRewardLuckyFactor");
+            Assert.Equal(Number(Upto(first, 1).Shown("PromptText")), Coins(first) - StartCoins);
+            var second = Run(save, "click VisitButton", "screen", "quit");
+            Assert.Null(second.Shown("PromptText"));
+            Assert.Equal(Coins(first), Coins(second));
+        }
+
+        [Fact]
+        public void HiddenCoinsPayOncePerIdAlsoAfterARestart()
+        {
+            var save = HostRun.NewSave();
+            Assert.Equal(StartCoins + 100, Coins(Run(save, "click HiddenCoins", "click HiddenCoins", "screen", "quit")));
+            Assert.Equal(StartCoins + 100, Coins(Run(save, "click HiddenCoins", "screen", "quit")));
+        }
+
+        [Fact]
+        public void EveryCoinsChangeShowsItsEffectAndTheNewTotal()
+        {
+            var r = Run(HostRun.NewSave(), "click CollectButton", "screen", "wait 2", "screen", "click HiddenCoins", "screen", "quit");
+            var cost = (double)Setting["collectCost"];
+            Assert.Equal("-" + cost, Upto(r, 1).Shown("CoinsChangeEffect/Text"));
+            Assert.Equal(StartCoins - cost, Coins(Upto(r, 1)));
+            Assert.Null(Upto(r, 2).Shown("CoinsChangeEffect/Text"));
+            Assert.Equal("+100", r.Shown("CoinsChangeEffect/Text"));
+            Assert.Equal(StartCoins - cost + 100, Coins(r));
+        }
+    }
+}
