@@ -1,6 +1,7 @@
 // Jobs 16-22: daily reward, free coins, rewarded videos, Facebook visit, hidden coins, coins display, statistics.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -123,6 +124,19 @@ namespace Tests
             Assert.Null(Upto(r, 2).Shown("CoinsChangeEffect/Text"));
             Assert.Equal("+100", r.Shown("CoinsChangeEffect/Text"));
             Assert.Equal(StartCoins - cost + 100, Coins(r));
+        }
+    
+        [Fact]
+        public void StatisticsShowCollectsKeepsSellsRaritiesPlayTimeAndMostCats()
+        {
+            var r = Run(HostRun.NewSave(), "click CollectButton", "wait 4", "click KeepButton", "click CollectButton", "wait 4", "click SellButton",
+                "click StatisticsButton", "screen", "quit");
+            Assert.Equal("Collects: 2", r.Shown("CollectsCountText"));
+            Assert.Equal("Kept: 1", r.Shown("KeepsCountText"));
+            Assert.Equal("Sold: 1", r.Shown("SellsCountText"));
+            Assert.Equal(2, Enumerable.Range(0, 6).Sum(i => Number(r.Shown("RaritiesCount/" + i))));
+            Assert.InRange(Number(r.Shown("TimeSpentText")), 8, 59);
+            Assert.Equal("Most cats at once: 1", r.Shown("MaxCCC"));
         }
     }
 }
