@@ -8,6 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>Rules the jobs rest on, through the game's own classes: the save store's round trip, the weighted pick.</summary>
+    [Collection("Engine stand-in")]
     public class SaveRulesTests
     {
         static SaveRulesTests()

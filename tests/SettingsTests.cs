@@ -14,6 +14,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Engine stand-in")]
     public class SettingsTests
     {
         const string Feedback = "entry.1720821450", Email = "entry.222384669", Collects = "entry.1608153800", Cats = "entry.1738700927";
