@@ -20,9 +20,10 @@ namespace Tests
         static IEnumerable<string> Keep(int cats) =>
             Enumerable.Range(0, cats).SelectMany(_ => new[] { "click CollectButton", "wait 4", "click KeepButton", "wait 1" });
 
+        /// <summary>Runs the commands, then opens the inventory tab for the more commands and shows the screen.</summary>
         static HostResult Run(string save, IEnumerable<string> commands, params string[] more)
         {
-            var r = HostRun.Run(save, commands.Concat(more).Append("screen").Append("quit").ToArray());
+            var r = HostRun.Run(save, commands.Append("click InventoryToggle").Concat(more).Append("screen").Append("quit").ToArray());
             Assert.True(r.Code == 0 && !r.Err.Contains("Exception"), r.Err);
             return r;
         }
@@ -39,7 +40,7 @@ namespace Tests
         public void ListShowsEveryKeptCatAndTheCountOrTheEmptyView()
         {
             var save = HostRun.NewSave();
-            var empty = Run(save, new string[0]);
+            var empty = Run(save, Keep(0));
             Assert.Equal("No cats yet", empty.Shown("EmptyView"));
             Assert.Equal("0", empty.Shown("CatsCount"));
 
@@ -63,12 +64,12 @@ namespace Tests
             Assert.Equal(new[] { "#0002", "#0001", "#0000" }, Ids(first, 3));
             Assert.Equal("Newest first", first.Shown("SortOrder"));
 
-            var toggled = Run(save, new[] { "click CatSortOrderToggle" });
+            var toggled = Run(save, Keep(0), "click CatSortOrderToggle");
             Assert.Equal(new[] { "#0000", "#0001", "#0002" }, Ids(toggled, 3));
             Assert.Equal("Oldest first", toggled.Shown("SortOrder"));
             Assert.Equal("^", toggled.Shown("CatSortOrderToggle/InverseSortObject"));
 
-            var again = Run(save, new string[0]);
+            var again = Run(save, Keep(0));
             Assert.Equal(Ids(toggled, 3), Ids(again, 3));
             Assert.Equal("Oldest first", again.Shown("SortOrder"));
         }
@@ -93,7 +94,7 @@ namespace Tests
             var r = Run(save, Keep(1), "click " + Thumb + "0", "type CatNameInputField Tom");
             Assert.Equal("Tom", r.Shown(Thumb + "0/CatDisplayer/Name"));
 
-            var again = Run(save, new[] { "click " + Thumb + "0", "type CatNameInputField" });
+            var again = Run(save, Keep(0), "click " + Thumb + "0", "type CatNameInputField");
             Assert.Equal("[input: Tom]", again.Shown(Single + "CatNameInputField"));
             Assert.Equal("Tom", again.Shown(Thumb + "0/CatDisplayer/Name"));
             Assert.Equal("Tom", (string)Cats(save)[0]["name"]);
@@ -110,7 +111,7 @@ namespace Tests
             Assert.True((bool)Cats(save)[0]["isFavourited"]);
 
             var cost = (double)Cats(save)[0]["cost"];
-            var off = Run(save, new[] { "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton" });
+            var off = Run(save, Keep(0), "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton");
             Assert.Equal("0", off.Shown("CatsCount"));
             Assert.Equal(Coins(r) + cost, Coins(off));
         }
@@ -122,7 +123,7 @@ namespace Tests
             var kept = Run(save, Keep(2));
             var cost = (double)Cats(save)[0]["cost"];
 
-            var r = Run(save, new[] { "click " + Thumb + "0", "click CatSingleView/SellButton" });
+            var r = Run(save, Keep(0), "click " + Thumb + "0", "click CatSingleView/SellButton");
             Assert.Equal(Coins(kept) + cost, Coins(r));
             Assert.Equal("1", r.Shown("CatsCount"));
             Assert.Equal("#0000", r.Shown(Single + "Id"));
@@ -138,7 +139,7 @@ namespace Tests
             foreach (var file in new[] { "Cat_0_0.png", "Cat_0_1.png" })
                 Assert.Equal(png, File.ReadAllBytes(Path.Combine(save, file)).Take(4));
 
-            var r = Run(save, new[] { "click " + Thumb + "0", "click ShareButton", "wait 3" });
+            var r = Run(save, Keep(0), "click " + Thumb + "0", "click CatSingleView/ShareButton", "wait 3");
             Assert.StartsWith("[image:", r.Shown(Thumb + "0/CatDisplayer/Image"));
             var card = Path.Combine(save, "CatumLab.png");
             Assert.Contains($"Share {card} #CatumLab", r.Out);
