@@ -52,6 +52,7 @@ namespace Host
                     case "click": Click(Find(At(1))); break;
                     case "type":
                         var field = Find(At(1)).GetComponent<InputField>() ?? throw new Mistyped(w[1] + " is no input field");
+                        if (!field.IsInteractable()) throw new Mistyped(w[1] + " is not interactable");
                         field.text = w.Length > 2 ? w[2] : "";
                         field.onEndEdit.Invoke(field.text);
                         break;
