@@ -18,11 +18,11 @@ namespace Host.Scenes
             Collect();
             InventoryScreens();
             RewardPanels();
-            MailScreens();
             AchievementScreens();
             TutorialOverlay();
             StoreScreen();
             SettingScreens();
+            MailScreens();
             Popups();
             Startup();
         }
