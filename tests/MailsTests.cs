@@ -73,16 +73,16 @@ namespace Tests
         public void ABadgeCountShowsOnItsLeafAndParentIsSavedAndClearsWhenItsScreenShows()
         {
             var save = HostRun.NewSave();
-            var first = Run(save, "screen", "click MailToggle", "quit");
-            Assert.Null(first.Shown("Tabs/ViewObject"));
-            var id = (long)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["badgeNotifications"].Single()["id"];
-            Edit(save, d => d["badgeNotifications"] = JArray.FromObject(new[] { new { id, unreadCount = 3 } }));
+            var first = Run(save, "click MailToggle", "screen", "quit");
+            Assert.Null(first.Shown("ViewObject"));
+            Edit(save, d => d["badgeNotifications"].Last()["unreadCount"] = 3);
 
             var second = Run(save, "screen", "click MailToggle", "screen", "quit");
-            Assert.NotNull(Screen(second, 0).Shown("MailToggle/ViewObject"));
-            Assert.NotNull(Screen(second, 0).Shown("Tabs/ViewObject"));
+            Assert.NotNull(Screen(second, 0).Shown("MainTabs/MailToggle/ViewObject"));
+            Assert.NotNull(Screen(second, 0).Shown("MainTabs/ViewObject"));
+            Assert.Null(Screen(second, 0).Shown("CollectToggle/ViewObject"));
             Assert.Null(second.Shown("ViewObject"));
-            Assert.Equal(0, (int)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["badgeNotifications"].Single()["unreadCount"]);
+            Assert.Equal(0, (int)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["badgeNotifications"].Last()["unreadCount"]);
         }
     }
 }

@@ -1,5 +1,5 @@
-// The mail screen: the inbox list and a single mail, the mail tab with its unread dot, the mail deliveries,
-// and the badge tree on the main tabs (a count on a tab's leaf, cleared when its screen shows).
+// The mail screen: the inbox list and a single mail, the mail tab's unread dot, the mail deliveries, and the badge
+// tree on the main tabs (a count on a tab's leaf shows on it and on the tab bar, cleared when the tab's screen shows).
 using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
 using TELRANOR;
@@ -21,8 +21,11 @@ namespace Host.Scenes
             deliveries.Add<LegendaryCatsMailDeliver>();
 #pragma warning restore 612
 
-            var screen = Go("MailScreen", canvas, false);
-            screen.Add<BadgeNotificationExposureObject>();
+            // Built after the main tabs: the mail tab shows this screen, holds the unread dot and the badge tree's leaf.
+            var tab = entry.mainScreensSwitcher.mailToggle;
+            var screen = Go("MailScreen", canvas, tab.isOn);
+            tab.onValueChanged.AddPersistentListener(screen, "SetActive");
+            tab.Add<MailButtonNotificationController>().Child("notificationObject").Add<Image>().sprite = Resources.Load<Sprite>("NotificationDot");
             var single = MailSingle(screen.transform);
 
             var list = Go("MailsList", screen.transform).Add<RectTransform>().Add<MailsListView>();
@@ -38,19 +41,15 @@ namespace Host.Scenes
             cell.Add<Button>().OnClick(cell, "Open");
             list.Set("mailThumbnailViewCell", cell);
 
-            // The mail tab: the dot while mails are unread, and the badge tree's leaf whose screen is the mail screen.
-            var tabs = Go("Tabs", canvas).transform;
-            var group = tabs.gameObject.Add<ToggleGroup>();
-            var tab = Label("MailToggle", tabs, "Mail").Add<Toggle>();
-            tab.group = group;
-            tab.onValueChanged.AddPersistentListener(screen, "SetActive");
-            var switcher = entry.mainScreensSwitcher;
-            if (switcher.mailToggle == null) switcher.mailToggle = tab;
-            tab.Add<MailButtonNotificationController>().Child("notificationObject").Add<Image>().sprite = Resources.Load<Sprite>("NotificationDot");
-
-            var root = Badge(tabs.gameObject, 1L);
-            var leaf = Badge(tab.gameObject, 2L).Set("parent", root).Set("exposureObject", screen.GetComponent<BadgeNotificationExposureObject>());
-            ((List<BadgeNotification>)root.Get("children")).Add(leaf);
+            // The badge tree: its root on the tab bar, a leaf on each tab, cleared when the tab's screen shows.
+            var root = Badge(tab.transform.parent.gameObject, 1L);
+            foreach (var toggle in tab.group.GetComponentsInChildren<Toggle>())
+            {
+                var shown = CanvasChild(toggle.name.Replace("Toggle", "Screen"));
+                if (shown == null) continue;
+                var leaf = Badge(toggle.gameObject, 2L + toggle.transform.GetSiblingIndex()).Set("parent", root).Set("exposureObject", shown.Add<BadgeNotificationExposureObject>());
+                ((List<BadgeNotification>)root.Get("children")).Add(leaf);
+            }
         }
 
         /// <summary>A badge node with its id as the scene holds it, and its view: a dot shown while its count is above 0.</summary>
