@@ -36,8 +36,9 @@ namespace Host.Scenes
         static partial void StoreScreen();
         static partial void SettingScreens();
 
-        /// <summary>GameEntry first, so its Awake runs before the others'.</summary>
-        static void Entry()
+        /// <summary>GameEntry first, so its Awake runs before the others'. The Demo scene builds it too, without the
+        /// SaveController (it would write back the data the Demo clears) and with its music asleep (Main's is kept across scenes).</summary>
+        internal static void Entry(bool demo = false)
         {
             entry = Go("GameEntry").Add<GameEntry>();
             entry.playerDataObject = Asset<PlayerDataObject>("Settings/PlayerData");
@@ -51,9 +52,9 @@ namespace Host.Scenes
                 "collector", "catNameGenerator", "genesDataManager", "playerInfo", "dynamicTextProcessor", "luckyFactor", "scriptedLuck", "coroutineHelper" })
                 entry.Child(f);
             entry.catNameGenerator.Set("firstNameAsset", TextFile("Names/FirstNames")).Set("lastNameAsset", TextFile("Names/LastNames"));
-            Go("SaveController", entry.transform).Add<SaveController>();
+            if (!demo) Go("SaveController", entry.transform).Add<SaveController>();
 
-            var music = Go("LifeTimeMusic");
+            var music = Go("LifeTimeMusic", null, !demo);
             music.Add<AudioSource>();
             entry.lifeTimeMusic = music.Add<LifeTimeMusic>();
 
@@ -102,7 +103,7 @@ namespace Host.Scenes
             info.Add<VersionInfoDisplayer>().Set("formatedText", info.Formated("{0}"));
         }
 
-        static void Popups()
+        internal static void Popups()
         {
             var lack = entry.Child<LackCoinsPopup>("lackCoinsPopup", canvas, false);
             lack.On("onShowDelegate", lack.gameObject, "SetActive", true);
