@@ -27,9 +27,12 @@ namespace Tests
 
         public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
 
-        public static HostResult Run(string save, params string[] commands)
+        public static HostResult Run(string save, params string[] commands) => RunProgram("Host.dll", save, commands);
+
+        /// <summary>Runs a program of the test output folder: Host.dll, or Tests.dll (the host with the store paid).</summary>
+        public static HostResult RunProgram(string program, string save, params string[] commands)
         {
-            var start = new ProcessStartInfo("dotnet", "Host.dll")
+            var start = new ProcessStartInfo("dotnet", program)
             {
                 WorkingDirectory = AppContext.BaseDirectory,
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
