@@ -20,10 +20,10 @@ namespace Host.Scenes
             RewardPanels();
             MailScreens();
             AchievementScreens();
-            TutorialOverlay();
             StoreScreen();
             SettingScreens();
             Popups();
+            TutorialOverlay();
             Startup();
         }
 
@@ -122,12 +122,6 @@ namespace Host.Scenes
                 b.OnClick(modal, "OnClosed");
                 b.OnClick(modal.gameObject, "SetActive", false);
             }
-
-            var tutorial = entry.Child<Tutorial>("tutorial", canvas);
-            tutorial.Child("stagesRoot");
-            tutorial.Child("fogObject", null, false);
-            tutorial.Child("raycastBlockerObject", null, false);
-            tutorial.Child("tutorialNarrative", null, false);
         }
 
         /// <summary>Last, so that every Awake has run: on a first launch the welcome mail is delivered.</summary>
