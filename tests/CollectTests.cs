@@ -84,8 +84,9 @@ namespace Tests
         public void ScriptedLuckGivesItsRarityAndALegendaryCatIsRecordedOnce()
         {
             // The scene's luck event makes the second collect rare; four legendary draws out of three legendary cats repeat one.
-            var save = Save("LowPlayerData", d => d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
-                .Select(n => new JObject { ["catRarityMin"] = "F", ["catRarityMax"] = "F", ["collectsCount"] = n })));
+            // The tutorial is not begun yet (a start after the first would abort it), so each collect gives one result.
+            var save = Save("LowPlayerData", d => { d["tutorialStatus"] = "NotStarted"; d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
+                .Select(n => new JObject { ["catRarityMin"] = "F", ["catRarityMax"] = "F", ["collectsCount"] = n })); });
             var rarities = Shown(Run(save, Enumerable.Repeat(Collect.Append("click KeepButton"), 6).SelectMany(c => c).ToArray()), Box + "Rarity/RarityNameText");
             Assert.Equal(6, rarities.Length);
             Assert.Equal("Rare", rarities[1]);

@@ -1,0 +1,92 @@
+// The tutorial: Tutorial with its fog (a tap on it goes to the current narrative), raycast blocker and narrative overlay
+// (guide, text bubble, pointer, continue button), begun when the loading has finished; its stages in order, each with its
+// narrative and the objects it lifts over the fog: collect a cat, see it, keep it, open the inventory, open the cat.
+using System.Collections.Generic;
+using TELRANOR;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using static Host.Build;
+
+namespace Host.Scenes
+{
+    public static partial class MainScene
+    {
+        static partial void TutorialOverlay()
+        {
+            var tutorial = entry.Child<Tutorial>("tutorial", canvas);
+            var stages = tutorial.Child("stagesRoot").transform;
+            var fog = tutorial.Child("fogObject", null, false);
+            fog.Add<Image>().sprite = Resources.Load<Sprite>("TutorialFog");
+            fog.Add<Button>().OnClick(tutorial, "TappedOnFog");
+            tutorial.On("showFogDelegate", fog, "SetActive", true).On("hideFogDelegate", fog, "SetActive", false);
+            var blocker = tutorial.Child("raycastBlockerObject", null, false);
+            blocker.Add<Image>();
+            var narrative = tutorial.Child<TutorialNarrative>("tutorialNarrative");
+            var root = narrative.Child("rootObject", null, false).transform;
+            narrative.Child("guideObject", root);
+            narrative.Child("narrativeText", narrative.Child("bubbleObject", root).transform);
+            narrative.Child("pointerObject", root);
+            var next = narrative.Child("continueButton", root);
+            next.Add<Text>().text = "Continue";
+            next.Add<Button>().OnClick(tutorial, "NextStage");
+            tutorial.On("onFinish", tutorial, "HideFog").On("onFinish", narrative, "SetActive", false).On("onFinish", blocker, "SetActive", false);
+            LoadingScene.Controller.On("onFinshedTasks", tutorial, "BeginIfNotCompleted");
+
+            var view = CanvasChild("CollectScreen").GetComponent<CollectorView>();
+            var collect = (Button)view.Get("collectButton");
+            var collectLifted = Lift(collect.gameObject, collect.onClick);
+            var box = Lift((GameObject)view.Get("collectResultBox"), (UnityEventBase)view.Get("onCatFinishedExposure"));
+            var keepButton = Named(((GameObject)view.Get("sellKeepButtons")).transform, "KeepButton").GetComponent<Button>();
+            var keep = Lift(keepButton.gameObject, keepButton.onClick);
+            var shown = Go("SharedTutorialObjects", tutorial.transform).Add<SharedTutorialObjects>().Set("tutorialObjects", new List<TutorialObject> { box });
+            var tab = Lift(entry.mainScreensSwitcher.inventoryToggle.gameObject, entry.mainScreensSwitcher.inventoryToggle.onValueChanged);
+
+            Stage(stages, "Welcome", "Welcome, %-playerName%! Let's find your first cat.", next: true, blocker: true);
+            Stage(stages, "Collect", "Tap Collect to look for a cat.", collectLifted).Set("conditionObjects", new List<TutorialObject> { collectLifted });
+            Stage(stages, "Collecting", null, fog: false, blocker: true).Set("conditionObjects", new List<TutorialObject> { box });
+            Stage(stages, "Result", "Here is your cat! Its name, rarity and value are shown here. Tap anywhere to go on.").Set("dynamicHighlightObjects", shown);
+            Stage(stages, "Keep", "Tap Keep to take it home.", keep).Set("dynamicHighlightObjects", shown).Set("conditionObjects", new List<TutorialObject> { keep });
+            Stage(stages, "Inventory", "The cats you keep live in your inventory. Open it.", tab).Set("conditionObjects", new List<TutorialObject> { tab });
+            Stage(stages, "Cats", "Here are all your cats.", fog: false, blocker: true).Set("nextStageTimer", 2f);
+            var inventory = CanvasChild("InventoryScreen");
+            if (inventory == null) return;
+            Lift(((Component)inventory.GetComponentInChildren<CatThumbnailView>(true).Get("catDisplayer")).gameObject);
+            var first = inventory.Add<FirstCatInInventoryTutorialObject>();
+            Stage(stages, "FirstCat", "Tap your cat to see it up close.").Set("dynamicHighlightObjects", first).Set("dynamicConditionObjects", first);
+            Stage(stages, "SingleView", "Here you can name your cat, make it a favourite or share it. Have fun collecting!", next: true, fog: false, blocker: true);
+        }
+
+        /// <summary>A stage; with a text, its narrative: the continue button (next), else the pointer on the object to use, else a tap on the fog goes on.</summary>
+        static TutorialStage Stage(Transform root, string name, string text, TutorialObject pointAt = null, bool next = false, bool fog = true, bool blocker = false)
+        {
+            var stage = Go(name, root).Add<TutorialStage>().Set("showFog", fog).Set("showRaycastBlocker", blocker);
+            if (pointAt != null) stage.Set("highlightObjects", new List<TutorialObject> { pointAt });
+            if (text == null) return stage;
+            var narrative = stage.Child<TutorialNarrativeInstance>("narrativeInstance");
+            narrative.useNarrativeText = narrative.useDynamicText = true;
+            narrative.narrativeText = text;
+            narrative.bubbleSize = new Vector2(600, 200);
+            narrative.showContinueButton = next;
+            narrative.usePointer = pointAt != null;
+            narrative.followingTransform = pointAt?.transform;
+            if (pointAt == null && !next && fog) narrative.On("onTapOnFog", narrative, "NextStage");
+            return stage;
+        }
+
+        /// <summary>Makes an object liftable over the fog; with an event, that event advances the stage it is the condition of.</summary>
+        static TutorialObject Lift(GameObject go, UnityEventBase advance = null)
+        {
+            var lifted = go.Add<TutorialObject>();
+            advance?.AddPersistentListener(lifted, "NextStageConditionally");
+            return lifted;
+        }
+
+        static GameObject Named(Transform parent, string name)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+                if (parent.GetChild(i).name == name) return parent.GetChild(i).gameObject;
+            return null;
+        }
+    }
+}
