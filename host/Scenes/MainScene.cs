@@ -18,10 +18,10 @@ namespace Host.Scenes
             Collect();
             InventoryScreens();
             RewardPanels();
-            MailScreens();
             AchievementScreens();
             StoreScreen();
             SettingScreens();
+            MailScreens();
             Popups();
             TutorialOverlay();
             Startup();
