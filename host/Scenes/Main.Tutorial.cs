@@ -43,34 +43,34 @@ namespace Host.Scenes
             var tab = Lift(entry.mainScreensSwitcher.inventoryToggle.gameObject, entry.mainScreensSwitcher.inventoryToggle.onValueChanged);
 
             Stage(stages, "Welcome", "Welcome, %-playerName%! Let's find your first cat.", next: true, blocker: true);
-            Stage(stages, "Collect", "Tap Collect to look for a cat.", collectLifted).Set("conditionObjects", new List<TutorialObject> { collectLifted });
+            Stage(stages, "Collect", "Tap Collect to look for a cat.", collectLifted);
             Stage(stages, "Collecting", null, fog: false, blocker: true).Set("conditionObjects", new List<TutorialObject> { box });
             Stage(stages, "Result", "Here is your cat! Its name, rarity and value are shown here. Tap anywhere to go on.").Set("dynamicHighlightObjects", shown);
-            Stage(stages, "Keep", "Tap Keep to take it home.", keep).Set("dynamicHighlightObjects", shown).Set("conditionObjects", new List<TutorialObject> { keep });
-            Stage(stages, "Inventory", "The cats you keep live in your inventory. Open it.", tab).Set("conditionObjects", new List<TutorialObject> { tab });
+            Stage(stages, "Keep", "Tap Keep to take it home.", keep).Set("dynamicHighlightObjects", shown);
+            Stage(stages, "Inventory", "The cats you keep live in your inventory. Open it.", tab);
             Stage(stages, "Cats", "Here are all your cats.", fog: false, blocker: true).Set("nextStageTimer", 2f);
             var inventory = CanvasChild("InventoryScreen");
-            if (inventory == null) return;
             Lift(((Component)inventory.GetComponentInChildren<CatThumbnailView>(true).Get("catDisplayer")).gameObject);
             var first = inventory.Add<FirstCatInInventoryTutorialObject>();
             Stage(stages, "FirstCat", "Tap your cat to see it up close.").Set("dynamicHighlightObjects", first).Set("dynamicConditionObjects", first);
             Stage(stages, "SingleView", "Here you can name your cat, make it a favourite or share it. Have fun collecting!", next: true, fog: false, blocker: true);
         }
 
-        /// <summary>A stage; with a text, its narrative: the continue button (next), else the pointer on the object to use, else a tap on the fog goes on.</summary>
-        static TutorialStage Stage(Transform root, string name, string text, TutorialObject pointAt = null, bool next = false, bool fog = true, bool blocker = false)
+        /// <summary>A stage; the object it asks to use is lifted over the fog, pointed at and its condition. With a text, its narrative:
+        /// the continue button goes on (next), else using the object, else a tap on the fog.</summary>
+        static TutorialStage Stage(Transform root, string name, string text, TutorialObject use = null, bool next = false, bool fog = true, bool blocker = false)
         {
             var stage = Go(name, root).Add<TutorialStage>().Set("showFog", fog).Set("showRaycastBlocker", blocker);
-            if (pointAt != null) stage.Set("highlightObjects", new List<TutorialObject> { pointAt });
+            if (use != null) stage.Set("highlightObjects", new List<TutorialObject> { use }).Set("conditionObjects", new List<TutorialObject> { use });
             if (text == null) return stage;
             var narrative = stage.Child<TutorialNarrativeInstance>("narrativeInstance");
             narrative.useNarrativeText = narrative.useDynamicText = true;
             narrative.narrativeText = text;
             narrative.bubbleSize = new Vector2(600, 200);
             narrative.showContinueButton = next;
-            narrative.usePointer = pointAt != null;
-            narrative.followingTransform = pointAt?.transform;
-            if (pointAt == null && !next && fog) narrative.On("onTapOnFog", narrative, "NextStage");
+            narrative.usePointer = use != null;
+            narrative.followingTransform = use?.transform;
+            if (use == null && !next && fog) narrative.On("onTapOnFog", narrative, "NextStage");
             return stage;
         }
 
