@@ -31,7 +31,7 @@ namespace Host.Scenes
             next.Add<Text>().text = "Continue";
             next.Add<Button>().OnClick(tutorial, "NextStage");
             tutorial.On("onFinish", tutorial, "HideFog").On("onFinish", narrative, "SetActive", false).On("onFinish", blocker, "SetActive", false);
-            LoadingScene.Controller.On("onFinshedTasks", tutorial, "BeginIfNotCompleted");
+            LoadingScene.Controller?.On("onFinshedTasks", tutorial, "BeginIfNotCompleted"); // none when the Demo scene loads Main
 
             var view = CanvasChild("CollectScreen").GetComponent<CollectorView>();
             var collect = (Button)view.Get("collectButton");
