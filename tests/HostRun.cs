@@ -30,10 +30,12 @@ namespace Tests
         public static HostResult Run(string save, params string[] commands) => Run(save, null, commands);
 
         /// <summary>The same, with web requests sent to webBase (GAME_WEB_BASE) when it is given.</summary>
-        public static HostResult Run(string save, string webBase, string[] commands) => RunProgram("Host.dll", save, webBase, commands);
+        public static HostResult Run(string save, string webBase, string[] commands) => Start("Host.dll", save, webBase, commands);
 
-        /// <summary>Runs a program of the test output folder: Host.dll, or Tests.dll (the host with the store paid).</summary>
-        public static HostResult RunProgram(string program, string save, string webBase, string[] commands)
+        /// <summary>Runs a program of the test output folder: Host.dll (with arguments), or Tests.dll (the host with the store paid).</summary>
+        public static HostResult RunProgram(string program, string save, params string[] commands) => Start(program, save, null, commands);
+
+        static HostResult Start(string program, string save, string webBase, string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", program)
             {
