@@ -10,6 +10,7 @@ using TELRANOR;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
+using static Tests.HostRun;
 
 namespace Tests
 {
@@ -23,12 +24,6 @@ namespace Tests
             Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", Path.Combine(HostRun.Repo, "Assets"));
         }
 
-        static HostResult Run(string save, params string[] commands)
-        {
-            var r = HostRun.Run(save, commands);
-            Assert.True(r.Code == 0, r.Err);
-            return r;
-        }
 
         /// <summary>Whether list cell i shows its unlocked or its locked mark.</summary>
         static string Cell(HostResult r, int i) =>

@@ -10,7 +10,6 @@ namespace Tests
         static HostResult Run(string program, string save, params string[] commands)
         {
             var r = HostRun.RunProgram(program, save, commands);
-            Assert.True(r.Code == 0, r.Err);
             Assert.DoesNotContain("Exception", r.Err);
             return r;
         }

@@ -16,6 +16,9 @@ namespace Tests
             var line = screens.LastOrDefault()?.Split('\n').FirstOrDefault(l => l.Split(": ")[0] is var p && (p == name || p.EndsWith("/" + name)));
             return line?.Substring(line.IndexOf(": ") + 2);
         }
+
+        /// <summary>The coins the last `screen` shows.</summary>
+        public double Coins => double.Parse(System.Text.RegularExpressions.Regex.Replace(Shown("Coins") ?? "", @"[^\d.]", ""));
     }
 
     public static class HostRun
@@ -51,6 +54,7 @@ namespace Tests
             foreach (var c in commands) p.StandardInput.WriteLine(c);
             p.StandardInput.Close();
             if (!p.WaitForExit(120_000)) { p.Kill(true); throw new TimeoutException(errors.Result); }
+            Xunit.Assert.True(p.ExitCode == 0, errors.Result);
             return new HostResult(p.ExitCode, output.Result.Replace("\r", ""), errors.Result);
         }
 

@@ -4,17 +4,12 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Tests.HostRun;
 
 namespace Tests
 {
     public class MailsTests
     {
-        static HostResult Run(string save, params string[] commands)
-        {
-            var r = HostRun.Run(save, commands);
-            Assert.True(r.Code == 0, r.Err);
-            return r;
-        }
 
         /// <summary>Edits the saved LowPlayerData (as if time passed or the player played).</summary>
         static void Edit(string save, Action<JObject> edit)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Tests.HostRun;
 
 namespace Tests
 {
@@ -16,17 +17,10 @@ namespace Tests
 
         static double Number(string shown) => double.Parse(Regex.Match(shown ?? "", @"[\d,]+(?!.*\d)").Value.Replace(",", ""));
 
-        static double Coins(HostResult r) => Number(r.Shown("Coins"));
 
         /// <summary>The output up to the n-th screen, so that Shown reads that screen.</summary>
         static HostResult Upto(HostResult r, int n) => r with { Out = string.Join("--\n", r.Out.Split("--\n")[..n]) + "--\n" };
 
-        static HostResult Run(string save, params string[] commands)
-        {
-            var r = HostRun.Run(save, commands);
-            Assert.True(r.Code == 0, r.Err);
-            return r;
-        }
 
         /// <summary>A save whose player has no coins left (a first run, then the saved coins spent).</summary>
         static string Broke(string save = null)
@@ -54,7 +48,7 @@ namespace Tests
             var save = Broke();
             var first = Run(save, "screen", "click DailyClaimButton", "screen", "quit");
             Assert.Matches(@"^Daily reward \([12]/2\)", Upto(first, 1).Shown("RewardPromptText"));
-            InRange(Coins(first), (int)Setting["dailyRewards"][0] / 2.0, "dailyRewardLuckyFactor");
+            InRange(first.Coins, (int)Setting["dailyRewards"][0] / 2.0, "dailyRewardLuckyFactor");
             Assert.Null(first.Shown("RewardPromptText"));
 
             Assert.Null(Run(Broke(save), "screen", "quit").Shown("RewardPromptText"));
@@ -70,16 +64,16 @@ namespace Tests
         {
             var save = Broke();
             var first = Run(save, "screen", "click ClaimButton", "screen", "quit");
-            InRange(Coins(first), (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
-            Assert.Equal(Number(Upto(first, 1).Shown("InfoText")), Coins(first));
+            InRange(first.Coins, (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
+            Assert.Equal(Number(Upto(first, 1).Shown("InfoText")), first.Coins);
 
             var waiting = Run(Broke(save), "click ClaimButton", "screen", "quit");
             Assert.Matches(@"Free coins 1:59:\d\d$", waiting.Shown("InfoText"));
-            Assert.Equal(0, Coins(waiting));
+            Assert.Equal(0, waiting.Coins);
 
             Edit(save, "LowPlayerData", d => d["lastTimeClaimFreeCoins"] = (long)d["lastTimeClaimFreeCoins"] - (int)Setting["freeCoinsWaitTime"] * TimeSpan.TicksPerSecond);
             var later = Run(save, "click ClaimButton", "screen", "quit");
-            InRange(Coins(later), (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
+            InRange(later.Coins, (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
         }
 
         [Fact]
@@ -89,9 +83,9 @@ namespace Tests
                 "click WatchButton", "wait 0.5", "click RewardedAdButton", "wait 0.5", "screen", "quit");
             var reward = Number(Upto(r, 1).Shown("StatusText"));
             Assert.Equal(2, (int)Setting["videoRewardCountCap"]);
-            Assert.Equal(StartCoins + 2 * reward, Coins(Upto(r, 2)));
+            Assert.Equal(StartCoins + 2 * reward, Upto(r, 2).Coins);
             Assert.Matches(@"^Next video in 01:\d\d$", r.Shown("StatusText"));
-            Assert.Equal(StartCoins + 2 * reward + 30, Coins(r));
+            Assert.Equal(StartCoins + 2 * reward + 30, r.Coins);
         }
     
         [Fact]
@@ -99,19 +93,19 @@ namespace Tests
         {
             var save = HostRun.NewSave();
             var first = Run(save, "screen", "click VisitButton", "click VisitButton", "screen", "quit");
-            InRange(Coins(first) - StartCoins, (int)Setting["visitingFbRewardValue"], "visitingFbRewardLuckyFactor");
-            Assert.Equal(Number(Upto(first, 1).Shown("PromptText")), Coins(first) - StartCoins);
+            InRange(first.Coins - StartCoins, (int)Setting["visitingFbRewardValue"], "visitingFbRewardLuckyFactor");
+            Assert.Equal(Number(Upto(first, 1).Shown("PromptText")), first.Coins - StartCoins);
             var second = Run(save, "click VisitButton", "screen", "quit");
             Assert.Null(second.Shown("PromptText"));
-            Assert.Equal(Coins(first), Coins(second));
+            Assert.Equal(first.Coins, second.Coins);
         }
 
         [Fact]
         public void HiddenCoinsPayOncePerIdAlsoAfterARestart()
         {
             var save = HostRun.NewSave();
-            Assert.Equal(StartCoins + 100, Coins(Run(save, "click HiddenCoins", "click HiddenCoins", "screen", "quit")));
-            Assert.Equal(StartCoins + 100, Coins(Run(save, "click HiddenCoins", "screen", "quit")));
+            Assert.Equal(StartCoins + 100, Run(save, "click HiddenCoins", "click HiddenCoins", "screen", "quit").Coins);
+            Assert.Equal(StartCoins + 100, Run(save, "click HiddenCoins", "screen", "quit").Coins);
         }
 
         [Fact]
@@ -120,10 +114,10 @@ namespace Tests
             var r = Run(HostRun.NewSave(), "click CollectButton", "screen", "wait 2", "screen", "click HiddenCoins", "screen", "quit");
             var cost = (double)Setting["collectCost"];
             Assert.Equal("-" + cost, Upto(r, 1).Shown("CoinsChangeEffect/Text"));
-            Assert.Equal(StartCoins - cost, Coins(Upto(r, 1)));
+            Assert.Equal(StartCoins - cost, Upto(r, 1).Coins);
             Assert.Null(Upto(r, 2).Shown("CoinsChangeEffect/Text"));
             Assert.Equal("+100", r.Shown("CoinsChangeEffect/Text"));
-            Assert.Equal(StartCoins - cost + 100, Coins(r));
+            Assert.Equal(StartCoins - cost + 100, r.Coins);
         }
     
         [Fact]

@@ -21,9 +21,7 @@ namespace Tests
 
         static HostResult Run(string save, string webBase, params string[] commands)
         {
-            var r = HostRun.Run(save, webBase, commands);
-            Assert.True(r.Code == 0, r.Err);
-            return r;
+            return HostRun.Run(save, webBase, commands);
         }
 
         /// <summary>The screens printed by each `screen` command, in order.</summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Tests.HostRun;
 
 namespace Tests
 {
@@ -14,14 +15,7 @@ namespace Tests
         static readonly double StartCoins = (double)Asset("PlayerData")["defaultData"]["coins"];
         static readonly double CollectCost = (double)Asset("GameSettingCommon")["collectCost"];
 
-        static double Coins(HostResult r) => double.Parse(Regex.Replace(r.Shown("Coins") ?? "", @"[^\d.]", ""));
 
-        static HostResult Run(string save, params string[] commands)
-        {
-            var r = HostRun.Run(save, commands);
-            Assert.True(r.Code == 0, r.Err);
-            return r;
-        }
 
         [Fact]
         public void StartShowsCoinsAndCollectAndDeliversTheWelcomeMail()
@@ -29,7 +23,7 @@ namespace Tests
             var save = HostRun.NewSave();
             var r = Run(save, "screen", "quit");
             Assert.Equal("Collect", r.Shown("CollectButton"));
-            Assert.Equal(StartCoins, Coins(r));
+            Assert.Equal(StartCoins, r.Coins);
             Assert.Contains("CatLady_Welcome", HostRun.Saved(save, "PlayerData"));
         }
 
@@ -38,7 +32,7 @@ namespace Tests
         {
             var save = HostRun.NewSave();
             var first = Run(save, "click CollectButton", "screen", "quit");
-            Assert.Equal(StartCoins - CollectCost, Coins(first));
+            Assert.Equal(StartCoins - CollectCost, first.Coins);
             Assert.Contains(Directory.GetFiles(save), f => File.ReadAllText(f).Contains("MusicVolume"));
             var low = HostRun.Saved(save, "LowPlayerData");
             var player = JObject.Parse(HostRun.Saved(save, "PlayerData"));
@@ -46,7 +40,7 @@ namespace Tests
             File.WriteAllText(HostRun.SavedPath(save, "PlayerData"), player.ToString());
 
             var second = Run(save, "screen", "quit");
-            Assert.Equal(Coins(first), Coins(second));
+            Assert.Equal(first.Coins, second.Coins);
             Assert.Equal(JObject.Parse(low)["installTime"], JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["installTime"]);
             Assert.DoesNotContain("CatLady_Welcome", HostRun.Saved(save, "PlayerData"));
         }
@@ -60,13 +54,13 @@ namespace Tests
             Assert.Null(first.Shown("NewVersion"));
             var second = Run(save, "screen", "quit");
             Assert.Null(second.Shown("NewVersion"));
-            Assert.Equal(StartCoins - CollectCost, Coins(second));
+            Assert.Equal(StartCoins - CollectCost, second.Coins);
 
             var prefs = Directory.GetFiles(save).Single(f => File.ReadAllText(f).Contains("rl-1-1-2"));
             File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("rl-1-1-2", "beta-1-1-1"));
             var third = Run(save, "screen", "quit");
             Assert.Equal("New version", third.Shown("NewVersion"));
-            Assert.Equal(StartCoins, Coins(third));
+            Assert.Equal(StartCoins, third.Coins);
         }
     }
 }

@@ -14,9 +14,7 @@ namespace Tests
 
         static HostResult Run(string save, params string[] commands)
         {
-            var r = HostRun.Run(save, commands.Append("quit").ToArray());
-            Assert.True(r.Code == 0, r.Err);
-            return r;
+            return HostRun.Run(save, commands.Append("quit").ToArray());
         }
 
         /// <summary>Each printed screen alone.</summary>
