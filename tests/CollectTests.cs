@@ -12,9 +12,8 @@ namespace Tests
     {
         const string Box = "CollectResultBox/CatDisplayer/";
         static readonly string[] Collect = { "click CollectButton", "wait 4", "screen" };
-        static JObject Asset(string name) => JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", name + ".json")));
-        static readonly JObject Setting = Asset("GameSettingCommon");
-        static readonly double Cost = (double)Setting["collectCost"], StartCoins = (double)Asset("PlayerData")["defaultData"]["coins"];
+        static readonly JObject Setting = HostRun.Asset("GameSettingCommon");
+        static readonly double Cost = (double)Setting["collectCost"], StartCoins = (double)HostRun.Asset("PlayerData")["defaultData"]["coins"];
 
         static double Number(string shown) => double.Parse(Regex.Replace(shown ?? "", @"[^\d.]", ""));
 

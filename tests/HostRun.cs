@@ -58,9 +58,12 @@ namespace Tests
             return new HostResult(p.ExitCode, output.Result.Replace("\r", ""), errors.Result);
         }
 
-        /// <summary>The file of the save folder that holds an asset's data, by the key its asset gives (Assets/Settings/NAME.json).</summary>
-        public static string SavedPath(string save, string asset) => Path.Combine(save, (string)Newtonsoft.Json.Linq.JObject.Parse(
-            File.ReadAllText(Path.Combine(Repo, "Assets", "Settings", asset + ".json")))["key"] + ".json");
+        /// <summary>A settings asset as shipped (Assets/Settings/NAME.json).</summary>
+        public static Newtonsoft.Json.Linq.JObject Asset(string name) =>
+            Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(Repo, "Assets", "Settings", name + ".json")));
+
+        /// <summary>The file of the save folder that holds an asset's data, by the key its asset gives.</summary>
+        public static string SavedPath(string save, string asset) => Path.Combine(save, (string)Asset(asset)["key"] + ".json");
 
         public static string Saved(string save, string asset) => File.ReadAllText(SavedPath(save, asset));
     }

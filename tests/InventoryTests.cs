@@ -14,7 +14,7 @@ namespace Tests
     {
         const string Thumb = "CatsRow1/CatThumbnailView", Single = "CatSingleView/CatDisplayer/";
 
-        static readonly JObject Setting = JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "GameSettingCommon.json")));
+        static readonly JObject Setting = HostRun.Asset("GameSettingCommon");
 
         /// <summary>Collects and keeps cats as a player does.</summary>
         static IEnumerable<string> Keep(int cats) =>

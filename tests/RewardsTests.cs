@@ -11,9 +11,9 @@ namespace Tests
 {
     public class RewardsTests
     {
-        static readonly JObject Setting = JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "GameSettingCommon.json")));
+        static readonly JObject Setting = HostRun.Asset("GameSettingCommon");
 
-        static readonly double StartCoins = (double)JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", "PlayerData.json")))["defaultData"]["coins"];
+        static readonly double StartCoins = (double)HostRun.Asset("PlayerData")["defaultData"]["coins"];
 
         static double Number(string shown) => double.Parse(Regex.Match(shown ?? "", @"[\d,]+(?!.*\d)").Value.Replace(",", ""));
 

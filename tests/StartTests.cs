@@ -10,7 +10,6 @@ namespace Tests
 {
     public class StartTests
     {
-        static JObject Asset(string name) => JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Settings", name + ".json")));
 
         static readonly double StartCoins = (double)Asset("PlayerData")["defaultData"]["coins"];
         static readonly double CollectCost = (double)Asset("GameSettingCommon")["collectCost"];
