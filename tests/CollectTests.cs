@@ -27,9 +27,7 @@ namespace Tests
         {
             var save = HostRun.NewSave();
             Run(save);
-            var data = JObject.Parse(HostRun.Saved(save, asset));
-            edit(data);
-            File.WriteAllText(HostRun.SavedPath(save, asset), data.ToString());
+            HostRun.Edit(save, asset, edit);
             return save;
         }
 

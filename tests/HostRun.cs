@@ -66,5 +66,13 @@ namespace Tests
         public static string SavedPath(string save, string asset) => Path.Combine(save, (string)Asset(asset)["key"] + ".json");
 
         public static string Saved(string save, string asset) => File.ReadAllText(SavedPath(save, asset));
+
+        /// <summary>Changes an asset's saved data between runs (as the player's clock or play would).</summary>
+        public static void Edit(string save, string asset, Action<Newtonsoft.Json.Linq.JObject> edit)
+        {
+            var data = Newtonsoft.Json.Linq.JObject.Parse(Saved(save, asset));
+            edit(data);
+            File.WriteAllText(SavedPath(save, asset), data.ToString());
+        }
     }
 }

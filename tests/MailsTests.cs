@@ -12,12 +12,7 @@ namespace Tests
     {
 
         /// <summary>Edits the saved LowPlayerData (as if time passed or the player played).</summary>
-        static void Edit(string save, Action<JObject> edit)
-        {
-            var data = JObject.Parse(HostRun.Saved(save, "LowPlayerData"));
-            edit(data);
-            File.WriteAllText(HostRun.SavedPath(save, "LowPlayerData"), data.ToString());
-        }
+        static void Edit(string save, Action<JObject> edit) => HostRun.Edit(save, "LowPlayerData", edit);
 
         /// <summary>The tutorial done, the install a number of days back, collects made.</summary>
         static void Played(JObject d, int daysAgo, int collects)

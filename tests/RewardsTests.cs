@@ -31,13 +31,6 @@ namespace Tests
             return save;
         }
 
-        static void Edit(string save, string asset, Action<JObject> change)
-        {
-            var d = JObject.Parse(HostRun.Saved(save, asset));
-            change(d);
-            File.WriteAllText(HostRun.SavedPath(save, asset), d.ToString());
-        }
-
         /// <summary>A reward drawn from base * [1, lucky factor).</summary>
         static void InRange(double value, double baseValue, string factor) =>
             Assert.InRange(value, Math.Floor(baseValue), baseValue * (double)Setting[factor]);

@@ -34,9 +34,7 @@ namespace Tests
             Assert.Equal(StartCoins - CollectCost, first.Coins);
             Assert.Contains(Directory.GetFiles(save), f => File.ReadAllText(f).Contains("MusicVolume"));
             var low = HostRun.Saved(save, "LowPlayerData");
-            var player = JObject.Parse(HostRun.Saved(save, "PlayerData"));
-            ((JArray)player["mails"]).Clear();
-            File.WriteAllText(HostRun.SavedPath(save, "PlayerData"), player.ToString());
+            Edit(save, "PlayerData", player => ((JArray)player["mails"]).Clear());
 
             var second = Run(save, "screen", "quit");
             Assert.Equal(first.Coins, second.Coins);

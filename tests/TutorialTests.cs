@@ -22,13 +22,6 @@ namespace Tests
 
         static JObject Saved(string save, string asset) => JObject.Parse(HostRun.Saved(save, asset));
 
-        static void Edit(string save, string asset, Action<JObject> edit)
-        {
-            var data = Saved(save, asset);
-            edit(data);
-            File.WriteAllText(HostRun.SavedPath(save, asset), data.ToString());
-        }
-
         [Fact]
         public void FirstStartPlaysTheTutorialToItsSavedEndWhichUnlocksSeveralResultsAndDailyMails()
         {
@@ -54,8 +47,8 @@ namespace Tests
             Assert.Equal(1, (int)low["keepsCount"]);
 
             // A day later, with coins: no tutorial; the day's cat fact arrives; among 30 collects (each result sold) some give several.
-            Edit(save, "LowPlayerData", d => d["installTime"] = (long)d["installTime"] - TimeSpan.FromDays(1).Ticks);
-            Edit(save, "PlayerData", d => d["coins"] = 1000);
+            HostRun.Edit(save, "LowPlayerData", d => d["installTime"] = (long)d["installTime"] - TimeSpan.FromDays(1).Ticks);
+            HostRun.Edit(save, "PlayerData", d => d["coins"] = 1000);
             var again = Screens(Run(save, new[] { "screen" }.Concat(Enumerable.Repeat(new[] { "click CollectButton", "wait 3.2" }
                 .Concat(Enumerable.Repeat("click SellButton", 6)), 30).SelectMany(c => c)).ToArray()))[0];
             Assert.Null(again.Shown(Text) ?? again.Shown(Fog));
