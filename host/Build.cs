@@ -114,6 +114,9 @@ namespace Host
             return t;
         }
 
+        /// <summary>A square render texture, as a picture maker's camera draws into.</summary>
+        public static RenderTexture Texture(string name, int size) => new RenderTexture(size, size, 24) { name = name };
+
         public static TELRANOR.FormatedText Formated(this Text t, string format) =>
             t.Add<TELRANOR.FormatedText>().Set("format", format);
 

@@ -89,6 +89,5 @@ namespace Host.Scenes
             b.OnClick(owner, method);
         }
 
-        static RenderTexture Texture(string name, int size) => new RenderTexture(size, size, 24) { name = name };
     }
 }

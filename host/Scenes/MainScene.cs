@@ -93,7 +93,6 @@ namespace Host.Scenes
             return camera;
         }
 
-        static RenderTexture Texture(string name, int size) => new RenderTexture(size, size, 24) { name = name };
 
         static void Coins()
         {
