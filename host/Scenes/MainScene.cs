@@ -93,7 +93,6 @@ namespace Host.Scenes
             return camera;
         }
 
-
         static void Coins()
         {
             var bar = Go("TopBar", canvas).transform;
