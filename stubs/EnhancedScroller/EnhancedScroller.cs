@@ -95,7 +95,6 @@ namespace EnhancedUI.EnhancedScroller
                     sizes.Add(_delegate.GetCellViewSize(this, i));
                     totalSize += sizes[i];
                     var cell = _delegate.GetCellView(this, i, i);
-                    cell.dataIndex = cell.cellIndex = i;
                     cell.gameObject.name += i; // cells carry their index: "CatsRow3"
                     cells.Add(cell);
                 }

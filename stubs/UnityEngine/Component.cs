@@ -39,14 +39,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = CreateRaw(type);
-            Engine.Send(so, "Awake");
-            Engine.Send(so, "OnEnable");
-            return so;
-        }
         internal static ScriptableObject CreateRaw(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 }

@@ -1,7 +1,6 @@
 // Stands in for the Unity engine: GameObject, a named, activatable holder of components with a Transform.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -24,7 +23,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInHierarchy);
-        public Scene scene => new Scene(Engine.SceneOf(this));
         public void SetActive(bool value) => Engine.SetActive(this, value);
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

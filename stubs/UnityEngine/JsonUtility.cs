@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: JsonUtility, by the engine's field rule through Newtonsoft.Json (asset fields written and read as paths).
+// Stands in for the Unity engine: JsonUtility, by the engine's field rule through Newtonsoft.Json (asset fields read as paths).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,9 +17,6 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : EngineJson.ToJObject(obj).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type)
         {
@@ -29,7 +26,6 @@ namespace UnityEngine
             if (!string.IsNullOrEmpty(json)) EngineJson.Populate(JObject.Parse(json), obj);
             return obj;
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) => EngineJson.Populate(JObject.Parse(json), objectToOverwrite);
     }
 
     internal static class EngineJson
@@ -41,19 +37,6 @@ namespace UnityEngine
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         });
-
-        // The root object's own fields (a ScriptableObject or MonoBehaviour root is not written as a path).
-        internal static JObject ToJObject(object obj)
-        {
-            (obj as ISerializationCallbackReceiver)?.OnBeforeSerialize();
-            var result = new JObject();
-            foreach (var f in Cloner.SerializedFields(obj.GetType()))
-            {
-                var v = f.GetValue(obj);
-                result[f.Name] = v == null ? JValue.CreateNull() : JToken.FromObject(v, Serializer);
-            }
-            return result;
-        }
 
         internal static void Populate(JObject json, object target)
         {

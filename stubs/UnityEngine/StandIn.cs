@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's player: the calls a host program makes to run the game without the engine (see CONTRACT).
+// Stands in for the Unity engine's player: the calls a host program makes to run the game without the engine.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;

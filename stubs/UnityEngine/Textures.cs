@@ -38,8 +38,6 @@ namespace UnityEngine
             }
         }
 
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-        public void SetPixels32(Color32[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         public void Apply(bool updateMipmaps = true) { }
         // Nothing is drawn, so what is read from the active render target is blank (transparent black).
         public void ReadPixels(Rect source, int destX, int destY)

@@ -1,11 +1,5 @@
 // Stands in for the Unity engine: UIVertex, one vertex of a UI mesh.
 namespace UnityEngine
 {
-    public struct UIVertex
-    {
-        public Vector3 position;
-        public Vector3 normal;
-        public Color32 color;
-        public Vector2 uv0;
-    }
+    public struct UIVertex { }
 }

@@ -46,9 +46,7 @@ namespace UnityEngine
         readonly byte[] body;
         public WWW(string url) { (_, body, error) = Web.Send(url, null); }
         public string error { get; }
-        public bool isDone => true;
         public override bool keepWaiting => false;
-        public byte[] bytes => body;
         public Texture2D texture
         {
             get

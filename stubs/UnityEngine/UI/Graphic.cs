@@ -12,10 +12,8 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public virtual Material material { get => m_Material; set => m_Material = value; }
         public RectTransform rectTransform => transform as RectTransform;
-        // The tint a transition fades to (the engine keeps it apart from color); reached at once since nothing is drawn.
-        internal Color shownTint = Color.white;
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) =>
-            shownTint = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, shownTint.a);
+        // A transition's tint (the engine keeps it apart from color) is not kept, since nothing is drawn.
+        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { }
     }
 
     public abstract class MaskableGraphic : Graphic { }

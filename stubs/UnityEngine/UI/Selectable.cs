@@ -38,14 +38,8 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get => m_TargetGraphic; set { m_TargetGraphic = value; Refresh(); } }
         public bool interactable { get => m_Interactable; set { if (m_Interactable == value) return; m_Interactable = value; Refresh(); } }
 
-        // Interactable unless switched off here or by a CanvasGroup above.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (var t = transform; t != null; t = t.parent)
-                foreach (var g in t.GetComponents<CanvasGroup>()) if (g.enabled && !g.interactable) return false;
-            return true;
-        }
+        // Interactable unless switched off here.
+        public virtual bool IsInteractable() => m_Interactable;
 
         SelectionState CurrentState => IsInteractable() ? SelectionState.Normal : SelectionState.Disabled;
         void Refresh() { if (IsActive()) DoStateTransition(CurrentState, false); }
