@@ -71,12 +71,24 @@ namespace Host
 
         static PointerEventData Pointer() => new PointerEventData(null);
 
+        /// <summary>A tap reaches the object unless a full-screen graphic drawn after it (not one of its own) covers it, and a selectable only if interactable.</summary>
         static void Click(GameObject go)
         {
+            var drawn = All().Select(o => o.Go).Where(o => o.activeInHierarchy).ToList();
+            var cover = drawn.Skip(drawn.IndexOf(go) + 1).FirstOrDefault(o =>
+                o.GetComponent<FullScreen>() != null && o.GetComponents<Graphic>().Any(g => g.enabled) && !Within(o.transform, go.transform));
+            if (cover != null) throw new Mistyped(go.name + " is covered by " + cover.name);
+            if (go.GetComponent<Selectable>() is Selectable s && !s.IsInteractable()) throw new Mistyped(go.name + " is not interactable");
             var e = Pointer();
             foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
             foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
             foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+        }
+
+        static bool Within(Transform t, Transform ancestor)
+        {
+            for (; t != null; t = t.parent) if (t == ancestor) return true;
+            return false;
         }
 
         static void Swipe(GameObject go, float dx)

@@ -37,8 +37,9 @@ namespace Tests
         [Fact]
         public void PlayMovesAchievementsAndACompletedOneIsUnlockedReportedAndKept()
         {
-            var save = HostRun.NewSave();
-            var first = Run(save, Tab, "click CollectToggle", "click CollectButton", "wait 4", "click KeepButton", Tab, "click AchievementsButton", "screen", "quit");
+            var save = HostRun.AfterTutorial();
+            var first = Run(save, new[] { Tab, "click CollectToggle", "click CollectButton", "wait 4", "click KeepButton" }
+                .Concat(SellAll).Concat(new[] { Tab, "click AchievementsButton", "screen", "quit" }).ToArray());
             Assert.Equal(("WELCOME", "unlocked", "FIRST FRIEND", "unlocked", "COLLECTOR", "locked"), (first.Shown("AchievementView1/TextName"), Cell(first, 1),
                 first.Shown("AchievementView7/TextName"), Cell(first, 7), first.Shown("AchievementView2/TextName"), Cell(first, 2)));
             Assert.Contains("ach_keep_1 100", first.Out);
@@ -52,8 +53,9 @@ namespace Tests
         [Fact]
         public void SignedInAtStartTheButtonsOpenThePlatformsAchievementsAndLeaderboards()
         {
-            var r = Run(HostRun.NewSave(), Tab, "click AchievementsButton", "click LeaderboardButton", "quit");
-            Assert.Contains("Achievements UI: ach_welcome 100", r.Out);
+            var r = Run(HostRun.AfterTutorial(), new[] { "click CollectButton", "wait 4" }.Concat(SellAll)
+                .Concat(new[] { Tab, "click AchievementsButton", "click LeaderboardButton", "quit" }).ToArray());
+            Assert.Matches("Achievements UI: .*ach_collect_10 10", r.Out);
             Assert.Contains("Leaderboard UI:", r.Out);
             Assert.Contains("Analytics: event ShowLeaderboardUI", r.Err);
         }
@@ -61,7 +63,7 @@ namespace Tests
         [Fact]
         public void FacebookInitialisesAndAnInviteReportsItsResult()
         {
-            var r = Run(HostRun.NewSave(), Tab, "click InviteButton", "screen", "quit");
+            var r = Run(HostRun.AfterTutorial(), Tab, "click InviteButton", "screen", "quit");
             Assert.Contains("Facebook inited", r.Err);
             Assert.Contains("Facebook invite \"Invite friends\"", r.Out);
             Assert.Equal("0 invitations sent!", r.Shown("InviteResult"));

@@ -12,6 +12,8 @@ namespace Tests
     {
         const string Box = "CollectResultBox/CatDisplayer/";
         static readonly string[] Collect = { "click CollectButton", "wait 4", "screen" };
+        /// <summary>A first start's collect: the tutorial's Collect stage, after its welcome.</summary>
+        static readonly string[] FirstCollect = new[] { "click ContinueButton" }.Concat(Collect).ToArray();
         static readonly JObject Setting = HostRun.Asset("GameSettingCommon");
         static readonly double Cost = (double)Setting["collectCost"], StartCoins = (double)HostRun.Asset("PlayerData")["defaultData"]["coins"];
 
@@ -22,11 +24,10 @@ namespace Tests
             return HostRun.Run(save, commands.Append("quit").ToArray());
         }
 
-        /// <summary>A save folder after a first start, with its saved data changed by edit.</summary>
+        /// <summary>A save folder after the tutorial, with its saved data changed by edit.</summary>
         static string Save(string asset, Action<JObject> edit)
         {
-            var save = HostRun.NewSave();
-            Run(save);
+            var save = HostRun.AfterTutorial();
             HostRun.Edit(save, asset, edit);
             return save;
         }
@@ -41,13 +42,14 @@ namespace Tests
         public void CollectShowsANewCatEachTimeAndSpendsTheCollectCost()
         {
             var save = HostRun.NewSave();
-            var first = Run(save, Collect);
+            var first = Run(save, FirstCollect);
             Assert.Equal(StartCoins - Cost, Number(first.Shown("Coins")));
             Assert.NotEmpty(first.Shown(Box + "Name"));
             Assert.Matches("Common|Uncommon|Rare", first.Shown(Box + "Rarity/RarityNameText"));
             Assert.True(Number(first.Shown("CollectResultBox/Cost")) > 0);
 
-            var second = Run(save, Collect.Concat(new[] { "click SellButton" }).Concat(Collect).ToArray());
+            var second = Run(save, Collect.Concat(new[] { "click InventoryToggle", "click SellButton" }).Concat(Collect).ToArray());
+            Assert.Contains("InventoryToggle is not interactable", second.Out); // the tabs are off while a collect runs
             Assert.NotNull(second.Shown(Box + "Name"));
             Assert.Null(second.Shown("CollectButton"));
         }
@@ -56,7 +58,7 @@ namespace Tests
         public void KeepAddsTheCatWithItsGeneAndImages()
         {
             var save = HostRun.NewSave();
-            var r = Run(save, Collect.Concat(new[] { "click KeepButton", "screen" }).ToArray());
+            var r = Run(save, FirstCollect.Concat(new[] { "wait 2", "click FogObject", "click KeepButton", "screen" }).ToArray());
             var cat = Assert.Single(Saved(save, "PlayerData")["catsData"]);
             Assert.Equal(Shown(r, Box + "Name").Single(), (string)cat["name"]);
             foreach (var file in new[] { "CatGene_{0}.json", "Cat_{0}_0.png", "Cat_{0}_1.png" })
@@ -68,9 +70,10 @@ namespace Tests
         [Fact]
         public void SellAddsTheCatsCost()
         {
-            var save = HostRun.NewSave();
+            // After the tutorial a collect may give several cats: selling the first may show the next.
+            var save = HostRun.AfterTutorial();
             var r = Run(save, Collect.Concat(new[] { "click SellButton", "screen" }).ToArray());
-            Assert.Equal(StartCoins - Cost + Number(Shown(r, "CollectResultBox/Cost").Single()), Number(r.Shown("Coins")));
+            Assert.Equal(StartCoins - Cost + Number(Shown(r, "CollectResultBox/Cost")[0]), Number(r.Shown("Coins")));
             Assert.Empty(Saved(save, "PlayerData")["catsData"]);
             Assert.Equal(1, (int)Saved(save, "LowPlayerData")["sellsCount"]);
         }
@@ -79,10 +82,10 @@ namespace Tests
         public void ScriptedLuckGivesItsRarityAndALegendaryCatIsRecordedOnce()
         {
             // The scene's luck event makes the second collect rare; four legendary draws out of three legendary cats repeat one.
-            // The tutorial is not begun yet (a start after the first would abort it), so each collect gives one result.
-            var save = Save("LowPlayerData", d => { d["tutorialStatus"] = "NotStarted"; d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
+            // Luck gives a collect's first cat (the one shown first); the others of a collect are sold.
+            var save = Save("LowPlayerData", d => { d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
                 .Select(n => new JObject { ["catRarityMin"] = "F", ["catRarityMax"] = "F", ["collectsCount"] = n })); });
-            var rarities = Shown(Run(save, Enumerable.Repeat(Collect.Append("click KeepButton"), 6).SelectMany(c => c).ToArray()), Box + "Rarity/RarityNameText");
+            var rarities = Shown(Run(save, Enumerable.Repeat(Collect.Append("click KeepButton").Concat(HostRun.SellAll), 6).SelectMany(c => c).ToArray()), Box + "Rarity/RarityNameText");
             Assert.Equal(6, rarities.Length);
             Assert.Equal("Rare", rarities[1]);
             Assert.All(rarities.Skip(2), r => Assert.Equal("Legendary", r));

@@ -28,9 +28,9 @@ namespace Tests
 
             Run("Host.dll --demo", save, "click DemoSceneController/ClearAllData", "quit");
             Assert.Empty(Directory.GetFiles(save, "*Data.json"));
-            var next = Run("Host.dll", save, "click InventoryToggle", "screen", "quit");
+            var next = Run("Host.dll", save, "screen", "quit");
             Assert.Equal("100", next.Shown("Coins"));
-            Assert.Equal("0", next.Shown("CatsCount"));
+            Assert.Empty(Newtonsoft.Json.Linq.JObject.Parse(HostRun.Saved(save, "PlayerData"))["catsData"]);
             Assert.Contains("CatLady_Welcome", HostRun.Saved(save, "PlayerData"));
         }
     }

@@ -30,6 +30,17 @@ namespace Tests
 
         public static string NewSave() => Directory.CreateTempSubdirectory("cats-save-").FullName;
 
+        /// <summary>Sells every cat a collect shows (after the tutorial a collect may give up to six).</summary>
+        public static readonly string[] SellAll = Enumerable.Repeat("click SellButton", 6).ToArray();
+
+        /// <summary>A save folder after a first start quit during the tutorial: the next start ends it (aborted), as for a player.</summary>
+        public static string AfterTutorial()
+        {
+            var save = NewSave();
+            Run(save);
+            return save;
+        }
+
         public static HostResult Run(string save, params string[] commands) => Run(save, null, commands);
 
         /// <summary>The same, with web requests sent to webBase (GAME_WEB_BASE) when it is given.</summary>

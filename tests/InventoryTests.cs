@@ -16,9 +16,9 @@ namespace Tests
 
         static readonly JObject Setting = HostRun.Asset("GameSettingCommon");
 
-        /// <summary>Collects and keeps cats as a player does.</summary>
+        /// <summary>Collects and keeps cats as a player does: a collect's first cat kept, any others sold.</summary>
         static IEnumerable<string> Keep(int cats) =>
-            Enumerable.Range(0, cats).SelectMany(_ => new[] { "click CollectButton", "wait 4", "click KeepButton", "wait 1" });
+            Enumerable.Range(0, cats).SelectMany(_ => new[] { "click CollectButton", "wait 4", "click KeepButton" }.Concat(HostRun.SellAll).Append("wait 1"));
 
         /// <summary>Runs the commands, then opens the inventory tab for the more commands and shows the screen.</summary>
         static HostResult Run(string save, IEnumerable<string> commands, params string[] more)
@@ -32,13 +32,14 @@ namespace Tests
 
         static string RarityName(JToken cat) => (string)Setting["rarityName" + "ABCDEF"[(int)cat["rarity"]]];
 
+        static string Id(JToken cat) => $"#{(int)cat["id"]:0000}";
 
         static string[] Ids(HostResult r, int count) => Enumerable.Range(0, count).Select(i => r.Shown(Thumb + i + "/CatDisplayer/Id")).ToArray();
 
         [Fact]
         public void ListShowsEveryKeptCatAndTheCountOrTheEmptyView()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var empty = Run(save, Keep(0));
             Assert.Equal("No cats yet", empty.Shown("EmptyView"));
             Assert.Equal("0", empty.Shown("CatsCount"));
@@ -51,20 +52,21 @@ namespace Tests
             {
                 Assert.Equal((string)cats[i]["name"], r.Shown(Thumb + i + "/CatDisplayer/Name"));
                 Assert.Equal(RarityName(cats[i]), r.Shown(Thumb + i + "/CatDisplayer/Rarity"));
-                Assert.Equal($"#{(int)cats[i]["id"]:0000}", r.Shown(Thumb + i + "/CatDisplayer/Id"));
+                Assert.Equal(Id(cats[i]), r.Shown(Thumb + i + "/CatDisplayer/Id"));
             }
         }
 
         [Fact]
         public void SortOrderToggleReversesTheListAndItsLabelAndIsKept()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var first = Run(save, Keep(3));
-            Assert.Equal(new[] { "#0002", "#0001", "#0000" }, Ids(first, 3));
+            var ids = Cats(save).Select(Id).ToArray();
+            Assert.Equal(ids.OrderByDescending(id => id), Ids(first, 3));
             Assert.Equal("Newest first", first.Shown("SortOrder"));
 
             var toggled = Run(save, Keep(0), "click CatSortOrderToggle");
-            Assert.Equal(new[] { "#0000", "#0001", "#0002" }, Ids(toggled, 3));
+            Assert.Equal(ids.OrderBy(id => id), Ids(toggled, 3));
             Assert.Equal("Oldest first", toggled.Shown("SortOrder"));
             Assert.Equal("^", toggled.Shown("CatSortOrderToggle/InverseSortObject"));
 
@@ -76,11 +78,11 @@ namespace Tests
         [Fact]
         public void SingleViewSwipesToTheNextCatAndShowsItsMoreInfo()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var r = Run(save, Keep(3), "click " + Thumb + "0", "swipe CatSingleViewSwiper -600", "click MoreInfoButton", "click CatSoundPlayer");
             var cat = Cats(save)[1];
-            Assert.Equal("#0001", r.Shown(Single + "Id"));
-            Assert.Equal("ID #0001", r.Shown("IdText"));
+            Assert.Equal(Id(cat), r.Shown(Single + "Id"));
+            Assert.Equal("ID " + Id(cat), r.Shown("IdText"));
             Assert.Equal(string.Format("Born {0:G}", new DateTime((long)cat["createdTime"])), r.Shown("TimeOfBirthText"));
             Assert.Equal("Rarity " + RarityName(cat), r.Shown("RarityText"));
             Assert.Equal("Score " + cat["rarityScore"], r.Shown("RarityScoreText"));
@@ -89,7 +91,7 @@ namespace Tests
         [Fact]
         public void RenamedCatIsShownEverywhereAfterARestartAndAnEmptyNameBringsItBack()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var r = Run(save, Keep(1), "click " + Thumb + "0", "type CatNameInputField Tom");
             Assert.Equal("Tom", r.Shown(Thumb + "0/CatDisplayer/Name"));
 
@@ -102,7 +104,7 @@ namespace Tests
         [Fact]
         public void FavouriteIsKeptAndRefusesTheSaleUntilItIsTakenOff()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var r = Run(save, Keep(1), "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton");
             Assert.Equal((string)Setting["cannotSelFavoritedCatDialogInfo"]["content"], r.Shown("ModalDialogue/Content"));
             Assert.Equal("Favourite", r.Shown(Thumb + "0/CatDisplayer/Favourite/IsOnObject"));
@@ -118,24 +120,25 @@ namespace Tests
         [Fact]
         public void SellingFromTheSingleViewPaysTheCostDeletesItsFilesAndShowsTheNextCat()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var kept = Run(save, Keep(2));
-            var cost = (double)Cats(save)[0]["cost"];
+            var cats = Cats(save);
+            var cost = (double)cats[0]["cost"];
 
             var r = Run(save, Keep(0), "click " + Thumb + "0", "click CatSingleView/SellButton");
             Assert.Equal(kept.Coins + cost, r.Coins);
             Assert.Equal("1", r.Shown("CatsCount"));
-            Assert.Equal("#0000", r.Shown(Single + "Id"));
-            Assert.Empty(Directory.GetFiles(save, "Cat_1_*").Concat(Directory.GetFiles(save, "CatGene_1.*")));
+            Assert.Equal(Id(cats[1]), r.Shown(Single + "Id"));
+            Assert.Empty(Directory.GetFiles(save, $"Cat_{cats[0]["id"]}_*").Concat(Directory.GetFiles(save, $"CatGene_{cats[0]["id"]}.*")));
         }
 
         [Fact]
         public void KeptCatsPicturesAreSavedLoadedBackAndSharedAsACard()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             Run(save, Keep(1));
             var png = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' };
-            foreach (var file in new[] { "Cat_0_0.png", "Cat_0_1.png" })
+            foreach (var file in new[] { "_0.png", "_1.png" }.Select(end => $"Cat_{Cats(save)[0]["id"]}{end}"))
                 Assert.Equal(png, File.ReadAllBytes(Path.Combine(save, file)).Take(4));
 
             var r = Run(save, Keep(0), "click " + Thumb + "0", "click CatSingleView/ShareButton", "wait 3");

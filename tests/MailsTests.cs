@@ -31,8 +31,7 @@ namespace Tests
         [Fact]
         public void AFactOnANewDayALabTaleByCollectsAndALegendaryMailWhenOneIsFound()
         {
-            var save = HostRun.NewSave();
-            Run(save, "quit");
+            var save = HostRun.AfterTutorial();
             Edit(save, d => { Played(d, 1, 10); d["dynamicLuckEvents"] = JArray.Parse("[{'catRarityMin':'F','catRarityMax':'F','collectsCount':10}]"); });
             Run(save, "click CollectButton", "wait 6", "quit");
             Assert.Equal(new[] { "CatLady_Welcome", "FactGuy_00", "CatLadyAssistant_00", "CatLady_LegendaryCat_1" }, Mails(save));
@@ -41,7 +40,7 @@ namespace Tests
         [Fact]
         public void InboxIsNewestFirstAndOpeningAMailShowsItsTextAndMarksItRead()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var first = Run(save, "screen", "click MailToggle", "click MailThumbnailViewCell1", "screen", "quit");
             Assert.NotNull(Screen(first, 0).Shown("NotificationObject"));
             var text = first.Shown("TextContent");
@@ -62,7 +61,7 @@ namespace Tests
         [Fact]
         public void ABadgeCountShowsOnItsLeafAndParentIsSavedAndClearsWhenItsScreenShows()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var first = Run(save, "click MailToggle", "screen", "quit");
             Assert.Null(first.Shown("ViewObject"));
             Edit(save, d => d["badgeNotifications"].Last()["unreadCount"] = 3);

@@ -1,6 +1,5 @@
 // Jobs 16-22: daily reward, free coins, rewarded videos, Facebook visit, hidden coins, coins display, statistics.
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -22,11 +21,10 @@ namespace Tests
         static HostResult Upto(HostResult r, int n) => r with { Out = string.Join("--\n", r.Out.Split("--\n")[..n]) + "--\n" };
 
 
-        /// <summary>A save whose player has no coins left (a first run, then the saved coins spent).</summary>
+        /// <summary>A save whose player has no coins left (after the tutorial, then the saved coins spent).</summary>
         static string Broke(string save = null)
         {
-            save ??= HostRun.NewSave();
-            if (!File.Exists(HostRun.SavedPath(save, "PlayerData"))) Run(save, "quit");
+            save ??= HostRun.AfterTutorial();
             Edit(save, "PlayerData", d => d["coins"] = 0);
             return save;
         }
@@ -72,7 +70,7 @@ namespace Tests
         [Fact]
         public void FinishedVideosPayUpToTheCountCapThenCountDown()
         {
-            var r = Run(HostRun.NewSave(), "screen", "click WatchButton", "wait 0.5", "click WatchButton", "wait 0.5", "screen",
+            var r = Run(HostRun.AfterTutorial(), "screen", "click WatchButton", "wait 0.5", "click WatchButton", "wait 0.5", "screen",
                 "click WatchButton", "wait 0.5", "click RewardedAdButton", "wait 0.5", "screen", "quit");
             var reward = Number(Upto(r, 1).Shown("StatusText"));
             Assert.Equal(2, (int)Setting["videoRewardCountCap"]);
@@ -84,7 +82,7 @@ namespace Tests
         [Fact]
         public void FacebookVisitPaysOnceAlsoAfterARestart()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var first = Run(save, "screen", "click VisitButton", "click VisitButton", "screen", "quit");
             InRange(first.Coins - StartCoins, (int)Setting["visitingFbRewardValue"], "visitingFbRewardLuckyFactor");
             Assert.Equal(Number(Upto(first, 1).Shown("PromptText")), first.Coins - StartCoins);
@@ -96,7 +94,7 @@ namespace Tests
         [Fact]
         public void HiddenCoinsPayOncePerIdAlsoAfterARestart()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             Assert.Equal(StartCoins + 100, Run(save, "click HiddenCoins", "click HiddenCoins", "screen", "quit").Coins);
             Assert.Equal(StartCoins + 100, Run(save, "click HiddenCoins", "screen", "quit").Coins);
         }
@@ -104,7 +102,7 @@ namespace Tests
         [Fact]
         public void EveryCoinsChangeShowsItsEffectAndTheNewTotal()
         {
-            var r = Run(HostRun.NewSave(), "click CollectButton", "screen", "wait 2", "screen", "click HiddenCoins", "screen", "quit");
+            var r = Run(HostRun.AfterTutorial(), "click CollectButton", "screen", "wait 2", "screen", "click HiddenCoins", "screen", "quit");
             var cost = (double)Setting["collectCost"];
             Assert.Equal("-" + cost, Upto(r, 1).Shown("CoinsChangeEffect/Text"));
             Assert.Equal(StartCoins - cost, Upto(r, 1).Coins);
@@ -116,12 +114,14 @@ namespace Tests
         [Fact]
         public void StatisticsShowCollectsKeepsSellsRaritiesPlayTimeAndMostCats()
         {
-            var r = Run(HostRun.NewSave(), "click CollectButton", "wait 4", "click KeepButton", "click CollectButton", "wait 4", "click SellButton",
-                "click StatisticsButton", "screen", "quit");
+            // A collect may give several cats: the first collect's first is kept, every other cat sold.
+            var r = Run(HostRun.AfterTutorial(), new[] { "click CollectButton", "wait 4", "click KeepButton" }.Concat(SellAll).Concat(new[] { "click CollectButton", "wait 4" })
+                .Concat(SellAll).Concat(new[] { "click StatisticsButton", "screen", "quit" }).ToArray());
+            var cats = Enumerable.Range(0, 6).Sum(i => Number(r.Shown("RaritiesCount/" + i)));
             Assert.Equal("Collects: 2", r.Shown("CollectsCountText"));
             Assert.Equal("Kept: 1", r.Shown("KeepsCountText"));
-            Assert.Equal("Sold: 1", r.Shown("SellsCountText"));
-            Assert.Equal(2, Enumerable.Range(0, 6).Sum(i => Number(r.Shown("RaritiesCount/" + i))));
+            Assert.Equal("Sold: " + (cats - 1), r.Shown("SellsCountText"));
+            Assert.True(cats >= 2);
             Assert.InRange(Number(r.Shown("TimeSpentText")), 8, 59);
             Assert.Equal("Most cats at once: 1", r.Shown("MaxCCC"));
         }

@@ -61,7 +61,7 @@ namespace Tests
         [Fact]
         public void SoundAndMusicSlidersSetTheVolumesAndAreBackAfterARestart()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var r = Run(save, null, "click SettingToggle", "slide SoundSetting/Slider 0", "slide MusicSetting/Slider 0.3", "screen", "quit");
             Assert.Equal("off", r.Shown("SoundSetting/StatusText"));
             Assert.Equal("on", r.Shown("MusicSetting/StatusText"));
@@ -73,7 +73,7 @@ namespace Tests
         [Fact]
         public void EachTabShowsItsScreenAndHidesTheOthers()
         {
-            var s = Screens(Run(HostRun.NewSave(), null, "click SettingToggle", "screen", "click CollectToggle", "screen", "quit"));
+            var s = Screens(Run(HostRun.AfterTutorial(), null, "click SettingToggle", "screen", "click CollectToggle", "screen", "quit"));
             Assert.Contains("SettingToggle: [on]", s[0]);
             Assert.Contains("CollectToggle: [off]", s[0]);
             Assert.Contains("SettingScreen/FeedbackButton", s[0]);
@@ -85,9 +85,9 @@ namespace Tests
         [Fact]
         public void FeedbackDraftIsKeptAndSentToTheFormServerWithTheCounts()
         {
-            var save = HostRun.NewSave();
-            Run(save, null, "click CollectButton", "wait 4", "click SettingToggle", "click FeedbackButton",
-                "type FeedbackInputField I love the cats", "type EmailInputField kit@cat.com", "quit");
+            var save = HostRun.AfterTutorial();
+            Run(save, null, new[] { "click CollectButton", "wait 4" }.Concat(HostRun.SellAll).Concat(new[] { "click SettingToggle", "click FeedbackButton",
+                "type FeedbackInputField I love the cats", "type EmailInputField kit@cat.com", "quit" }).ToArray());
             using var server = new FormServer();
             var r = Run(save, server.Base, "click SettingToggle", "click FeedbackButton", "screen", "click SubmitButton", "wait 0.3", "screen", "quit");
             Assert.Contains("FeedbackInputField: [input: I love the cats]", Screens(r)[0]);
@@ -103,7 +103,7 @@ namespace Tests
         [Fact]
         public void RateOpensTheRatingUrlAndShareHandsAScreenshotAndTheStoreUrl()
         {
-            var save = HostRun.NewSave();
+            var save = HostRun.AfterTutorial();
             var info = JObject.Parse(File.ReadAllText(Path.Combine(HostRun.Repo, "Assets", "Resources", "AppInfo.json")));
             var r = Run(save, null, "click SettingToggle", "click RateButton", "click ShareButton", "wait 0.1", "quit");
             Assert.Contains("OpenURL " + info["ratingUrl"] + "\n", r.Out);
@@ -115,7 +115,7 @@ namespace Tests
         [Fact]
         public void AnalyticsEventsAndScreensAreLogged()
         {
-            var r = Run(HostRun.NewSave(), null, "click CollectButton", "wait 4", "click SettingToggle", "click RateButton", "quit");
+            var r = Run(HostRun.AfterTutorial(), null, new[] { "click CollectButton", "wait 4" }.Concat(HostRun.SellAll).Concat(new[] { "click SettingToggle", "click RateButton", "quit" }).ToArray());
             Assert.Contains("Analytics: event Collect value=1", r.Err);
             Assert.Contains("Analytics: screen Setting class=AppRoot", r.Err);
             Assert.Contains("Analytics: event LaunchAppRating", r.Err);
@@ -124,7 +124,7 @@ namespace Tests
         [Fact]
         public void EmptyFeedbackKeepsSubmitDisabledAndAnInvalidEmailIsClearedAndServerDownShowsTheFailurePrompt()
         {
-            var s = Screens(Run(HostRun.NewSave(), "http://127.0.0.1:" + FreePort(), "click SettingToggle", "click FeedbackButton", "click SubmitButton", "wait 0.3",
+            var s = Screens(Run(HostRun.AfterTutorial(), "http://127.0.0.1:" + FreePort(), "click SettingToggle", "click FeedbackButton", "click SubmitButton", "wait 0.3",
                 "screen", "type FeedbackInputField Purr", "type EmailInputField kit@cat", "click SubmitButton", "wait 0.3", "screen", "quit"));
             Assert.Contains("SendingStatusText: \n", s[0]);
             Assert.Contains("SendingStatusText: Sending failed, please try again later.", s[1]);

@@ -30,7 +30,7 @@ namespace Tests
         public void QuitSavesAndTheNextStartResumesWithoutFirstLaunch()
         {
             var save = HostRun.NewSave();
-            var first = Run(save, "click CollectButton", "screen", "quit");
+            var first = Run(save, "click ContinueButton", "click CollectButton", "screen", "quit");
             Assert.Equal(StartCoins - CollectCost, first.Coins);
             Assert.Contains(Directory.GetFiles(save), f => File.ReadAllText(f).Contains("MusicVolume"));
             var low = HostRun.Saved(save, "LowPlayerData");
@@ -46,7 +46,7 @@ namespace Tests
         public void VersionIsStoredAndABetaToReleaseChangeRaisesNewVersionAndWipesTheData()
         {
             var save = HostRun.NewSave();
-            var first = Run(save, "click CollectButton", "screen", "quit");
+            var first = Run(save, "click ContinueButton", "click CollectButton", "screen", "quit");
             Assert.StartsWith("rl-1-1-2 - ", first.Shown("VersionInfo"));
             Assert.Null(first.Shown("NewVersion"));
             var second = Run(save, "screen", "quit");

@@ -28,11 +28,12 @@ namespace Tests
             // Continue, collect (a tap on the fog does not go on; the cat's reveal does), tap the fog, keep, open the inventory,
             // wait for the timed stage, tap the cat lifted over the fog, continue.
             var save = HostRun.NewSave();
-            var s = Screens(Run(save, "screen", "click ContinueButton", "click FogObject", "screen", "click FogObject", "click CollectButton", "wait 9", "screen",
+            var s = Screens(Run(save, "click HiddenCoins", "screen", "click ContinueButton", "click FogObject", "screen", "click FogObject", "click CollectButton", "wait 9", "screen",
                 "click FogObject", "screen", "click KeepButton", "click InventoryToggle", "screen", "wait 3", "screen", "click Tutorial/CatDisplayer", "screen",
                 "click ContinueButton", "screen"));
             Assert.StartsWith("Welcome, LocalPlayer!", s[0].Shown(Text));
             Assert.NotNull(s[0].Shown(Fog));
+            Assert.Equal(100, s[0].Coins); // the fog takes the tap
             Assert.Equal("Collect", s[1].Shown("Tutorial/CollectButton"));
             Assert.NotNull(s[2].Shown("Tutorial/CollectResultBox/CatDisplayer/Name"));
             Assert.Equal("Keep", s[3].Shown("Tutorial/KeepButton"));

@@ -32,14 +32,9 @@ namespace Host.Scenes
             view.Child("notCollectingBox");
             var collecting = view.Child("CollectingBox", null, false);
             collecting.Add<Text>().text = "Collecting";
-            // While collecting, the main buttons (Collect among them) are off until the initial view is back.
+            // While collecting, the main buttons (Collect and the tabs) are off until the initial view is back.
+            MainButton(collect);
             var buttons = entry.mainButtonsActivationDelegator;
-            foreach (var (dispatcher, on) in new[] { ("onEnable", true), ("onDisable", false) })
-            {
-                var e = new UnityEvent();
-                e.AddPersistentListener(collect, "set_interactable", on);
-                ((List<UnityEvent>)buttons.Get(dispatcher).Get("events")).Add(e);
-            }
             collecting.Add<AnimationEvents>().On("onPlay", buttons, "Disable");
             view.On("onSetIntialView", buttons, "Enable");
 
@@ -77,6 +72,17 @@ namespace Host.Scenes
                 new LuckEvent { name = "Second collect", catRarityMin = CatRarity.C, catRarityMax = CatRarity.C, collectsCount = 1 },
                 new LuckEvent { name = "Fifth collect", catRarityMin = CatRarity.D, catRarityMax = CatRarity.D, collectsCount = 4 },
             });
+        }
+
+        /// <summary>Hands a main button to the main buttons' delegator, which turns it off and on.</summary>
+        static void MainButton(Selectable button)
+        {
+            foreach (var (dispatcher, on) in new[] { ("onEnable", true), ("onDisable", false) })
+            {
+                var e = new UnityEvent();
+                e.AddPersistentListener(button, "set_interactable", on);
+                ((List<UnityEvent>)entry.mainButtonsActivationDelegator.Get(dispatcher).Get("events")).Add(e);
+            }
         }
 
         /// <summary>The auto-collect controls (shown once unlocked), its minimum-rarity popup and its unlock item.</summary>

@@ -53,6 +53,7 @@ namespace Host.Scenes
                 toggle.Add<Text>().text = tab;
                 toggle.group = group;
                 toggle.isOn = tab == "Collect";
+                MainButton(toggle);
                 var target = CanvasChild(tab + "Screen");
                 if (target == null) continue;
                 toggle.onValueChanged.AddPersistentListener(target, "SetActive");

@@ -10,6 +10,9 @@ using static Host.Build;
 
 namespace Host.Scenes
 {
+    /// <summary>Stands in for a rect stretched over the whole screen (anchors 0,0 to 1,1): its graphic catches every tap on what it covers.</summary>
+    public class FullScreen : MonoBehaviour { }
+
     public static partial class MainScene
     {
         static partial void TutorialOverlay()
@@ -18,10 +21,12 @@ namespace Host.Scenes
             var stages = tutorial.Child("stagesRoot").transform;
             var fog = tutorial.Child("fogObject", null, false);
             fog.Add<Image>().sprite = Resources.Load<Sprite>("TutorialFog");
+            fog.Add<FullScreen>();
             fog.Add<Button>().OnClick(tutorial, "TappedOnFog");
             tutorial.On("showFogDelegate", fog, "SetActive", true).On("hideFogDelegate", fog, "SetActive", false);
             var blocker = tutorial.Child("raycastBlockerObject", null, false);
             blocker.Add<Image>();
+            blocker.Add<FullScreen>();
             var narrative = tutorial.Child<TutorialNarrative>("tutorialNarrative");
             var root = narrative.Child("rootObject", null, false).transform;
             narrative.Child("guideObject", root);
