@@ -99,6 +99,10 @@ namespace Tests
             Assert.Equal("[input: Tom]", again.Shown(Single + "CatNameInputField"));
             Assert.Equal("Tom", again.Shown(Thumb + "0/CatDisplayer/Name"));
             Assert.Equal("Tom", (string)Cats(save)[0]["name"]);
+
+            // Every generated name (first, a space, last) fits the name field's 18 characters.
+            int Longest(string list) => File.ReadAllLines(Path.Combine(HostRun.Repo, "Assets", "Names", list + ".txt")).Max(n => n.Trim().Length);
+            Assert.InRange(Longest("FirstNames") + 1 + Longest("LastNames"), 3, 18);
         }
 
         [Fact]

@@ -74,6 +74,12 @@ namespace TELRANOR
 
         private bool ShouldStopByCollectingRarity()
         {
+            CatData currentCat = GameEntry.Instance.collector.CurrentCat;
+            if (currentCat != null && currentCat.rarity >= minCatRarityToBlock)
+            {
+                return true;
+            }
+
             List<CatData> collectedCats = GameEntry.Instance.collector.CollectedCats;
             if (collectedCats == null || collectedCats.Count == 0)
             {
