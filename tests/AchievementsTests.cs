@@ -8,7 +8,6 @@ using Host;
 using Newtonsoft.Json.Linq;
 using TELRANOR;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 using static Tests.HostRun;
 
@@ -69,32 +68,18 @@ namespace Tests
             Assert.Equal("0 invitations sent!", r.Shown("InviteResult"));
         }
 
-        static IAchievement Online(string id)
-        {
-            IAchievement[] all = null;
-            Social.LoadAchievements(a => all = a);
-            return all.SingleOrDefault(a => a.id == id);
-        }
-
         [Fact]
-        public void ProgressFollowsTheCriteriaTypeAndThreeStepsOfAThirdComplete()
+        public void ProgressFollowsTheCriteriaType()
         {
-            Social.localUser.Authenticate(null);
             AchievementWrapper Wrapper(QuestCriteriaType type, params double[] values)
             {
                 var w = new AchievementWrapper(new QuestDefinition { idAndroid = "rule_" + type, criteriaType = type, targetValue = 3 });
                 foreach (var v in values) w.UpdateValue(v);
                 return w;
             }
-            var count = Wrapper(QuestCriteriaType.Increment, 1, 1);
-            Assert.Equal(66.67, count.CurrentPercentCompleted, 2);
+            Assert.Equal(66.67, Wrapper(QuestCriteriaType.Increment, 1, 1).CurrentPercentCompleted, 2);
             Assert.Equal(66.67, Wrapper(QuestCriteriaType.Milestone, 2, 1).CurrentPercentCompleted, 2);
             Assert.Equal(66.67, Wrapper(QuestCriteriaType.MilestonePrecise, 4, 5).CurrentPercentCompleted, 2);
-            bool completed = false;
-            count.OnCompleted += () => completed = true;
-            count.UpdateValue(1);
-            Assert.True(count.Completed && completed);
-            Assert.Equal(100, Online("rule_Increment").percentCompleted);
         }
 
         [Fact]

@@ -34,9 +34,6 @@ namespace Tests
 
         static JObject Saved(string save, string asset) => JObject.Parse(HostRun.Saved(save, asset));
 
-        /// <summary>What each `screen`, in order, shows on the object whose path ends with name.</summary>
-        static string[] Shown(HostResult r, string name) =>
-            r.Out.Split('\n').Where(l => l.Split(": ")[0].EndsWith("/" + name)).Select(l => l.Substring(l.IndexOf(": ") + 2)).ToArray();
 
         [Fact]
         public void CollectShowsANewCatEachTimeAndSpendsTheCollectCost()
@@ -60,7 +57,7 @@ namespace Tests
             var save = HostRun.NewSave();
             var r = Run(save, FirstCollect.Concat(new[] { "wait 2", "click FogObject", "click KeepButton", "screen" }).ToArray());
             var cat = Assert.Single(Saved(save, "PlayerData")["catsData"]);
-            Assert.Equal(Shown(r, Box + "Name").Single(), (string)cat["name"]);
+            Assert.Equal(r.ShownEach(Box + "Name").Single(), (string)cat["name"]);
             foreach (var file in new[] { "CatGene_{0}.json", "Cat_{0}_0.png", "Cat_{0}_1.png" })
                 Assert.True(File.Exists(Path.Combine(save, string.Format(file, cat["id"]))), file);
             Assert.Equal(1, (int)Saved(save, "LowPlayerData")["keepsCount"]);
@@ -73,7 +70,7 @@ namespace Tests
             // After the tutorial a collect may give several cats: selling the first may show the next.
             var save = HostRun.AfterTutorial();
             var r = Run(save, Collect.Concat(new[] { "click SellButton", "screen" }).ToArray());
-            Assert.Equal(StartCoins - Cost + Number(Shown(r, "CollectResultBox/Cost")[0]), Number(r.Shown("Coins")));
+            Assert.Equal(StartCoins - Cost + Number(r.ShownEach("CollectResultBox/Cost")[0]), Number(r.Shown("Coins")));
             Assert.Empty(Saved(save, "PlayerData")["catsData"]);
             Assert.Equal(1, (int)Saved(save, "LowPlayerData")["sellsCount"]);
         }
@@ -85,7 +82,7 @@ namespace Tests
             // Luck gives a collect's first cat (the one shown first); the others of a collect are sold.
             var save = Save("LowPlayerData", d => { d["dynamicLuckEvents"] = new JArray(Enumerable.Range(2, 4)
                 .Select(n => new JObject { ["catRarityMin"] = "F", ["catRarityMax"] = "F", ["collectsCount"] = n })); });
-            var rarities = Shown(Run(save, Enumerable.Repeat(Collect.Append("click KeepButton").Concat(HostRun.SellAll), 6).SelectMany(c => c).ToArray()), Box + "Rarity/RarityNameText");
+            var rarities = Run(save, Enumerable.Repeat(Collect.Append("click KeepButton").Concat(HostRun.SellAll), 6).SelectMany(c => c).ToArray()).ShownEach(Box + "Rarity/RarityNameText");
             Assert.Equal(6, rarities.Length);
             Assert.Equal("Rare", rarities[1]);
             Assert.All(rarities.Skip(2), r => Assert.Equal("Legendary", r));
@@ -113,7 +110,7 @@ namespace Tests
             var save = Save("PlayerData", d => d["coins"] = 1030);
             var r = Run(save, "click UnlockButton", "click AutoCollectSettingButton", "click NextRarityButton", "screen",
                 "click CloseButton", "click PlayButton", "wait 90", "screen");
-            Assert.Equal("Uncommon", Shown(r, "MinimumRarity/RarityNameText").Single());
+            Assert.Equal("Uncommon", r.ShownEach("MinimumRarity/RarityNameText").Single());
             Assert.Equal("Auto", r.Shown("PlayButton"));
             Assert.NotNull(r.Shown("LackCoinsPopup/FormatedText"));
             Assert.True(Number(r.Shown("Coins")) < (double)Setting["autoCollectCost"]);

@@ -17,6 +17,12 @@ namespace Tests
             return line?.Substring(line.IndexOf(": ") + 2);
         }
 
+        /// <summary>Each printed screen alone, in order (with the output before it).</summary>
+        public HostResult[] Screens() => Out.Split("--\n").SkipLast(1).Select(s => this with { Out = s + "--\n" }).ToArray();
+
+        /// <summary>What each `screen` that shows the object whose path ends with name shows on it, in order.</summary>
+        public string[] ShownEach(string name) => Screens().Select(s => s.Shown(name)).Where(v => v != null).ToArray();
+
         /// <summary>The coins the last `screen` shows.</summary>
         public double Coins => double.Parse(System.Text.RegularExpressions.Regex.Replace(Shown("Coins") ?? "", @"[^\d.]", ""));
     }

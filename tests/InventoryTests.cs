@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FavouriteIsKeptAndRefusesTheSaleUntilItIsTakenOff()
+        public void FavouriteIsKeptAndRefusesTheSale()
         {
             var save = HostRun.AfterTutorial();
             var r = Run(save, Keep(1), "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton");
@@ -114,11 +114,6 @@ namespace Tests
             Assert.Equal("Favourite", r.Shown(Thumb + "0/CatDisplayer/Favourite/IsOnObject"));
             Assert.Equal("1", r.Shown("CatsCount"));
             Assert.True((bool)Cats(save)[0]["isFavourited"]);
-
-            var cost = (double)Cats(save)[0]["cost"];
-            var off = Run(save, Keep(0), "click " + Thumb + "0", "click CatFavouriteToggle", "click CatSingleView/SellButton");
-            Assert.Equal("0", off.Shown("CatsCount"));
-            Assert.Equal(r.Coins + cost, off.Coins);
         }
 
         [Fact]

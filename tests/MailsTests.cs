@@ -22,8 +22,6 @@ namespace Tests
             d["collectsCount"] = collects;
         }
 
-        /// <summary>The i-th printed screen alone.</summary>
-        static HostResult Screen(HostResult r, int i) => r with { Out = r.Out.Split("--\n")[i] + "--\n" };
 
         static string[] Mails(string save) =>
             JObject.Parse(HostRun.Saved(save, "PlayerData"))["mails"].Select(m => (string)m["id"]).ToArray();
@@ -42,7 +40,7 @@ namespace Tests
         {
             var save = HostRun.AfterTutorial();
             var first = Run(save, "screen", "click MailToggle", "click MailThumbnailViewCell1", "screen", "quit");
-            Assert.NotNull(Screen(first, 0).Shown("NotificationObject"));
+            Assert.NotNull(first.Screens()[0].Shown("NotificationObject"));
             var text = first.Shown("TextContent");
             Assert.Matches("^Good (morning|afternoon|evening), LocalPlayer!", text);
             Assert.Contains("Dr. Eleanor Abernathy", text);
@@ -67,9 +65,9 @@ namespace Tests
             Edit(save, d => d["badgeNotifications"].Last()["unreadCount"] = 3);
 
             var second = Run(save, "screen", "click MailToggle", "screen", "quit");
-            Assert.NotNull(Screen(second, 0).Shown("MainTabs/MailToggle/ViewObject"));
-            Assert.NotNull(Screen(second, 0).Shown("MainTabs/ViewObject"));
-            Assert.Null(Screen(second, 0).Shown("CollectToggle/ViewObject"));
+            Assert.NotNull(second.Screens()[0].Shown("MainTabs/MailToggle/ViewObject"));
+            Assert.NotNull(second.Screens()[0].Shown("MainTabs/ViewObject"));
+            Assert.Null(second.Screens()[0].Shown("CollectToggle/ViewObject"));
             Assert.Null(second.Shown("ViewObject"));
             Assert.Equal(0, (int)JObject.Parse(HostRun.Saved(save, "LowPlayerData"))["badgeNotifications"].Last()["unreadCount"]);
         }

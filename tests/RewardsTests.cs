@@ -17,8 +17,6 @@ namespace Tests
         static double Number(string shown) => double.Parse(Regex.Match(shown ?? "", @"[\d,]+(?!.*\d)").Value.Replace(",", ""));
 
 
-        /// <summary>The output up to the n-th screen, so that Shown reads that screen.</summary>
-        static HostResult Upto(HostResult r, int n) => r with { Out = string.Join("--\n", r.Out.Split("--\n")[..n]) + "--\n" };
 
 
         /// <summary>A save whose player has no coins left (after the tutorial, then the saved coins spent).</summary>
@@ -38,7 +36,7 @@ namespace Tests
         {
             var save = Broke();
             var first = Run(save, "screen", "click DailyClaimButton", "screen", "quit");
-            Assert.Matches(@"^Daily reward \([12]/2\)", Upto(first, 1).Shown("RewardPromptText"));
+            Assert.Matches(@"^Daily reward \([12]/2\)", first.Screens()[0].Shown("RewardPromptText"));
             InRange(first.Coins, (int)Setting["dailyRewards"][0] / 2.0, "dailyRewardLuckyFactor");
             Assert.Null(first.Shown("RewardPromptText"));
 
@@ -56,7 +54,7 @@ namespace Tests
             var save = Broke();
             var first = Run(save, "screen", "click ClaimButton", "screen", "quit");
             InRange(first.Coins, (int)Setting["freeCoinsValue"], "freeCoinsLuckyFactor");
-            Assert.Equal(Number(Upto(first, 1).Shown("InfoText")), first.Coins);
+            Assert.Equal(Number(first.Screens()[0].Shown("InfoText")), first.Coins);
 
             var waiting = Run(Broke(save), "click ClaimButton", "screen", "quit");
             Assert.Matches(@"Free coins 1:59:\d\d$", waiting.Shown("InfoText"));
@@ -72,9 +70,9 @@ namespace Tests
         {
             var r = Run(HostRun.AfterTutorial(), "screen", "click WatchButton", "wait 0.5", "click WatchButton", "wait 0.5", "screen",
                 "click WatchButton", "wait 0.5", "click RewardedAdButton", "wait 0.5", "screen", "quit");
-            var reward = Number(Upto(r, 1).Shown("StatusText"));
+            var reward = Number(r.Screens()[0].Shown("StatusText"));
             Assert.Equal(2, (int)Setting["videoRewardCountCap"]);
-            Assert.Equal(StartCoins + 2 * reward, Upto(r, 2).Coins);
+            Assert.Equal(StartCoins + 2 * reward, r.Screens()[1].Coins);
             Assert.Matches(@"^Next video in 01:\d\d$", r.Shown("StatusText"));
             Assert.Equal(StartCoins + 2 * reward + 30, r.Coins);
         }
@@ -85,7 +83,7 @@ namespace Tests
             var save = HostRun.AfterTutorial();
             var first = Run(save, "screen", "click VisitButton", "click VisitButton", "screen", "quit");
             InRange(first.Coins - StartCoins, (int)Setting["visitingFbRewardValue"], "visitingFbRewardLuckyFactor");
-            Assert.Equal(Number(Upto(first, 1).Shown("PromptText")), first.Coins - StartCoins);
+            Assert.Equal(Number(first.Screens()[0].Shown("PromptText")), first.Coins - StartCoins);
             var second = Run(save, "click VisitButton", "screen", "quit");
             Assert.Null(second.Shown("PromptText"));
             Assert.Equal(first.Coins, second.Coins);
@@ -104,9 +102,9 @@ namespace Tests
         {
             var r = Run(HostRun.AfterTutorial(), "click CollectButton", "screen", "wait 2", "screen", "click HiddenCoins", "screen", "quit");
             var cost = (double)Setting["collectCost"];
-            Assert.Equal("-" + cost, Upto(r, 1).Shown("CoinsChangeEffect/Text"));
-            Assert.Equal(StartCoins - cost, Upto(r, 1).Coins);
-            Assert.Null(Upto(r, 2).Shown("CoinsChangeEffect/Text"));
+            Assert.Equal("-" + cost, r.Screens()[0].Shown("CoinsChangeEffect/Text"));
+            Assert.Equal(StartCoins - cost, r.Screens()[0].Coins);
+            Assert.Null(r.Screens()[1].Shown("CoinsChangeEffect/Text"));
             Assert.Equal("+100", r.Shown("CoinsChangeEffect/Text"));
             Assert.Equal(StartCoins - cost + 100, r.Coins);
         }

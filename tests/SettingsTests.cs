@@ -24,9 +24,6 @@ namespace Tests
             return HostRun.Run(save, webBase, commands);
         }
 
-        /// <summary>The screens printed by each `screen` command, in order.</summary>
-        static string[] Screens(HostResult r) => r.Out.Split("--\n");
-
         static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -73,7 +70,7 @@ namespace Tests
         [Fact]
         public void EachTabShowsItsScreenAndHidesTheOthers()
         {
-            var s = Screens(Run(HostRun.AfterTutorial(), null, "click SettingToggle", "screen", "click CollectToggle", "screen", "quit"));
+            var s = Run(HostRun.AfterTutorial(), null, "click SettingToggle", "screen", "click CollectToggle", "screen", "quit").Screens().Select(x => x.Out).ToArray();
             Assert.Contains("SettingToggle: [on]", s[0]);
             Assert.Contains("CollectToggle: [off]", s[0]);
             Assert.Contains("SettingScreen/FeedbackButton", s[0]);
@@ -90,7 +87,7 @@ namespace Tests
                 "type FeedbackInputField I love the cats", "type EmailInputField kit@cat.com", "quit" }).ToArray());
             using var server = new FormServer();
             var r = Run(save, server.Base, "click SettingToggle", "click FeedbackButton", "screen", "click SubmitButton", "wait 0.3", "screen", "quit");
-            Assert.Contains("FeedbackInputField: [input: I love the cats]", Screens(r)[0]);
+            Assert.Contains("FeedbackInputField: [input: I love the cats]", r.Screens()[0].Out);
             Assert.Equal("Thank you for your feedback!", r.Shown("SendingStatusText"));
             Assert.Equal("[input: ]", r.Shown("FeedbackInputField"));
             var entry = Assert.Single(server.Entries);
@@ -124,8 +121,8 @@ namespace Tests
         [Fact]
         public void EmptyFeedbackKeepsSubmitDisabledAndAnInvalidEmailIsClearedAndServerDownShowsTheFailurePrompt()
         {
-            var s = Screens(Run(HostRun.AfterTutorial(), "http://127.0.0.1:" + FreePort(), "click SettingToggle", "click FeedbackButton", "click SubmitButton", "wait 0.3",
-                "screen", "type FeedbackInputField Purr", "type EmailInputField kit@cat", "click SubmitButton", "wait 0.3", "screen", "quit"));
+            var s = Run(HostRun.AfterTutorial(), "http://127.0.0.1:" + FreePort(), "click SettingToggle", "click FeedbackButton", "click SubmitButton", "wait 0.3",
+                "screen", "type FeedbackInputField Purr", "type EmailInputField kit@cat", "click SubmitButton", "wait 0.3", "screen", "quit").Screens().Select(x => x.Out).ToArray();
             Assert.Contains("SendingStatusText: \n", s[0]);
             Assert.Contains("SendingStatusText: Sending failed, please try again later.", s[1]);
             Assert.Contains("EmailInputField: [input: ]", s[1]);
@@ -135,6 +132,9 @@ namespace Tests
         [Fact]
         public void AnalyticsAreHeldUntilFlushedAndDroppedWhileDoNotTrack()
         {
+            // As at a start, whatever ran before in this process: nothing flushed yet.
+            typeof(Analytics).GetField("cache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new System.Collections.Generic.List<string>());
             var log = new StringWriter();
             var stderr = Console.Error;
             Console.SetError(log);

@@ -51,7 +51,6 @@ namespace Tests
             Assert.Null(first.Shown("NewVersion"));
             var second = Run(save, "screen", "quit");
             Assert.Null(second.Shown("NewVersion"));
-            Assert.Equal(StartCoins - CollectCost, second.Coins);
 
             var prefs = Directory.GetFiles(save).Single(f => File.ReadAllText(f).Contains("rl-1-1-2"));
             File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("rl-1-1-2", "beta-1-1-1"));

@@ -17,8 +17,6 @@ namespace Tests
             return HostRun.Run(save, commands.Append("quit").ToArray());
         }
 
-        /// <summary>Each printed screen alone.</summary>
-        static HostResult[] Screens(HostResult r) => r.Out.Split("--\n").SkipLast(1).Select(s => r with { Out = s + "--\n" }).ToArray();
 
         static JObject Saved(string save, string asset) => JObject.Parse(HostRun.Saved(save, asset));
 
@@ -28,9 +26,9 @@ namespace Tests
             // Continue, collect (a tap on the fog does not go on; the cat's reveal does), tap the fog, keep, open the inventory,
             // wait for the timed stage, tap the cat lifted over the fog, continue.
             var save = HostRun.NewSave();
-            var s = Screens(Run(save, "click HiddenCoins", "screen", "click ContinueButton", "click FogObject", "screen", "click FogObject", "click CollectButton", "wait 9", "screen",
+            var s = Run(save, "click HiddenCoins", "screen", "click ContinueButton", "click FogObject", "screen", "click FogObject", "click CollectButton", "wait 9", "screen",
                 "click FogObject", "screen", "click KeepButton", "click InventoryToggle", "screen", "wait 3", "screen", "click Tutorial/CatDisplayer", "screen",
-                "click ContinueButton", "screen"));
+                "click ContinueButton", "screen").Screens();
             Assert.StartsWith("Welcome, LocalPlayer!", s[0].Shown(Text));
             Assert.NotNull(s[0].Shown(Fog));
             Assert.Equal(100, s[0].Coins); // the fog takes the tap
@@ -50,8 +48,8 @@ namespace Tests
             // A day later, with coins: no tutorial; the day's cat fact arrives; among 30 collects (each result sold) some give several.
             HostRun.Edit(save, "LowPlayerData", d => d["installTime"] = (long)d["installTime"] - TimeSpan.FromDays(1).Ticks);
             HostRun.Edit(save, "PlayerData", d => d["coins"] = 1000);
-            var again = Screens(Run(save, new[] { "screen" }.Concat(Enumerable.Repeat(new[] { "click CollectButton", "wait 3.2" }
-                .Concat(Enumerable.Repeat("click SellButton", 6)), 30).SelectMany(c => c)).ToArray()))[0];
+            var again = Run(save, new[] { "screen" }.Concat(Enumerable.Repeat(new[] { "click CollectButton", "wait 3.2" }
+                .Concat(HostRun.SellAll), 30).SelectMany(c => c)).ToArray()).Screens()[0];
             Assert.Null(again.Shown(Text) ?? again.Shown(Fog));
             low = Saved(save, "LowPlayerData");
             Assert.Equal(31, (int)low["collectsCount"]);

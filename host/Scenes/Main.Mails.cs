@@ -45,7 +45,7 @@ namespace Host.Scenes
             var root = Badge(tab.transform.parent.gameObject, 1L);
             foreach (var toggle in tab.group.GetComponentsInChildren<Toggle>())
             {
-                var shown = CanvasChild(toggle.name.Replace("Toggle", "Screen"));
+                var shown = Named(canvas, toggle.name.Replace("Toggle", "Screen"));
                 if (shown == null) continue;
                 var leaf = Badge(toggle.gameObject, 2L + toggle.transform.GetSiblingIndex()).Set("parent", root).Set("exposureObject", shown.Add<BadgeNotificationExposureObject>());
                 ((List<BadgeNotification>)root.Get("children")).Add(leaf);

@@ -54,9 +54,7 @@ namespace Host.Scenes
             var hidden = Go("HiddenCoins", panel).Add<HiddenCoins>().Set("amount", 100).Set("id", "RewardPanels");
             hidden.Add<Button>().OnClick(hidden, "TryAddCBs");
 
-            Transform bar = null;
-            for (int i = 0; i < canvas.childCount; i++) if (canvas.GetChild(i).name == "TopBar") bar = canvas.GetChild(i);
-            var effect = Go("CoinsChangeEffectController", bar).Add<CoinsChangeEffectController>().Child<CoinsChangeEffect>("coinsChangeEffect")
+            var effect = Go("CoinsChangeEffectController", Named(canvas, "TopBar").transform).Add<CoinsChangeEffectController>().Child<CoinsChangeEffect>("coinsChangeEffect")
                 .Set("positiveColor", Available).Set("negativeColor", new Color(0.9f, 0.2f, 0.2f, 1)).Set("duration", 1.5f).Set("unscaledDeltaTime", true);
             effect.Child("text");
 

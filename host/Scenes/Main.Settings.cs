@@ -39,14 +39,12 @@ namespace Host.Scenes
 
             var jingle = Go("CollectJingle", entry.lifeTimeMusic.transform).Add<ScaledAudioClip>();
             jingle.Set("audioSource", jingle.Add<AudioSource>());
-            var collect = CanvasChild("CollectScreen")?.GetComponent<CollectorView>();
+            var collect = Named(canvas, "CollectScreen")?.GetComponent<CollectorView>();
             if (collect != null) collect.On("onCatFinishedExposure", collect.Add<TemporaryMusicTriggerer>(), "Play", jingle);
 
             var tabs = Go("MainTabs", canvas);
             var group = tabs.Add<ToggleGroup>();
-            tabs.Add<ToggleGroupHelper>();
             var switcher = entry.mainScreensSwitcher;
-            switcher.Add<EVROLIN.SoundEffectController>();
             foreach (var tab in new[] { "Collect", "Inventory", "Store", "Mail", "Achievement", "Setting" })
             {
                 var toggle = switcher.Child<Toggle>(char.ToLowerInvariant(tab[0]) + tab.Substring(1) + "Toggle", tabs.transform);
@@ -54,7 +52,7 @@ namespace Host.Scenes
                 toggle.group = group;
                 toggle.isOn = tab == "Collect";
                 MainButton(toggle);
-                var target = CanvasChild(tab + "Screen");
+                var target = Named(canvas, tab + "Screen");
                 if (target == null) continue;
                 toggle.onValueChanged.AddPersistentListener(target, "SetActive");
                 target.SetActive(toggle.isOn);
@@ -70,10 +68,11 @@ namespace Host.Scenes
             setting.Child("statusText");
         }
 
-        static GameObject CanvasChild(string name)
+        /// <summary>The child of parent named name (null if none).</summary>
+        static GameObject Named(Transform parent, string name)
         {
-            for (int i = 0; i < canvas.childCount; i++)
-                if (canvas.GetChild(i).name == name) return canvas.GetChild(i).gameObject;
+            for (int i = 0; i < parent.childCount; i++)
+                if (parent.GetChild(i).name == name) return parent.GetChild(i).gameObject;
             return null;
         }
     }

@@ -45,7 +45,7 @@ namespace Host.Scenes
             Go("PurchaseResultHandler").Add<PurchaseResultHandler>()
                 .Set("removedAdsDialogInfo", Dialog("Ads removed", "Thank you! No more ads."))
                 .Set("addedCatBitsDialogInfo", Dialog("Coins added", "{0} added to your coins."))
-                .Set("luckyItemDialogInfo", Dialog("Lucky item", "A {0} cat is on its way in your next collects."));
+                .Set("luckyItemDialogInfo", Dialog("Lucky item", "Coming in your next collects: rarity {0}."));
 
             var ads = Go("InterstitialAds");
             var checker = ads.Add<TELRANOR.ShouldShowAdsChecker>().Set("minCatRarityToBlock", CatRarity.D);

@@ -38,7 +38,7 @@ namespace Host.Scenes
             tutorial.On("onFinish", tutorial, "HideFog").On("onFinish", narrative, "SetActive", false).On("onFinish", blocker, "SetActive", false);
             LoadingScene.Controller?.On("onFinshedTasks", tutorial, "BeginIfNotCompleted"); // none when the Demo scene loads Main
 
-            var view = CanvasChild("CollectScreen").GetComponent<CollectorView>();
+            var view = Named(canvas, "CollectScreen").GetComponent<CollectorView>();
             var collect = (Button)view.Get("collectButton");
             var collectLifted = Lift(collect.gameObject, collect.onClick);
             var box = Lift((GameObject)view.Get("collectResultBox"), (UnityEventBase)view.Get("onCatFinishedExposure"));
@@ -54,7 +54,7 @@ namespace Host.Scenes
             Stage(stages, "Keep", "Tap Keep to take it home.", keep).Set("dynamicHighlightObjects", shown);
             Stage(stages, "Inventory", "The cats you keep live in your inventory. Open it.", tab);
             Stage(stages, "Cats", "Here are all your cats.", fog: false, blocker: true).Set("nextStageTimer", 2f);
-            var inventory = CanvasChild("InventoryScreen");
+            var inventory = Named(canvas, "InventoryScreen");
             Lift(((Component)inventory.GetComponentInChildren<CatThumbnailView>(true).Get("catDisplayer")).gameObject);
             var first = inventory.Add<FirstCatInInventoryTutorialObject>();
             Stage(stages, "FirstCat", "Tap your cat to see it up close.").Set("dynamicHighlightObjects", first).Set("dynamicConditionObjects", first);
@@ -85,13 +85,6 @@ namespace Host.Scenes
             var lifted = go.Add<TutorialObject>();
             advance?.AddPersistentListener(lifted, "NextStageConditionally");
             return lifted;
-        }
-
-        static GameObject Named(Transform parent, string name)
-        {
-            for (int i = 0; i < parent.childCount; i++)
-                if (parent.GetChild(i).name == name) return parent.GetChild(i).gameObject;
-            return null;
         }
     }
 }

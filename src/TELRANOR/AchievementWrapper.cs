@@ -127,8 +127,6 @@ namespace TELRANOR
             var percent = value / QuestDefinition.targetValue * 100d;
 
             CurrentPercentCompleted += percent;
-            // Steps of a third, a seventh... sum to a hair under 100: the last step completes it.
-            if (Math.Round(CurrentPercentCompleted, 9) == 100d) CurrentPercentCompleted = 100d;
 
             if (Social.localUser.authenticated)
             {

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace TELRANOR
 {
     /// <summary>
-    /// Renders the outline of what is in view into its render texture and hands that texture out.
+    /// Holds the outline's render texture and hands it out.
     /// </summary>
     public class OutlineSystem : MonoBehaviour
     {
