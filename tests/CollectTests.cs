@@ -34,7 +34,6 @@ namespace Tests
 
         static JObject Saved(string save, string asset) => JObject.Parse(HostRun.Saved(save, asset));
 
-
         [Fact]
         public void CollectShowsANewCatEachTimeAndSpendsTheCollectCost()
         {
