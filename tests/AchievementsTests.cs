@@ -87,6 +87,7 @@ namespace Tests
         {
             Social.ReportProgress("ach_keep_25", 100, null);
             Social.ReportProgress("ach_collect_10", 50, null);
+            Social.ReportProgress("ach_collect_100", 20, null);
             var game = new GameObject("GameEntry");
             game.SetActive(false);
             var entry = game.AddComponent<GameEntry>();
@@ -97,9 +98,10 @@ namespace Tests
             game.SetActive(true);
             double Percent(string id) => entry.lowPlayerDataObject.Data.achievementWrappers.Single(w => w.Id == id).CurrentPercentCompleted;
             Assert.Equal((0d, 0d), (Percent("ach_keep_25"), Percent("ach_collect_10")));
+            entry.lowPlayerDataObject.Data.achievementWrappers.Single(w => w.Id == "ach_collect_100").SetProgress(70); // made before sign-in, above the platform's 20
 
             for (int i = 0; i < 45; i++) StandIn.Frame(1 / 30f);
-            Assert.Equal((100d, 50d), (Percent("ach_keep_25"), Percent("ach_collect_10")));
+            Assert.Equal((100d, 50d, 70d), (Percent("ach_keep_25"), Percent("ach_collect_10"), Percent("ach_collect_100")));
             manager.UpdateValue(QuestCriteria.KeepCat, 1);
             manager.UpdateValue(QuestCriteria.CollectCat, 1);
             Assert.Equal((100d, 100d, 60d), (Percent("ach_keep_25"), Percent("ach_keep_1"), Percent("ach_collect_10")));

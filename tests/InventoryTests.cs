@@ -157,4 +157,21 @@ namespace Tests
             Assert.Same(newer, cats[0]);
         }
     }
+
+    /// <summary>The picture camera's rule, through the engine stand-in in this process.</summary>
+    [Collection("Engine stand-in")]
+    public class CatPictureRules
+    {
+        [Fact]
+        public void RenderingIntoAnotherTextureGivesTheCameraItsOwnTargetBack()
+        {
+            var own = new UnityEngine.RenderTexture(4, 4, 0);
+            var camera = new UnityEngine.GameObject("PictureCamera").AddComponent<UnityEngine.Camera>();
+            camera.targetTexture = own;
+            var toFile = camera.gameObject.AddComponent<CameraToFile>();
+            toFile.Camera = camera;
+            Assert.Equal(8, toFile.RenderToTexture(new UnityEngine.RenderTexture(8, 8, 0)).width);
+            Assert.Same(own, camera.targetTexture);
+        }
+    }
 }

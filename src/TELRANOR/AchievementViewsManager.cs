@@ -53,6 +53,13 @@ namespace TELRANOR
             AchievementsManager.OnLoadedOnlineData += AchievementsManager_OnLoadedOnlineData;
         }
 
+        public void OnDestroy()
+        {
+            AchievementsManager.OnLoadedOfflineData -= AchievementsManager_OnLoadedOfflineData;
+            AchievementsManager.OnLoadedOnlineData -= AchievementsManager_OnLoadedOnlineData;
+            AchievementsManager.OnAchievementCompleted -= AchievementsManager_OnAchievementCompleted;
+        }
+
         private void AchievementsManager_OnLoadedOnlineData()
         {
             SetAchievementViewDynamicView();

@@ -135,10 +135,10 @@ namespace TELRANOR {
             foreach (var onlineAch in onlineAchievements) {
                 AchievementWrapper achievement = null;
                 if (DevMode.IsOn) Debug.LogFormat("Online achievement: {0} -- {1}", onlineAch.id, onlineAch.percentCompleted);
-                // Online ids with no local wrapper are ignored; matched ones take
-                // percentCompleted, which runs 0 to 100.
+                // Online ids with no local wrapper are ignored; matched ones keep the higher of
+                // their own progress and percentCompleted, which runs 0 to 100.
                 if (allAchievements.TryGetValue(onlineAch.id, out achievement)) {
-                    achievement.SetProgress(onlineAch.percentCompleted);
+                    achievement.SetProgress(Math.Max(achievement.CurrentPercentCompleted, onlineAch.percentCompleted));
                     if (DevMode.IsOn) Debug.Log("Matched offline achievement");
                 }
                 else {

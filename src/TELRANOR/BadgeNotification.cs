@@ -48,10 +48,10 @@ namespace TELRANOR
                 if (parent != null)
                 {
                     parent.UpdateUnreadCount();
-                    BadgeNotificationHelper.SetUnreadCount(id, value);
                 }
+                BadgeNotificationHelper.SetUnreadCount(id, unreadCount);
 
-                OnUnreadCountChanged(value);
+                OnUnreadCountChanged(unreadCount);
             }
         }
 

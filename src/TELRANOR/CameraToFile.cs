@@ -128,6 +128,10 @@ namespace TELRANOR
 
         public void Render(RenderTexture renderTexture, Action readPixelsDelegate)
         {
+            if (!inited) {
+                Init();
+            }
+
             if (renderTexture == null) {
                 throw new NotSupportedException("Now only supports camera with RenderTexture");
             }
@@ -143,6 +147,7 @@ namespace TELRANOR
                 readPixelsDelegate();
             }
             RenderTexture.active = tempActive;
+            Camera.targetTexture = savedCameraRenderTexture;
         }
 
         void Init()

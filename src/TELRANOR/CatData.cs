@@ -78,7 +78,7 @@ namespace TELRANOR {
       var result = new CatData(generation : 1) {
         cost = cost,
         createdTime = createdTime,
-        gene = GameEntry.Instance.genesPool.CloneGene(gene),
+        gene = GameEntry.Instance.genesPool.CloneGene(Gene),
         id = CatHelper.IssueNextCatId(),
         isFavourited = false,
         isNewBorn = true,

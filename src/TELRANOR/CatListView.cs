@@ -57,6 +57,13 @@ namespace TELRANOR
       CatHelper.OnCatsDataReordered += CatHelper_OnCatsDataReordered;
     }
 
+    public void OnDestroy()
+    {
+      CatHelper.OnNewCatAdded -= OnNewCatAdded;
+      CatHelper.OnCatSold -= CatHelper_OnCatSold;
+      CatHelper.OnCatsDataReordered -= CatHelper_OnCatsDataReordered;
+    }
+
     public void OnEnable() {
       if (isDirty) {
         // Reload the scroller only when enable so that the animation can be fired

@@ -21,6 +21,12 @@ namespace TELRANOR
       CatHelper.OnCatSold += CatHelper_OnCatSold;
     }
 
+    public void OnDestroy()
+    {
+      CatHelper.OnNewCatAdded -= OnNewCatAdded;
+      CatHelper.OnCatSold -= CatHelper_OnCatSold;
+    }
+
     private void UpdateSubViews() {
       if (GameEntry.Instance.playerDataObject.Data.catsData.Count > 0) {
         listView.gameObject.SetActive(true);

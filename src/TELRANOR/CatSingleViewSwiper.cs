@@ -38,6 +38,10 @@ namespace TELRANOR
       enhancedScroller = GetComponent<EnhancedScroller>();
     }
 
+    public void OnDestroy() {
+      CatHelper.OnNewCatAdded -= OnNewCatAdded;
+    }
+
     public void OnEnable() {
       if (isCatListDirty) {
         Show(currentCatIdInList);
@@ -143,10 +147,10 @@ namespace TELRANOR
       float xVelocity = enhancedScroller.ScrollRect.velocity.x;
       if (Mathf.Abs(xVelocity) > jumpSpeedThreshold) {
         if (xVelocity > 0f) {
-          SnapTo(currentCatIdInList - 1);
+          SnapTo(Mathf.Max(currentCatIdInList - 1, 0));
         }
         else {
-          SnapTo(currentCatIdInList + 1);
+          SnapTo(Mathf.Min(currentCatIdInList + 1, catsData.Count - 1));
         }
       }
       else {

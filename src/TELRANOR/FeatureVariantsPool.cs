@@ -213,6 +213,7 @@ namespace TELRANOR
             AssignFeatureVariantIds(cVariants);
             AssignFeatureVariantIds(dVariants);
             AssignFeatureVariantIds(eVariants);
+            AssignFeatureVariantIds(fVariants);
         }
 
         private void AssignFeatureVariantIds(List<T> featureVariantInfoList) {

@@ -35,7 +35,7 @@ namespace TELRANOR
         {
             get
             {
-                if (!isLoaded)
+                if (!isLoaded || cachedValue as Object == null)
                 {
                     Load(forceLoadNew: false);
                 }
@@ -141,7 +141,8 @@ namespace TELRANOR
             OnReleaseValue(cachedValue);
 
             isLoaded = false;
-            loadedValues.Remove(GetKeyInDictionary());
+            if (storedType != GObjectStoreType.None)
+                loadedValues.Remove(GetKeyInDictionary());
             cachedValue = default(T);
         }
 
@@ -183,6 +184,8 @@ namespace TELRANOR
         {
             if (forceLoadNew)
             {
+                if (isLoaded)
+                    OnReleaseValue(cachedValue);
                 cachedValue = ForceLoad();
                 isLoaded = true;
 

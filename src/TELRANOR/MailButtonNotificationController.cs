@@ -17,6 +17,12 @@ namespace TELRANOR
             MailHelper.OnMailRead += MailHelper_OnMailRead;
         }
 
+        public void OnDestroy()
+        {
+            MailHelper.OnMailUnlocked -= MailHelper_OnMailUnlocked;
+            MailHelper.OnMailRead -= MailHelper_OnMailRead;
+        }
+
         private void GetUnreadMailsCount()
         {
             unreadMailsCount = 0;

@@ -40,6 +40,11 @@ namespace TELRANOR
             MailHelper.OnMailUnlocked += MailHelper_OnMailUnlocked;
         }
 
+        public void OnDestroy()
+        {
+            MailHelper.OnMailUnlocked -= MailHelper_OnMailUnlocked;
+        }
+
         #endregion
 
         private void MailHelper_OnMailUnlocked(MailInfo obj)

@@ -41,6 +41,7 @@ namespace TELRANOR
             {
                 // Fall back to default
                 base.DoStateTransition(state, instant);
+                return;
             }
 
             Color targetColor;

@@ -24,12 +24,19 @@ namespace TELRANOR
         [SerializeField]
         int maxAds = 5;
 
+        int adsCount = 0;
+
         System.DateTime lastTimeShowAds = System.DateTime.MinValue;
 
         public void Start()
         {
             LoadValues();
             RemoteSettings.Updated += RemoteSettings_Updated;
+        }
+
+        public void OnDestroy()
+        {
+            RemoteSettings.Updated -= RemoteSettings_Updated;
         }
 
         public override bool ShouldShowAds()
@@ -56,12 +63,18 @@ namespace TELRANOR
                 return false;
             }
 
+            if (adsCount >= maxAds)
+            {
+                return false;
+            }
+
             return true;
         }
 
         public void SetLastTimeShowAds()
         {
             lastTimeShowAds = System.DateTime.Now;
+            adsCount++;
         }
 
         private void RemoteSettings_Updated()

@@ -85,12 +85,14 @@ namespace TELRANOR
         {
             SetGraphicAlpha(alpha_0.alpha);
             StopAllCoroutines();
+            isInAction = false;
         }
 
         public void SwitchImmediatelyTo_1()
         {
             SetGraphicAlpha(alpha_1.alpha);
             StopAllCoroutines();
+            isInAction = false;
         }
 
         public void SwitchTo_0()

@@ -73,7 +73,7 @@ namespace TELRANOR
 				if (colorPartData.material != null)
 				{
 					rawImage.color = new Color(0, 0, 0, 0);
-					rawImage.material = colorPartData.material;
+					rawImage.material = new Material(colorPartData.material);
 					if (!colorPartData.useTextureOrigin)
 					{
 						rawImage.material.SetColor("_Background_Color", colorPartData.color_Background);

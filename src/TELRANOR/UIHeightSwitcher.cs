@@ -59,6 +59,7 @@ namespace TELRANOR
         {
             if(isInAction)
             {
+                StopAllCoroutines();
                 rectTransform.SetHeight(currentTargetHeight);
 
                 if (currentUnityEvent != null)

@@ -15,6 +15,12 @@ namespace TELRANOR
 
         [SerializeField] private float maxWidth = 10;
 
+        protected override void Awake()
+        {
+            base.Awake();
+            rectTransform = GetComponent<RectTransform>();
+        }
+
         protected override void OnRectTransformDimensionsChange()
         {
             base.OnRectTransformDimensionsChange();

@@ -102,6 +102,7 @@ namespace TELRANOR
         {
             if (isInAction)
             {
+                StopAllCoroutines();
                 rectTransform.anchoredPosition = currenetTargetPos;
 
                 if (currentUnityEvent != null)

@@ -86,7 +86,7 @@ namespace UnityEngine
                 if (System.IO.File.Exists(file + ".png")) tex.LoadImage(System.IO.File.ReadAllBytes(file + ".png"));
                 result = type == typeof(Sprite) ? new Sprite(tex) : (Object)tex;
             }
-            else if (type == typeof(Material)) result = new Material(null);
+            else if (type == typeof(Material)) result = new Material((Shader)null);
             else result = (Object)Activator.CreateInstance(type, true);
             result.name = name;
             result.assetPath = path;

@@ -114,6 +114,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; }
         public Shader shader { get; set; }
         public void SetColor(string name, Color value) { }
         public void SetFloat(string name, float value) { }
