@@ -19,6 +19,7 @@ public class LifeTimeMusic : MonoBehaviour
 	private float temporaryVolumeScale = 1;
 
 	private bool isPlayingTemporaryMusic = false;
+	private bool isFinishingTemporaryMusic = false;
 	private bool forceStopTemporaryMusic = false;
 
 	private List<ScaledAudioClip> temporaryMusic = new List<ScaledAudioClip>();
@@ -49,6 +50,12 @@ public class LifeTimeMusic : MonoBehaviour
 	public void PlayTemporaryMusic(ScaledAudioClip scaledAudioClip)
 	{
 		temporaryMusic.Add(scaledAudioClip);
+
+		if(isFinishingTemporaryMusic)
+		{
+			// Played once the fading music has stopped
+			return;
+		}
 
 		if(isPlayingTemporaryMusic)
 		{
@@ -84,6 +91,9 @@ public class LifeTimeMusic : MonoBehaviour
 			yield return null;
 		}
 
+		isFinishingTemporaryMusic = true;
+		int finishingCount = temporaryMusic.Count;
+
 		yield return StartCoroutine(CoroutineHelper.DoFor(delegate(float p)
 		{
 			Transit(p, true);
@@ -92,8 +102,14 @@ public class LifeTimeMusic : MonoBehaviour
 
 		StopAllTemporaryMusic();
 
-		temporaryMusic.Clear();
+		temporaryMusic.RemoveRange(0, finishingCount);
 		isPlayingTemporaryMusic = false;
+		isFinishingTemporaryMusic = false;
+
+		if(temporaryMusic.Count > 0)
+		{
+			StartCoroutine(PlayTemporaryMusicCoroutine());
+		}
 	}
 
 	private void Transit(float progress, bool inverse)
