@@ -1,6 +1,6 @@
 /*
- * Reports a screen name and class to analytics while the object is enabled. Whenever the object is
- * disabled, it clears the screen for that class.
+ * Reports a screen name and class to analytics while the object is enabled. When clearScreenOnDisable
+ * is set, disabling the object clears the screen for that class.
  */
 using UnityEngine;
 
@@ -24,7 +24,10 @@ namespace FMod
 
         public void OnDisable ()
         {
-            Analytics.ClearScreen(screenClass);
+            if (clearScreenOnDisable)
+            {
+                Analytics.ClearScreen(screenClass);
+            }
         }
     }
 }

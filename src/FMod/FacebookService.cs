@@ -35,10 +35,10 @@ namespace FMod {
 			}
 			private set {
 				playerName = value;
-				// Also stores a URL-escaped copy and sets hasName, which lets DoActionAfterLogin
-				// skip a refetch.
+				// Also stores a URL-escaped copy and sets hasName for a name that is not null, which
+				// lets DoActionAfterLogin skip a refetch.
 				PlayerNameEncoded = UnityEngine.WWW.EscapeURL(value);
-				hasName = true;
+				hasName = value != null;
 			}
 		}
 
