@@ -24,6 +24,13 @@ namespace TELRANOR
 
         CatData currentCatData;
 
+        public void OnDestroy()
+        {
+            if (currentCatData != null) {
+                currentCatData.OnDataChanged -= CurrentCatData_OnDataChanged;
+            }
+        }
+
         void CurrentCatData_OnDataChanged()
         {
             SetState();

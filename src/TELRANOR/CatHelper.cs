@@ -255,18 +255,17 @@ namespace TELRANOR {
       }
     }
 
-    // Records a found legendary cat and notifies listeners.
+    // Records a found legendary cat and, the first time it is found, notifies listeners.
     public static void FoundLegendaryCat(CatData legendaryCatData) {
       LowPlayerData lowPlayerData = GameEntry.Instance.lowPlayerDataObject.Data;
 
       if (!legendaryUniqueIdsSet.Contains(legendaryCatData.legendaryUniqueId)) {
         legendaryUniqueIdsSet.Add(legendaryCatData.legendaryUniqueId);
         lowPlayerData.legendaryUniqueCatIds.Add(legendaryCatData.legendaryUniqueId);
+        OnFoundLegendaryCat(legendaryCatData);
       }
 
       GameEntry.Instance.lowPlayerDataObject.SetDirty();
-
-      OnFoundLegendaryCat(legendaryCatData);
     }
 
     // Reorder the cats data by the current sort setting.

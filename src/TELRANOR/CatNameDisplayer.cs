@@ -40,6 +40,14 @@ namespace TELRANOR
             currentCatData.OnDataChanged += CurrentCatData_OnDataChanged;
         }
 
+        public void OnDestroy()
+        {
+            if (currentCatData != null)
+            {
+                currentCatData.OnDataChanged -= CurrentCatData_OnDataChanged;
+            }
+        }
+
         private void CurrentCatData_OnDataChanged()
         {
             SetCatName(currentCatData.Name);

@@ -34,19 +34,19 @@ namespace TELRANOR
             }
         }
 
-        public void ShowPositive(int changeAmount)
+        public void ShowPositive(double changeAmount)
         {
             StopAllCoroutines();
             StartCoroutine(ShowChange(string.Format("+{0}", GetDisplayedCoins(changeAmount)), positiveColor));
         }
 
-        public void ShowNegative(int changeAmount)
+        public void ShowNegative(double changeAmount)
         {
             StopAllCoroutines();
             StartCoroutine(ShowChange(string.Format("-{0}", GetDisplayedCoins(changeAmount)), negativeColor));
         }
 
-        public void ShowChange(int changeAmount)
+        public void ShowChange(double changeAmount)
         {
             if(changeAmount > 0)
             {
@@ -83,9 +83,9 @@ namespace TELRANOR
             isShowing = false;
         }
 
-        private string GetDisplayedCoins(int amount)
+        private string GetDisplayedCoins(double amount)
         {
-            return NumberHelper.ToPrettyReducedCoins(Mathf.Abs(amount), false);
+            return NumberHelper.ToPrettyReducedCoins(Math.Abs(amount), false);
         }
     }
 }

@@ -12,9 +12,14 @@ namespace TELRANOR
             PlayerData.OnCoinsChanged += Data_OnCoinsChanged;
         }
 
+        public void OnDestroy()
+        {
+            PlayerData.OnCoinsChanged -= Data_OnCoinsChanged;
+        }
+
         private void Data_OnCoinsChanged(double changeAmount)
         {
-            coinsChangeEffect.ShowChange((int)changeAmount);
+            coinsChangeEffect.ShowChange(changeAmount);
         }
     }
 }

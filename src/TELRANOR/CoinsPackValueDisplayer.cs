@@ -32,6 +32,11 @@ namespace TELRANOR
             Purchaser.Instance.OnInitializedEvents += Instance_OnInitializedEvents;
         }
 
+        public void OnDestroy()
+        {
+            Purchaser.Instance.OnInitializedEvents -= Instance_OnInitializedEvents;
+        }
+
         public void OnEnable()
         {
             SetView();

@@ -14,6 +14,11 @@ namespace TELRANOR
             FMod.Purchaser.Instance.OnInitializedEvents += Instance_OnInitializedEvents;
         }
 
+        public void OnDestroy()
+        {
+            FMod.Purchaser.Instance.OnInitializedEvents -= Instance_OnInitializedEvents;
+        }
+
         private void Instance_OnInitializedEvents()
         {
             SetView();

@@ -13,6 +13,11 @@ namespace TELRANOR
             CatHelper.OnFoundLegendaryCat += CatHelper_OnFoundLegendaryCat;
         }
 
+        public void OnDestroy()
+        {
+            CatHelper.OnFoundLegendaryCat -= CatHelper_OnFoundLegendaryCat;
+        }
+
         private void CatHelper_OnFoundLegendaryCat(CatData catData)
         {
             UnlockMail(catData);

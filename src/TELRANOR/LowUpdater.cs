@@ -17,6 +17,11 @@ namespace TELRANOR
             StartCoroutine(RunLowUpdate());
         }
 
+        public void OnDisable()
+        {
+            StopAllCoroutines();
+        }
+
         IEnumerator RunLowUpdate()
         {
             yield return null;

@@ -34,6 +34,11 @@ namespace TELRANOR
             Purchaser.Instance.OnInitializedEvents += Instance_OnInitializedEvents;
         }
 
+        public void OnDestroy()
+        {
+            Purchaser.Instance.OnInitializedEvents -= Instance_OnInitializedEvents;
+        }
+
         private void SetView()
         {
             LuckyItemInfo luckyItemInfo = GameEntry.Instance.gameSettingCommon.GetLuckyItemInfo(itemId);

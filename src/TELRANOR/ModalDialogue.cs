@@ -95,6 +95,7 @@ namespace TELRANOR
                 return;
             }
 
+            isShowing = false;
             GameEntry.Instance.coroutineHelper.Execute(CoroutineHelper.DoInNextFrame(ProceedClose));
         }
 

@@ -32,6 +32,11 @@ namespace TELRANOR
             }
         }
 
+        public void OnDestroy()
+        {
+            FMod.LoginToSocialPlatform.OnUserAuthenticated -= OnUserAuthenticated;
+        }
+
         private void OnUserAuthenticated()
         {
             FMod.LoginToSocialPlatform.OnUserAuthenticated -= OnUserAuthenticated;

@@ -49,6 +49,12 @@ namespace TELRANOR
             SaveController.OnResumeGame += SaveController_OnResumeGame;
         }
 
+        public void OnDestroy()
+        {
+            SaveController.OnSaveGame -= SaveController_OnSaveGame;
+            SaveController.OnResumeGame -= SaveController_OnResumeGame;
+        }
+
         private void SaveController_OnResumeGame(float secondPassed)
         {
             ClearReceivedNotifications();

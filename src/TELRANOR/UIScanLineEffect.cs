@@ -79,6 +79,11 @@ namespace TELRANOR
             {
                 this.Init();
             }
+            if (this.IsInEffect)
+            {
+                StopAllCoroutines();
+                TransformHelper.SetHeight(this.containerTop, this.FullHeight);
+            }
             StartCoroutine(this.PlayEffect(duration, midMaxHeight, midHorizontalDeviation, bottomHorizontalDeviation));
         }
 
