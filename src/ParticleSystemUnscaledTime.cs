@@ -13,7 +13,7 @@ public class ParticleSystemUnscaledTime : MonoBehaviour
     /// True while the system is being stepped by hand, so Play runs only once, on the frame that
     /// time resumes.
     /// </summary>
-    private bool isStimulating;
+    private bool isSimulating;
 
     private void Awake ()
     {
@@ -24,13 +24,13 @@ public class ParticleSystemUnscaledTime : MonoBehaviour
     {
         if (Time.timeScale < 0.01f)
         {
-            isStimulating = true;
+            isSimulating = true;
             
             particleSystem.Simulate(Time.unscaledDeltaTime, true, false);
         }
-        else if (isStimulating)
+        else if (isSimulating)
         {
-            isStimulating = false;
+            isSimulating = false;
             particleSystem.Play();
         }
     }
