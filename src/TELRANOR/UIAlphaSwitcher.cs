@@ -133,21 +133,21 @@ namespace TELRANOR
         #endregion
 
         #region Set alpha
-        private IEnumerator SetAlphaTo(float targetHeight, UnityEvent unityEvent)
+        private IEnumerator SetAlphaTo(float targetAlpha, UnityEvent unityEvent)
         {
             isInAction = true;
-            currentTargetAlpha = targetHeight;
+            currentTargetAlpha = targetAlpha;
             currentUnityEvent = unityEvent;
 
             float startAlpha = GetGraphicAlpha();
 
-            var distance = Mathf.Abs(startAlpha - targetHeight);
+            var distance = Mathf.Abs(startAlpha - targetAlpha);
 
             float time = distance / distancePerSecond;
 
             var action = new CoroutineHelper.DoForAction((float progress) =>
             {
-                SetGraphicAlpha(Mathf.Lerp(startAlpha, targetHeight, progress));
+                SetGraphicAlpha(Mathf.Lerp(startAlpha, targetAlpha, progress));
             });
 
             yield return StartCoroutine(
