@@ -18,15 +18,15 @@ namespace TELRANOR
         public void Export()
         {
             string content = string.Empty;
-            var instances = stagesRoot.GetComponentsInChildren<TutorialStage>();
+            var stages = stagesRoot.GetComponentsInChildren<TutorialStage>();
             int count = 0;
-            for (int i = 0; i < instances.Length; i++)
+            for (int i = 0; i < stages.Length; i++)
             {
-                var instance = instances[i].NarrativeInstance;
+                var instance = stages[i].NarrativeInstance;
                 if (instance == null || !instance.useNarrativeText) { continue; }
 
                 ++count;
-                content += string.Format(HeaderFormat, count, i+1, instances[i].gameObject.name);
+                content += string.Format(HeaderFormat, count, i+1, stages[i].gameObject.name);
                 content += instance.narrativeText;
             }
 
