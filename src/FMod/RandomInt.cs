@@ -25,11 +25,11 @@ namespace FMod
         public int MaxValue { get => maxValue; private set => maxValue = value; }
         public int MinValue { get => minValue; private set => minValue = value; }
 
-        public static implicit operator int(RandomInt randomFloat)
+        public static implicit operator int(RandomInt randomInt)
         {
             // The integer Range excludes the maximum, so min 2 and max 5 give 2, 3 or 4. Equal
             // bounds return that bound.
-            var randomVal = UnityEngine.Random.Range(randomFloat.MinValue, randomFloat.MaxValue);
+            var randomVal = UnityEngine.Random.Range(randomInt.MinValue, randomInt.MaxValue);
             return randomVal;
         }
     }
