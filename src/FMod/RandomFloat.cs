@@ -29,8 +29,7 @@ namespace FMod
 
         public static implicit operator float(RandomFloat randomFloat)
         {
-            var randomVal = UnityEngine.Random.Range(randomFloat.MinValue, randomFloat.MaxValue);
-            return randomVal;
+            return UnityEngine.Random.Range(randomFloat.MinValue, randomFloat.MaxValue);
         }
     }
 }

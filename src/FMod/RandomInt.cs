@@ -29,8 +29,7 @@ namespace FMod
         {
             // The integer Range excludes the maximum, so min 2 and max 5 give 2, 3 or 4. Equal
             // bounds return that bound.
-            var randomVal = UnityEngine.Random.Range(randomInt.MinValue, randomInt.MaxValue);
-            return randomVal;
+            return UnityEngine.Random.Range(randomInt.MinValue, randomInt.MaxValue);
         }
     }
 }
