@@ -84,7 +84,7 @@ namespace TELRANOR
             {
                 // The hold starts only when HoldEnabled is true on pointer down; turning it off
                 // later does not stop a hold already running.
-                StartCoroutine(AddOrRemoveAsBreeder());
+                StartCoroutine(HoldCoroutine());
             }
         }
         #endregion
@@ -111,7 +111,7 @@ namespace TELRANOR
         #endregion
 
         #region Coroutine
-        IEnumerator AddOrRemoveAsBreeder()
+        IEnumerator HoldCoroutine()
         {
             // Each value the helper reports goes to the progress bar; yielding on the nested
             // coroutine holds back the code below until it ends.
