@@ -14,8 +14,8 @@ namespace TELRANOR
         }
 
         private static void CorrectTail(Gene gene) {
-            var tailAccessoryShapeInfo = gene.tailShape.GetFirstActiveVariant().featureVariantInfo as ShapeFeatureVariantInfo;
-            if (tailAccessoryShapeInfo.IsEmpty() || tailAccessoryShapeInfo.HasTag(NoTailAccessoryTag)) {
+            var tailShapeInfo = gene.tailShape.GetFirstActiveVariant().featureVariantInfo as ShapeFeatureVariantInfo;
+            if (tailShapeInfo.IsEmpty() || tailShapeInfo.HasTag(NoTailAccessoryTag)) {
                 EmptyTailAccesory(gene);
             }
 
