@@ -71,8 +71,7 @@ namespace TELRANOR
             CurrentCat = CollectRandomCat(true);
             for (int i = 0; i < resultsCount - 1; i++)
             {
-                CatData _currentCat = null;
-                _currentCat = CollectRandomCat(false);
+                CatData _currentCat = CollectRandomCat(false);
 
                 catsList.Add(_currentCat);
             }
