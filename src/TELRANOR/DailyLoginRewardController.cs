@@ -116,9 +116,7 @@ namespace TELRANOR
 
         private System.DateTime GetNowDateTime()
         {
-            System.DateTime time = System.DateTime.Now;
-
-            return time;
+            return System.DateTime.Now;
         }
 
         private void SetPromptText()
