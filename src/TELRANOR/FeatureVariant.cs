@@ -18,15 +18,13 @@ namespace TELRANOR
 
 		public FeatureVariant Clone()
 		{
-			var clone = new FeatureVariant()
+			return new FeatureVariant()
 			{
 				rarity = this.rarity,
 				variantId = this.variantId,
 				featureVariantInfo = this.featureVariantInfo,
 				isOn = this.isOn
 			};
-
-			return clone;
 		}        
 	}
 }
