@@ -44,8 +44,7 @@ namespace TELRANOR
 
         static Sprite ForceLoadNewSpriteFromFile(string fileName)
         {
-            Sprite sprite = FilesHelper.LoadNewSprite(fileName, 100f);
-            return sprite;
+            return FilesHelper.LoadNewSprite(fileName, 100f);
         }
     }
 }

@@ -44,8 +44,7 @@ namespace TELRANOR
 
         static Texture2D ForceLoadNewTexture2DFromFile(string fileName)
         {
-            Texture2D texture = FilesHelper.LoadTexture2D(fileName, TextureFormat.RGBA32, false, false);
-            return texture;
+            return FilesHelper.LoadTexture2D(fileName, TextureFormat.RGBA32, false, false);
         }
     }
 }
