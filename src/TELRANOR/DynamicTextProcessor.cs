@@ -12,14 +12,13 @@ namespace TELRANOR
 		
 		static DynamicTextProcessor()
 		{
-			var pD = new Dictionary<string, Processor>();
-			pD.Add("-playerName", Processor_PlayerName);
-			pD.Add("-dc", Processor_Coins);
-			pD.Add("-partOfDay", Processor_PartOfDay);
-			pD.Add("-catLady", Processor_CatLadyName);
-			pD.Add("-catLadyAssistant", Processor_CatLadyAssitantName);
-			pD.Add("-factGuy", Processor_FactGuyName);
-			processors = pD;
+			processors = new Dictionary<string, Processor>();
+			processors.Add("-playerName", Processor_PlayerName);
+			processors.Add("-dc", Processor_Coins);
+			processors.Add("-partOfDay", Processor_PartOfDay);
+			processors.Add("-catLady", Processor_CatLadyName);
+			processors.Add("-catLadyAssistant", Processor_CatLadyAssitantName);
+			processors.Add("-factGuy", Processor_FactGuyName);
 		}
 
 		public string GetFinalString(string dynamicText)
