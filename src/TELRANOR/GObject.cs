@@ -192,11 +192,11 @@ namespace TELRANOR
                 return;
             }
 
-            T val;
+            T loadedValue;
 
-            if (loadedValues.TryGetValue(GetKeyInDictionary(), out val))
+            if (loadedValues.TryGetValue(GetKeyInDictionary(), out loadedValue))
             {
-                cachedValue = val;
+                cachedValue = loadedValue;
             }
             else
             {
@@ -208,10 +208,10 @@ namespace TELRANOR
 
         T ForceLoad()
         {
-            T val = _Load();
-            loadedValues[GetKeyInDictionary()] = val;
+            T value = _Load();
+            loadedValues[GetKeyInDictionary()] = value;
 
-            return val;
+            return value;
         }
 
         private string GetKeyInDictionary()
