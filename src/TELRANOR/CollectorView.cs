@@ -248,9 +248,9 @@ namespace TELRANOR
                 return;
             }
 
-            foreach (GameObject obj in rareParticleSystems)
+            foreach (GameObject rareParticleSystem in rareParticleSystems)
             {
-                obj.gameObject.SetActive(false);
+                rareParticleSystem.gameObject.SetActive(false);
             }
 
             rareParticleSystems[(int)collector.CurrentCat.rarity].gameObject.SetActive(true);
