@@ -14,8 +14,7 @@ namespace TELRANOR
 
         public bool Remove(IManagedUpdate managedUpdateObject)
         {
-            var removalStatus = managedUpdateObjects.Remove(managedUpdateObject);
-            return removalStatus;
+            return managedUpdateObjects.Remove(managedUpdateObject);
         }
 
         private void Update()
