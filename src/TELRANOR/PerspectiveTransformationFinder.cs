@@ -52,17 +52,16 @@ namespace TELRANOR
         /// </summary>
         public static Matrix4x4 GetMatrix4X4(double[] result)
         {
-            double[] res = result;
             if (result.Length != 8)
             {
                 throw new System.ArgumentException();
             }
 
             var matrix = new Matrix4x4();
-            matrix.SetRow(0, new Vector4((float)res[0], (float)res[1], 0, (float)res[2]));
-            matrix.SetRow(1, new Vector4((float)res[3], (float)res[4], 0, (float)res[5]));
+            matrix.SetRow(0, new Vector4((float)result[0], (float)result[1], 0, (float)result[2]));
+            matrix.SetRow(1, new Vector4((float)result[3], (float)result[4], 0, (float)result[5]));
             matrix.SetRow(2, new Vector4(0, 0, 1, 0));
-            matrix.SetRow(3, new Vector4((float)res[6], (float)res[7], 0, 1));
+            matrix.SetRow(3, new Vector4((float)result[6], (float)result[7], 0, 1));
 
             return matrix;
         }
