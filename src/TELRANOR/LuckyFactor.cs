@@ -161,12 +161,12 @@ namespace TELRANOR
 
         private void CalculateLuckyWeights()
         {
-            LuckyWeightA = ((int)luckyRarity >= 0 ? gameSettingCommon.rarityWeightA : 0);
-            LuckyWeightB = ((int)luckyRarity >= 1 ? gameSettingCommon.rarityWeightA : 0);
-            LuckyWeightC = ((int)luckyRarity >= 2 ? gameSettingCommon.rarityWeightA : 0);
-            LuckyWeightD = ((int)luckyRarity >= 3 ? gameSettingCommon.rarityWeightA : 0);
-            LuckyWeightE = ((int)luckyRarity >= 4 ? gameSettingCommon.rarityWeightA : 0);
-            LuckyWeightF = ((int)luckyRarity >= 5 ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightA = (luckyRarity >= CatRarity.A ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightB = (luckyRarity >= CatRarity.B ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightC = (luckyRarity >= CatRarity.C ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightD = (luckyRarity >= CatRarity.D ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightE = (luckyRarity >= CatRarity.E ? gameSettingCommon.rarityWeightA : 0);
+            LuckyWeightF = (luckyRarity >= CatRarity.F ? gameSettingCommon.rarityWeightA : 0);
         }
     }
 }
