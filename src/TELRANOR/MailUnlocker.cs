@@ -17,7 +17,7 @@ namespace TELRANOR
         }
 
         public void UnlockWelcomeMail() {
-            UnlockMail("CatLady_Welcome");
+            UnlockMail(MailHelper.WelcomeMailId);
             GameEntry.Instance.achievementsManager.UpdateValue(QuestCriteria.Welcome, 1);
         }
     }
