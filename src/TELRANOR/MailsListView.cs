@@ -47,7 +47,7 @@ namespace TELRANOR
 
         #endregion
 
-        private void MailHelper_OnMailUnlocked(MailInfo obj)
+        private void MailHelper_OnMailUnlocked(MailInfo mailInfo)
         {
             enhancedScroller.ReloadData();
         }
