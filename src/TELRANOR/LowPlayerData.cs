@@ -124,8 +124,7 @@ namespace TELRANOR
 
         private void GetEngagmentDay()
         {
-            long creationTimeTicks = installTime;
-            DateTime creationTime = new DateTime(creationTimeTicks);
+            DateTime creationTime = new DateTime(installTime);
             EngagementDays = (int)(DateTime.Now.Date - creationTime.Date).TotalDays;
         }
 
