@@ -188,15 +188,15 @@ namespace TELRANOR {
             var oldAchievementsDic = currentAchievements.ToDictionary();
 
             for (int i = 0; i < questDefinitions.Count; i++) {
-                var oldAchievementRecord = questDefinitions[i];
+                var questDefinition = questDefinitions[i];
                 AchievementWrapper currentAchievementWrapper = null;
                 // Example: saved A and B with definitions B and C gives B with its old progress,
                 // then a new C; A is dropped.
-                if (!oldAchievementsDic.TryGetValue(oldAchievementRecord.Id, out currentAchievementWrapper)) {
-                    currentAchievementWrapper = new AchievementWrapper(oldAchievementRecord);
+                if (!oldAchievementsDic.TryGetValue(questDefinition.Id, out currentAchievementWrapper)) {
+                    currentAchievementWrapper = new AchievementWrapper(questDefinition);
                 }
                 else {
-                    currentAchievementWrapper.SetQuestDefition(oldAchievementRecord);
+                    currentAchievementWrapper.SetQuestDefition(questDefinition);
                 }
                 tempNewList.Add(currentAchievementWrapper);
             }
