@@ -368,15 +368,12 @@ namespace TELRANOR
 		{
 			var fv = GetFirstActiveVariant(colorFeature);
 			ColorFeatureVariantInfo colorVariant = fv.featureVariantInfo as ColorFeatureVariantInfo;
-			var c = colorVariant.color;
-
-			return c;
+			return colorVariant.color;
 		}
 
 		private FeatureVariant GetFirstActiveVariant(Feature feature)
 		{
-			var fv = feature.GetFirstActiveVariant();
-			return fv;
+			return feature.GetFirstActiveVariant();
 		}
 
 		private Material GetMaterial(Feature feature, out bool isSimpleColorMaterial)
@@ -384,18 +381,14 @@ namespace TELRANOR
 			var fv = GetFirstActiveVariant(feature);
 			MaterialFeatureVariantInfo materialVariant = fv.featureVariantInfo as MaterialFeatureVariantInfo;
 			isSimpleColorMaterial = materialVariant.isSimpleColor;
-			var m = materialVariant.Material;
-
-			return m;
+			return materialVariant.Material;
 		}
 
 		private bool GetBool(Feature feature)
 		{
 			var fv = GetFirstActiveVariant(feature);
 			BoolFeatureVariantInfo boolVariant = fv.featureVariantInfo as BoolFeatureVariantInfo;
-			var b = boolVariant.value;
-
-			return b;
+			return boolVariant.value;
 		}
 
 		private bool IsEmptyOrNullShape(Feature shapeFeature)
@@ -409,9 +402,7 @@ namespace TELRANOR
 			if (shapeVariant == null)
 				return true;
 
-			var empty = shapeVariant.IsEmpty();
-
-			return empty;
+			return shapeVariant.IsEmpty();
 		}
 
 		private void FillShapeData(Feature shapeFeature, CatPartView.Data data)
