@@ -13,7 +13,7 @@ namespace Host.Scenes
         static partial void InventoryScreens()
         {
             var screen = Go("InventoryScreen", canvas).Add<CatListViewRootController>();
-            screen.Add<FMod.AnalyticsScreenSetter>().Set("screenName", "Inventory");
+            screen.Add<FMod.AnalyticsScreenSetter>().Set("screenName", "Inventory").Set("clearScreenOnDisable", true);
             var header = Go("Header", screen.transform).transform;
             Label("CatsCount", header, "").Add<CatsCountDisplayer>();
             Label("SortMode", header, "").Formated("Sorted by {0}").Add<CatSortModeDisplayer>();

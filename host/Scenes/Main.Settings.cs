@@ -14,7 +14,7 @@ namespace Host.Scenes
         static partial void SettingScreens()
         {
             var screen = Go("SettingScreen", canvas).transform;
-            screen.Add<AnalyticsScreenSetter>().Set("screenName", "Setting");
+            screen.Add<AnalyticsScreenSetter>().Set("screenName", "Setting").Set("clearScreenOnDisable", true);
             Volume<SoundSettingController>("SoundSetting", screen, "Sound effects");
             Volume<MusicSettingController>("MusicSetting", screen, "Music");
 
